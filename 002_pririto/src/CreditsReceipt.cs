@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to PurchaseReceipt.
+/// </summary>
+public class CreditsReceipt : PurchaseReceipt
+{
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class DebugLogger : MonoBehaviour {
+		
+	void OnEnable() {
+		// Logged as an error so it shows even where only errors are reported.
+		UnityEngine.Debug.LogError("ENABLE");
+	}
+}

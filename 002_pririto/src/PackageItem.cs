@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty type with no fields or methods.
+/// </summary>
+public class PackageItem
+{
+	
+}

@@ -1,0 +1,295 @@
+using System;
+using System.Collections.Generic;
+using pririto.plugins;
+using UnityEngine;
+
+/// <summary>
+/// Keeps a rolling queue of daily happy-hour specials in PlayerPrefs, with the current one cached
+/// in a static field.
+/// </summary>
+public class SpecialsManager
+{
+	/// <summary>
+	/// Number of days queued ahead, each with a local notification.
+	/// </summary>
+	public static int happyHoursInAdvance = 7;
+	public static string bonus_each_2_hours = "bonus_each_2_hours";
+	public static string double_xp = "2x_xp";
+	public static string triple_xp = "3x_xp";
+	public static string double_bonus_collect = "2x_bonus_collect";
+	public static string half_extra_on_purchase = "50percent_extra_on_purchase";
+	public static string extra_bonus_spins = "5_extra_spins";
+	public static string double_levelup_reward = "2x_levelup_reward";
+	public static string half_price_tournament = "half_price_tournament";
+	public static string double_xp_tournament = "2x_xp_tournament";
+	public static string ten_xp_top_tournament = "10x_xp_tournament_top5";
+	public static string double_vip_points_purchase = "2x_vip_points_with_purchase";
+	public static string quarter_extra_on_purchase = "25percent_extra_on_purchase";
+	private static Dictionary<string, object> currentHappyHour = null;
+	private static string[] regular_specials = new string[]
+	{
+		"bonus_each_2_hours",
+		"3x_xp",
+		"2x_bonus_collect",
+		"2x_xp",
+		"5_extra_spins",
+		"2x_levelup_reward",
+		"half_price_tournament",
+		"2x_xp_tournament",
+		"10x_xp_tournament_top5"
+	};
+	/// <summary>
+	/// Purchasers draw from this list, which lacks the two-hourly bonus that non-purchasers can
+	/// get.
+	/// </summary>
+	private static string[] vip_specials = new string[]
+	{
+		"3x_xp",
+		"2x_bonus_collect",
+		"2x_xp",
+		"5_extra_spins",
+		"2x_levelup_reward",
+		"half_price_tournament",
+		"2x_xp_tournament",
+		"10x_xp_tournament_top5"
+	};
+
+	public static Dictionary<string, object> GetCurrentHappyHour()
+	{
+		if (SpecialsManager.currentHappyHour == null)
+		{
+			SpecialsManager.IsActive("none");
+			return SpecialsManager.currentHappyHour;
+		}
+		return SpecialsManager.currentHappyHour;
+	}
+
+	/// <summary>
+	/// Resolves the current happy hour, advancing the queue when the cached one is not from today,
+	/// then compares its id.
+	/// </summary>
+	public static bool IsActive(string hhId)
+	{
+		if (SpecialsManager.currentHappyHour != null)
+		{
+			// Uses local time, matching the local times stored in the queue.
+			if (SpecialsManager.TimesMatch(DateTime.Now, (DateTime)SpecialsManager.currentHappyHour["starting"]))
+			{
+				// Tops the queue back up to the advance count on every matching check.
+				SpecialsManager.ProcessExistingList(MiniJSON.Json.Deserialize(PlayerPrefs.GetString("happy_hour_queue", "[]")) as List<object>);
+				return hhId == SpecialsManager.currentHappyHour["id"].ToString();
+			}
+			SpecialsManager.ProgressQueue();
+			return SpecialsManager.IsActive(hhId);
+		}
+		else
+		{
+			Dictionary<string, object> dictionary = MiniJSON.Json.Deserialize(PlayerPrefs.GetString("current_happy_hour", "{}")) as Dictionary<string, object>;
+			if (dictionary.Keys.Count == 0)
+			{
+				SpecialsManager.ProgressQueue();
+				return SpecialsManager.IsActive(hhId);
+			}
+			// Stored dates are strings in JSON, so starting is turned back into a DateTime before
+			// the day comparison.
+			dictionary["starting"] = DateTime.Parse(dictionary["starting"].ToString());
+			SpecialsManager.currentHappyHour = dictionary;
+			return SpecialsManager.IsActive(hhId);
+		}
+	}
+
+	public static List<string> GetAllHappyHours()
+	{
+		List<string> list = new List<string>();
+		SpecialsManager.IsActive("none");
+		list.Add(SpecialsManager.currentHappyHour["id"].ToString());
+		List<object> list2 = MiniJSON.Json.Deserialize(PlayerPrefs.GetString("happy_hour_queue", "[]")) as List<object>;
+		using (List<object>.Enumerator enumerator = list2.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				Dictionary<string, object> dictionary = (Dictionary<string, object>)enumerator.Current;
+				list.Add(dictionary["id"].ToString());
+			}
+		}
+		return list;
+	}
+
+	private static void ProgressQueue()
+	{
+		// Cleared first so a failed pick leaves no stale current entry.
+		PlayerPrefs.DeleteKey("current_happy_hour");
+		Dictionary<string, object> dictionary = null;
+		List<object> list = MiniJSON.Json.Deserialize(PlayerPrefs.GetString("happy_hour_queue", "[]")) as List<object>;
+		if (list.Count == 0)
+		{
+			SpecialsManager.ScheduleNewHappyHours();
+		}
+		else
+		{
+			while (dictionary == null && list.Count > 0)
+			{
+				Dictionary<string, object> dictionary2 = list[0] as Dictionary<string, object>;
+				list.RemoveAt(0);
+				// Entries not for today or not in this player's list are discarded, so past days
+				// are skipped.
+				if (SpecialsManager.TimesMatch(DateTime.Parse(dictionary2["starting"].ToString()), DateTime.Now) && SpecialsManager.BelongsToQueue(dictionary2["id"].ToString()))
+				{
+					dictionary = dictionary2;
+					dictionary["starting"] = DateTime.Parse(dictionary["starting"].ToString());
+				}
+			}
+			if (dictionary == null)
+			{
+				SpecialsManager.ScheduleNewHappyHours();
+			}
+			else
+			{
+				SpecialsManager.currentHappyHour = dictionary;
+				PlayerPrefs.SetString("current_happy_hour", MiniJSON.Json.Serialize(SpecialsManager.currentHappyHour));
+				if (list.Count == 0)
+				{
+					// An emptied queue is rebuilt from tomorrow, since today's entry is already
+					// current.
+					SpecialsManager.ScheduleAdvanceHappyHours();
+				}
+				else
+				{
+					SpecialsManager.ProcessExistingList(list);
+				}
+				PlayerPrefs.Save();
+			}
+		}
+	}
+
+	private static bool ListBelongsToUser(List<object> happyHours)
+	{
+		using (List<object>.Enumerator enumerator = happyHours.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				Dictionary<string, object> dictionary = (Dictionary<string, object>)enumerator.Current;
+				if (!SpecialsManager.BelongsToQueue(dictionary["id"].ToString()))
+				{
+					return false;
+				}
+			}
+		}
+		return true;
+	}
+
+	private static bool BelongsToQueue(string id)
+	{
+		bool flag = AdsWrapper.IsPurchaser();
+		for (int i = 0; i < SpecialsManager.regular_specials.Length; i++)
+		{
+			if (id == SpecialsManager.regular_specials[i] && flag == false)
+			{
+				return true;
+			}
+		}
+		for (int j = 0; j < SpecialsManager.vip_specials.Length; j++)
+		{
+			if (id == SpecialsManager.vip_specials[j] && flag)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	private static void ProcessExistingList(List<object> happyHours)
+	{
+		if (SpecialsManager.ListBelongsToUser(happyHours))
+		{
+			// New entries follow the last queued one day by day until the queue is back to the
+			// advance count.
+			int num = SpecialsManager.happyHoursInAdvance - happyHours.Count;
+			Dictionary<string, object> dictionary = happyHours[happyHours.Count - 1] as Dictionary<string, object>;
+			for (int i = 0; i < num; i++)
+			{
+				Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
+				dictionary2.Add("id", SpecialsManager.GetRandomHH());
+				dictionary2.Add("starting", DateTime.Parse(dictionary["starting"].ToString()).AddDays((double)(i + 1)));
+				Dictionary<string, object> hhDefinition = dictionary2;
+				happyHours.Add(hhDefinition);
+				SpecialsManager.PostNotification(hhDefinition);
+			}
+		}
+		else
+		{
+			// A queue built for the other purchaser status is replaced entirely.
+			SpecialsManager.ScheduleAdvanceHappyHours();
+		}
+		PlayerPrefs.SetString("happy_hour_queue", MiniJSON.Json.Serialize(happyHours));
+	}
+
+	private static void ScheduleAdvanceHappyHours()
+	{
+		LocalNotificationsPlugin.KillNotification(NotificationType.HAPPY_HOUR);
+		List<object> list = new List<object>();
+		for (int i = 0; i < SpecialsManager.happyHoursInAdvance; i++)
+		{
+			Dictionary<string, object> dictionary = new Dictionary<string, object>();
+			dictionary.Add("id", SpecialsManager.GetRandomHH());
+			dictionary.Add("starting", DateTime.Now.AddDays((double)(i + 1)));
+			Dictionary<string, object> hhDefinition = dictionary;
+			list.Add(hhDefinition);
+			SpecialsManager.PostNotification(hhDefinition);
+		}
+		PlayerPrefs.SetString("happy_hour_queue", MiniJSON.Json.Serialize(list));
+		PlayerPrefs.Save();
+	}
+
+	private static void ScheduleNewHappyHours()
+	{
+		LocalNotificationsPlugin.KillNotification(NotificationType.HAPPY_HOUR);
+		List<object> list = new List<object>();
+		for (int i = 0; i < SpecialsManager.happyHoursInAdvance; i++)
+		{
+			Dictionary<string, object> dictionary = new Dictionary<string, object>();
+			dictionary.Add("id", SpecialsManager.GetRandomHH());
+			// Starts at today, unlike the advance schedule, so the ProgressQueue call below finds
+			// an entry for today.
+			dictionary.Add("starting", DateTime.Now.AddDays((double)i));
+			Dictionary<string, object> hhDefinition = dictionary;
+			list.Add(hhDefinition);
+			SpecialsManager.PostNotification(hhDefinition);
+		}
+		PlayerPrefs.SetString("happy_hour_queue", MiniJSON.Json.Serialize(list));
+		PlayerPrefs.Save();
+		SpecialsManager.ProgressQueue();
+	}
+
+	private static void PostNotification(Dictionary<string, object> hhDefinition)
+	{
+		string message = Localization.Localize(hhDefinition["id"].ToString(), string.Empty);
+		string title = string.Format(Localization.Localize("New Happy Hour!", string.Empty), new object[0]);
+		DateTime dateTime = (DateTime)hhDefinition["starting"];
+		// Notification fires at 09:00 local time on the special's day.
+		DateTime dateTime2 = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, 9, 0, 0, DateTimeKind.Local);
+		DateTime time = TimeZoneInfo.ConvertTimeToUtc(dateTime2);
+		LocalNotificationsPlugin.PostNotification(NotificationType.HAPPY_HOUR, time, title, message, null);
+	}
+
+	/// <summary>
+	/// Compares calendar date only, ignoring time of day and kind.
+	/// </summary>
+	private static bool TimesMatch(DateTime previous, DateTime next)
+	{
+		return previous.Year == next.Year && previous.Day == next.Day && previous.Month == next.Month;
+	}
+
+	private static string GetRandomHH()
+	{
+		// The VIP list length bounds the index for both lists, so the last regular special is
+		// never chosen.
+		int max = SpecialsManager.vip_specials.Length;
+		int num = UnityEngine.Random.Range(0, max);
+		if (AdsWrapper.IsPurchaser())
+		{
+			return SpecialsManager.vip_specials[num];
+		}
+		return SpecialsManager.regular_specials[num];
+	}
+}

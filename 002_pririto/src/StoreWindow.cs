@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StoreWindow : MonoBehaviour
+{
+	void Start()
+	{
+	}
+	void Update()
+	{
+	}
+}
