@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using pririto.plugins;
 using NKV;
-using Smartfoxweb.SfsExtension.DailyGoals.facebook;
 
 /// <summary>
 /// Game-specific rules for daily goals: eligibility checks, parameter rolls, goal texts and the

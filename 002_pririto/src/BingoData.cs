@@ -1,13 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using P31RestKit;
 
 
 using otg.serverLoginPackageDef;
 using pririto.storage;
 using otg.models.audit;
-using Facebook.MiniJSON;
 
 public class BingoData
 {

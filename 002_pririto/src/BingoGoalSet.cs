@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using NKV;
-using Smartfoxweb.SfsExtension.DailyGoals.facebook;
 
 /// <summary>
 /// Declares every daily goal the bingo game can hand out, with its parameters and eligibility

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Facebook.MiniJSON;
 
 /// <summary>
 /// Per-game color theme asset, loaded from Resources by game name and cached in a static field.

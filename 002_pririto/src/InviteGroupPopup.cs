@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Facebook;
 
 /// <summary>
 /// Popup that hides itself when an invite through SocialReceipt succeeds.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Holoville;
 
 /// <summary>
 /// Shows the level rewards. On collect it grants them, counts each label down to zero with

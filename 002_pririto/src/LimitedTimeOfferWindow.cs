@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using Facebook.MiniJSON;
 
 using Com.EpixCode.Util.Events.EpixEvents;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com.Scheduler;
 using LobbyActions;
 using UnityEngine;
 

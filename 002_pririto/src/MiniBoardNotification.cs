@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 using Bingo;
 using BingoApp;
 using ShopifyGame;

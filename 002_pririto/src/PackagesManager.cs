@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using pririto.external;
 using pririto.storage;
 using System.Globalization;
-using P31RestKit;
 
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NativePluginKit;
 
 /// <summary>
 /// Profile panel whose single button toggles between edit and save by renaming the UIButtonMessage

@@ -1,0 +1,7 @@
+using Xunit;
+
+public class SmokeTests
+{
+    [Fact]
+    public void BuildLoads() { Assert.NotNull(typeof(SmokeTests).Assembly); }
+}
