@@ -97,9 +97,9 @@ public class AlternateNewGame : MonoBehaviour {
 		ApplyCost(creditsCost * (numCards+hiddenCards));
 		
 		// Track card stats
-		if (BingoApp.Data.GetCurrentGame().LocationIndex < BingoData.GetLocationsCount())
+		if (BingoApp.Data.GetCurrentGame().LocationIndex < LocationsManager.Instance.GetLocationsCount())
 		{
-			string currentEnv = BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
+			string currentEnv = LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
 			App.Tracker.track(currentEnv + BingoEvents.LOCATION_MANUAL_CARDS_BOUGHT, "Amount", numCards);
 			if (hiddenCards > 0)
 			{

@@ -44,6 +44,9 @@ public class App : MonoBehaviour {
     [SerializeField] ApplicationConfig appConfig;
     private static ApplicationConfig config;
 
+    // Return codes of PlayerProperties.BuyItem.
+    public static class Data { public enum Responses { NotEnoughFunds = 0, DaubBought = 1 } }
+
     [SerializeField] AdjustConfig adjustConfig;
     private static AdjustConfig currentAdjustConfig;
 

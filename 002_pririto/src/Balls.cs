@@ -451,7 +451,7 @@ public class Balls : MonoBehaviour
 		jackpotBalls.Clear();
 		// A brand-new player in the main room always gets the first guaranteed number as the first
 		// ball.
-		if (App.Player.isReallyNew && GameRoom.room == GameRoom.Room.Bingo)
+		if (App.Player.isReallyNew && GameRoom.room == GameRoom.Room.Standard)
 		{
 			generatedNumbers.Add(guaranteed[0]);
 			randomSet2.use(guaranteed[0]);

@@ -296,7 +296,7 @@ public class BingoDailyGoalHelper : DailyGoalHelper
 			
 			// Tweet goal is reported done as soon as the share intent opens, not when a tweet is
 			// posted.
-			DailyGoalsManager.sendEvent(GoalType.Action, bodyParams: "goal_post_tweet", insertToQueue: true);
+			DailyGoalsManager.sendEvent(GoalType.Action, actionName: "goal_post_tweet", showOnCompleted: true);
 		}
 		
 		// SMS invite

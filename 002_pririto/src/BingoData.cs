@@ -2765,6 +2765,21 @@ public class BingoData
 	/// </summary>
 	public static Dictionary<string, Dictionary<string, object>> LocationData;
 
+	/// <summary>
+	/// The collection items of a location, empty for an unknown location.
+	/// </summary>
+	public static List<JsonDictionary> GetItemsByLocation(string locationId)
+	{
+		List<JsonDictionary> items = new List<JsonDictionary>();
+		Dictionary<string, object> location;
+		if (locationId != null && LocationData.TryGetValue(locationId, out location) && location.ContainsKey("collection"))
+		{
+			foreach (Dictionary<string, object> item in (List<Dictionary<string, object>>)location["collection"])
+				items.Add(new JsonDictionary(item));
+		}
+		return items;
+	}
+
 
 	/// <summary>
 	/// Builds a fresh top-level dictionary on every call, with four lists keyed "daubers", "coins",

@@ -1133,7 +1133,7 @@ public class Board : MonoBehaviour
 		if(GameRoom.room != GameRoom.Room.HighStakes && GameRoom.room != GameRoom.Room.BlackoutEvent && GameRoom.room != GameRoom.Room.TurkeyEvent)
 		{
 			// bad call
-			if (!gameEnded && BingoApp.Data.GetCurrentGame().CurrentMode == BingoGame.GameModes.BingoButton)
+			if (!gameEnded && BingoApp.Data.GetCurrentGame().CurrentMode == BingoGame.GameModes.Bingo)
 			{
 				if (!badCallDisplay.activeSelf)
 				{

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GameControlUI;
 using UnityEngine;
 using DataChangeJson;
 using HighRollerBonusGame;

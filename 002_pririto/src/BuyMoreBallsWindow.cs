@@ -25,8 +25,8 @@ public class BuyMoreBallsWindow : MonoBehaviour {
             this.addBallsLabel.text = String.Format(Localization.Localize("add_{0}_balls", "+{0}\nBALLS"), PackagesManager.GetASpecialPackage("bingo_moreballs1")["balls"]);
         }
         if ((TimedSalesHandler.Instance != null) && TimedSalesHandler.Instance.IsTimedSaleActive(SaleType.TimedSale1_extraBalls)) {
-            if (GameRoom.room == Room.CLASSIC) {
-                LocationDef locationDef = MonoSingletonSelfGenerating<LocationsManager>.Instance.getLocationDef(BingoApp.Data.GetCurrentGame().LocationIndex);
+            if (GameRoom.room == GameRoom.Room.Standard) {
+                LocationDefinition locationDef = MonoSingletonSelfGenerating<LocationsManager>.Instance.getLocationDef(BingoApp.Data.GetCurrentGame().LocationIndex);
                 // Blackout rooms keep the normal price, so the sale never shows free there.
                 if (locationDef.isClassicBlackoutRoom) {
                     return;
@@ -42,8 +42,8 @@ public class BuyMoreBallsWindow : MonoBehaviour {
             // Same sale check as OnEnable, so a window that showed free grants the balls here
             // without going through the purchase.
             if ((TimedSalesHandler.Instance != null) && TimedSalesHandler.Instance.IsTimedSaleActive(SaleType.TimedSale1_extraBalls)) {
-                if (GameRoom.room == Room.CLASSIC) {
-                    LocationDef locationDef = MonoSingletonSelfGenerating<LocationsManager>.Instance.getLocationDef(BingoApp.Data.GetCurrentGame().LocationIndex);
+                if (GameRoom.room == GameRoom.Room.Standard) {
+                    LocationDefinition locationDef = MonoSingletonSelfGenerating<LocationsManager>.Instance.getLocationDef(BingoApp.Data.GetCurrentGame().LocationIndex);
                     if (!locationDef.isClassicBlackoutRoom) {
                         if (null != VFX_Manager.Instance) {
                             VFX_Manager.Instance.MoreBallsPurchased();

@@ -82,9 +82,9 @@ public class Chest : MonoBehaviour
 		setupDistribution();
 		setupPlayerItemsNeeded();
 		distributionGenerator.reset();
-		// Items are used up before rolling when there is nothing to give or the room is not
-		// SCHWAG.
-		if (playerItemsNeeded.Count == 0 || GameRoom.room != GameRoom.SCHWAG)
+		// Items are used up before rolling when there is nothing to give or the room is not a
+		// standard room.
+		if (playerItemsNeeded.Count == 0 || GameRoom.room != GameRoom.Room.Standard)
 		{
 			distributionGenerator.use(ITEMS_ID);
 		}

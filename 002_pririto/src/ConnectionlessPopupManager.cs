@@ -7,6 +7,10 @@ using System.Collections.Generic;
 /// </summary>
 public class ConnectionlessPopupManager : MonoSingleton<ConnectionlessPopupManager> 
 {
+	// Queue priorities that callers pass to EnableWindow (lower shows first, 128 is the default).
+	public static class Modal { public const int FLOATING = 32; public const int WITH_DARKEN = 64; }
+	public static class WindowState { public const int Utility = 16; public const int Popup = 64; public const int Focused = 96; public const int Background = 128; }
+	public static class EWindowNames { public const int Lto = 128; }
 	
 	/// <summary>
 	/// Cached on first use by popupsLoader; expects a PrefabsFromFolder on the same GameObject.

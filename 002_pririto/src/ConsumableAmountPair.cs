@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// Two-argument calls bind here, so ReceiptType stays at its field default, not
-/// ReceiptType.Purchase.
+/// ReceiptType.PURCHASE.
 /// </summary>
 [Serializable]
 public class ConsumableAmountPair : SerializableKeyValuePair<Consumable, decimal> {
@@ -14,7 +14,7 @@ public class ConsumableAmountPair : SerializableKeyValuePair<Consumable, decimal
 		this.Value = value;
 	}
 
-	public ConsumableAmountPair(Consumable key, decimal value, int scale = 1, ReceiptType receiptType = ReceiptType.Purchase) {
+	public ConsumableAmountPair(Consumable key, decimal value, int scale = 1, ReceiptType receiptType = ReceiptType.PURCHASE) {
 		this.Key = key;
 		this.Value = value;
 		this.Scale = scale;

@@ -246,6 +246,11 @@ public class Game : MonoBehaviour
 		return boards[index];
 	}
 	
+	// The card price multiplier that the high roller buttons of the card screen choose.
+	private int highRollerMode = 1;
+	public int getHighRollerMode() { return highRollerMode; }
+	public void setHighRollerMode(int mode) { highRollerMode = mode; }
+
 	public List<HiddenBoard> getHiddenBoards()
 	{
 		return hiddenBoards;
@@ -373,7 +378,7 @@ public class Game : MonoBehaviour
 
 		// The called-balls table takes the first position whenever hidden boards exist or the room
 		// is not Default, and the second position only in a Default room with no hidden boards.
-		this.sideUIs[0].transform.localPosition = (numHiddenBoards > 0 || GameRoom.room != GameRoom.Room.Default) ?
+		this.sideUIs[0].transform.localPosition = (numHiddenBoards > 0 || GameRoom.room != GameRoom.Room.Standard) ?
 			this.calledTablePos[0] : this.calledTablePos[1];
 		if (GameRoom.room == GameRoom.Room.PetsRock) {
 			this.ballsCalledUI[0].SetActive(false);
@@ -415,7 +420,7 @@ public class Game : MonoBehaviour
 
 		// Only Default rooms get the starting ball bonus and the mega cards panel. Classic
 		// blackout locations skip the bonus, and their play count is not incremented.
-		if (GameRoom.room == GameRoom.Room.Default) {		
+		if (GameRoom.room == GameRoom.Room.Standard) {		
 			if (MonoSingletonSelfGenerating<LocationsManager>.Instance.getLocationDef(locationIndex).isClassicBlackoutRoom == false) {
 				int playCount = this.player.Properties.IncPlayCount(MonoSingletonSelfGenerating<LocationsManager>.Instance.GetLocationIdByIndex(locationIndex)); 
 				// Each later test overwrites the earlier one, so the last threshold that passes
@@ -460,7 +465,7 @@ public class Game : MonoBehaviour
 
 		// Only the very first Default round (level 1, zero experience) seeds the ball caller with
 		// a winning line from every board. An empty list leaves the calling unbiased.
-		if(player.level == 1 && player.experience == 0 && GameRoom.room == GameRoom.Room.Default) { 
+		if(player.level == 1 && player.experience == 0 && GameRoom.room == GameRoom.Room.Standard) { 
 			for (int i = 0; i < boardCount; i++)
 			{
 				winningNumbers.AddRange(boards[i].aWinningLine());
@@ -657,20 +662,20 @@ public class Game : MonoBehaviour
 		if(GameRoom.room != GameRoom.Room.TowerFall)
 		{
 			// bingos + auto daub
-			DailyGoalsManager.sendEvent(GoalType.Collect, 3, earnedBingos, args: args);
+			DailyGoalsManager.sendEvent(GoalType.Collect, 3, earnedBingos, parameters: args);
 		}
 
 		int playingCards		= BingoApp.Data.GetCurrentGame().PlayingCards + BingoApp.Data.GetCurrentGame().HiddenCards;
 		// normal cards + hidden cards
-		DailyGoalsManager.sendEvent(GoalType.Play, 5, playingCards, args: args);
+		DailyGoalsManager.sendEvent(GoalType.Play, 5, playingCards, parameters: args);
 
 		// hidden cards
-		DailyGoalsManager.sendEvent(GoalType.Play, 7, BingoApp.Data.GetCurrentGame().HiddenCards, args: args);
+		DailyGoalsManager.sendEvent(GoalType.Play, 7, BingoApp.Data.GetCurrentGame().HiddenCards, parameters: args);
 
 		if(autoDaubBingos > 0)
 		{
 			// auto daubed
-			DailyGoalsManager.sendEvent(GoalType.Collect, 4, autoDaubBingos, args: args);
+			DailyGoalsManager.sendEvent(GoalType.Collect, 4, autoDaubBingos, parameters: args);
 		}
 	}
 
@@ -802,7 +807,7 @@ public class Game : MonoBehaviour
 
 			// In manual-daub mode, bingos beyond the cards the player completed themselves are
 			// counted as auto-daub bingos. For example, 5 bingos with 3 manual wins gives 2.
-			if (BingoApp.Data.GetCurrentGame().CurrentMode == BingoGame.GameModes.ManualDaub)
+			if (BingoApp.Data.GetCurrentGame().CurrentMode == BingoGame.GameModes.Bingo)
 			{
 				int manualCardsWon		= 0;
 				foreach(Board board in boards)
@@ -1127,7 +1132,7 @@ public class Game : MonoBehaviour
 			AbstractWindowsManager.Instance.AddToQueue(ConnectionlessPopupManager.GetWindow<IncreaseBonusCollectWindow>().gameObject, queue_IncreaseBonusCollectWindow);
 		}
 
-		if (GameRoom.room == GameRoom.Room.Default && 
+		if (GameRoom.room == GameRoom.Room.Standard && 
 			this.bingos > 0 &&
 		    ConnectionlessPopupManager.GetWindow<PlayerProgressPopup>().checkIfAnyMoreProgress()) {
 			ConnectionlessPopupManager.GetWindow<PlayerProgressPopup>().addProgress(bingos, queue_PlayerProgressWindow);
@@ -1292,7 +1297,7 @@ public class Game : MonoBehaviour
 	public void gainBingos(int count) {
 		this.bingos += count;
 
-		if (GameRoom.room == GameRoom.Room.Default) {
+		if (GameRoom.room == GameRoom.Room.Standard) {
 			this.megaCardsGameUI.refreshMegaCardsUI();
 		}
 	}

@@ -36,6 +36,11 @@ public class GameRoom
     /// </summary>
     public static Room room = GameRoom.Room.Standard;
 
+    // Arrow indices of the left/right paging arrows.
+    public enum Dir { WEST, EAST }
+    // LocationsManager.GetLocationType of the special-room list, where the tournament rooms are.
+    public const int TOURNAMENT = 1;
+
 	public static int BOARD_WIDTH = 5;
 	public static int BOARD_HEIGHT = 5;
 	public static int NUMBER_RANGE = 15;
@@ -571,10 +576,10 @@ public class GameRoom
 				rs.add((int)Powerup.Type.COIN_SQUARE, Economy.powerPackCoinSquareRate);
 
 			if(powerupsLeft[3] > 0)
-				rs.add((int)Powerup.Type.CHEST_SQUARE, Economy.powerPackChestSquareRate);
+				rs.add((int)Powerup.Type.TREASURE_CHEST, Economy.powerPackChestSquareRate);
 
 			if(powerupsLeft[4] > 0)
-				rs.add((int)Powerup.Type.DOUBLE_PAYOUT, Economy.powerPackDoublePayoutRate);
+				rs.add((int)Powerup.Type.PAYOUT_X2, Economy.powerPackDoublePayoutRate);
 
 			if(powerupsLeft[6] > 0)
 				rs.add((int)Powerup.Type.INSTANT_WIN, Economy.powerPackInstantWinRate);
@@ -888,7 +893,7 @@ public class GameRoom
 	    }
         for (int i = 0; i < Game.getInstance().getNumberOfHiddenBoards(); i++)
         {
-            Board b = Game.getInstance().getHiddenBoards()[i];
+            HiddenBoard b = Game.getInstance().getHiddenBoards()[i];
             tournamentPlayer.boards[i+4].setBoard(b.getTourneyRepresentation());
         }
 

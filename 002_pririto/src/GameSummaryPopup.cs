@@ -72,7 +72,7 @@ public class GameSummaryPopup : MonoSingleton<GameSummaryPopup> {
     {
         // After a Quest game, shows the collection items for the current location when the
         // collection popup reports them.
-        if (GameRoom.room == GameRoom.Room.Quest && ConnectionlessPopupManager.GetWindow<CollectionsNewNormalPopup>().checkTotalItemsButton(false, LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex))) {
+        if (GameRoom.room == GameRoom.Room.Standard && ConnectionlessPopupManager.GetWindow<CollectionsNewNormalPopup>().checkTotalItemsButton(false, LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex))) {
             ConnectionlessPopupManager.GetWindow<CollectionsNewNormalPopup>().showCollectionItems(LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex), BingoApp.Data.GetCurrentGame().LocationIndex , true, 7, false);
         }
     }

@@ -176,7 +176,7 @@ public class HiddenBoard {
 		
 		// Only the Game room pre-daubs free boxes and places bonuses. Free boxes are daubed first
 		// so addBonus skips them.
-		if ( GameRoom.room == GameRoom.Room.Game ) {
+		if ( GameRoom.room == GameRoom.Room.Standard ) {
 			for ( int i = 0; i < hiddenFreeMarks.Count; ++i ) {
 				if ( hiddenFreeMarks[i] - 1 >= 0 && hiddenFreeMarks[i] - 1 < checkedBoxes.Length ) {
 					checkedBoxes[hiddenFreeMarks[i] - 1] = true;

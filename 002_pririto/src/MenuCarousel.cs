@@ -244,7 +244,7 @@ public class MenuCarousel : MonoBehaviour
         LocationTileInfo locationTile = menuItems[stopNumber].GetComponent(typeof(LocationTileInfo)) as LocationTileInfo;
         locationTile.LocationIndex = LocationsManager.Instance.GetIndexByLocation(location);
         if (locdef != null) {
-            locationTile.setupTile(locdef, this);
+            locationTile.setupTile(locdef, this, null);
             LocationsController.Instance.AddLocationTile(locationTile);
             menuItems[stopNumber].name = locationTile.locationLabel.text;
         }

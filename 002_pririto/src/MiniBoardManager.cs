@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Bingo;
-using BingoApp;
 using ShopifyGame;
 
 /// <summary>
@@ -72,7 +71,7 @@ public class MiniBoardManager : MonoBehaviour
 		// looking at the cards.
 		if( hiddenBoardBingos > 0 && !isShowingBoardGroup ) 
 		{
-			if( UISavedLayoutsManager.Instance.currentLayoutType == LayoutType.WideLayout ) // Landscape
+			if( UISavedLayoutsManager.Instance.currentLayoutType == UISavedLayoutType.Landscape ) // Landscape
 				landscapeBingoNotificationPopup.ShowPopup( hiddenBoardBingos );
 			else
 				portraitBingoNotificationPopup.ShowPopup( hiddenBoardBingos );
@@ -87,7 +86,7 @@ public class MiniBoardManager : MonoBehaviour
 
 		if( hiddenBoardBingos > 0 && !isShowingBoardGroup )
 		{
-			if( UISavedLayoutsManager.Instance.currentLayoutType == LayoutType.WideLayout ) // Landscape
+			if( UISavedLayoutsManager.Instance.currentLayoutType == UISavedLayoutType.Landscape ) // Landscape
 				landscapeBingoNotificationPopup.ShowPopupIndex( index );
 			else
 				portraitBingoNotificationPopup.ShowPopupIndex( index );
@@ -133,7 +132,7 @@ public class MiniBoardManager : MonoBehaviour
 
 	void closeHiddenBoardBingoPopup()
 	{
-		if( UISavedLayoutsManager.Instance.currentLayoutType == LayoutType.WideLayout ) // Landscape
+		if( UISavedLayoutsManager.Instance.currentLayoutType == UISavedLayoutType.Landscape ) // Landscape
 			landscapeBingoNotificationPopup.HidePopup();
 		else
 			portraitBingoNotificationPopup.HidePopup();

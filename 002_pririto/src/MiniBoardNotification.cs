@@ -1,6 +1,5 @@
 using UnityEngine;
 using Bingo;
-using BingoApp;
 using ShopifyGame;
 
 /// <summary>

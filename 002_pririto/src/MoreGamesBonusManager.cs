@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using App;
 using pririto.plugins;
 using pririto.store;
 
@@ -43,7 +42,7 @@ public class MoreGamesBonusManager : MonoBehaviour
 	{
 		get
 		{
-			if (!FeatureLocker.IsFeatureUnlocked(featureLockName: "MORE GAMES", userMissingUpgrade: MonetizationPopup.MoreGames)) return false;
+			if (!FeatureLocker.IsFeatureUnlocked(featureName: "MORE GAMES", defaultUnlockLevel: MonetizationPopup.MoreGames)) return false;
 			return true;
 		}
 	}
@@ -56,7 +55,7 @@ public class MoreGamesBonusManager : MonoBehaviour
 			DeleteOldKey();
 			// Compares in UTC, so time-zone or daylight-saving changes do not shift the window.
 			// The comparison is strict, so exactly 86400 seconds is not yet enough.
-			return (System.DateTime.UtcNow - Player.Properties.last_more_games_bonus).TotalSeconds > collectInterval;
+			return (System.DateTime.UtcNow - App.Player.Properties.last_more_games_bonus).TotalSeconds > collectInterval;
 		}
 		set
 		{
@@ -65,8 +64,8 @@ public class MoreGamesBonusManager : MonoBehaviour
 			// it.
 			if (!value)
 			{
-				Player.Properties.last_more_games_bonus = System.DateTime.UtcNow;
-				Player.SaveState();
+				App.Player.Properties.last_more_games_bonus = System.DateTime.UtcNow;
+				App.Player.SaveState();
 			}
 		}
 	}
@@ -208,7 +207,7 @@ public class MoreGamesBonusManager : MonoBehaviour
 	{
 		// Pays the totalBonus from the most recent refresh. Refresh before awarding, or a stale
 		// amount is paid.
-		Player.AddCredits(totalBonus, true);
+		App.Player.AddCredits(totalBonus, true);
 		NotificationCenter.DefaultCenter.PostNotification(null, "UpdatePlayerStats");
 	}
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using App;
 using pririto.plugins;
 
 /// <summary>

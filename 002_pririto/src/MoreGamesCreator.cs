@@ -85,7 +85,7 @@ public class MoreGamesCreator : MonoBehaviour {
 		for (var i = 0; i < InstalledAppsPlugin.PackagesToCheck.Length; i++)
 		{
 			itemList[i].SetParams(InstalledAppsPlugin.PackagesToCheck[i]);
-			itemList[i].CheckInstallation();
+			itemList[i].CheckInstallation(InstalledAppsPlugin.PackagesToCheck[i].isInstalled);
         }
 	}
 
@@ -115,7 +115,7 @@ public class MoreGamesCreator : MonoBehaviour {
 		for (var i = 0; i < InstalledAppsPlugin.PackagesToCheck.Length; i++)
 		{
 			itemList[i].SetParams(InstalledAppsPlugin.PackagesToCheck[i]);
-			itemList[i].CheckInstallation();
+			itemList[i].CheckInstallation(InstalledAppsPlugin.PackagesToCheck[i].isInstalled);
 			yield return new WaitForEndOfFrame();
 			yield return new WaitForEndOfFrame();
 			yield return new WaitForEndOfFrame();

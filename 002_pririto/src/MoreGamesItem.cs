@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using App;
 using pririto.plugins;
 using pririto.net;
 

@@ -117,7 +117,7 @@ public class OOCFlow : MonoBehaviour
 		showing = false;
 	}
 	
-	private static void DisplayAd()
+	public void DisplayAd()
 	{
 		if ( !Instance.showDisplayAd )
 			return;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
+using pririto.storage.utils;
 using UnityEngine;
 
 public class Player : ScriptableObject
@@ -51,6 +52,10 @@ public class Player : ScriptableObject
 
 	public bool isNew = true;
 	public int levelGift = 0;
+	// The player's coupons; CouponsHandler awards them and the store spends them.
+	public List<Coupon> coupons = new List<Coupon>();
+	// The first-time-buyer coupons granted so far.
+	public string fresh_player_coupon = string.Empty;
 
 
 	[SerializeField]
@@ -93,6 +98,20 @@ public class Player : ScriptableObject
 	/// Both saves skip the flush so a single PlayerPrefs.Save writes everything. Exceptions from
 	/// properties are swallowed, so the player's own data still gets flushed.
 	/// </summary>
+	public List<Coupon> Coupons { get { return coupons; } }
+
+	public void AddCoupon(Coupon coupon)
+	{
+		coupons.Add(coupon);
+		SaveState();
+	}
+
+	public void DeleteCoupon(string couponId)
+	{
+		coupons.RemoveAll(c => c.Id == couponId);
+		SaveState();
+	}
+
 	public void SaveState()
 	{
 		Save(false);
@@ -1121,6 +1140,13 @@ public class Player : ScriptableObject
 		ParseNetworkPromo(Json.Deserialize(PlayerPrefs.GetString("player_network_promo", "{}")) as IDictionary);
 		levelGift = PlayerPrefs.GetInt("player_levelGift");
 		adsCount = PlayerPrefs.GetInt("player_ads_count", 0);
+		coupons = new List<Coupon>();
+		foreach (object saved in (List<object>)Json.Deserialize(PlayerPrefs.GetString("player_coupons", "[]")))
+		{
+			Coupon coupon = new Coupon();
+			coupon.Decode((Dictionary<string, object>)saved);
+			coupons.Add(coupon);
+		}
 
 		Economy.setLevel(level);
 	}
@@ -1156,6 +1182,7 @@ public class Player : ScriptableObject
 		PlayerPrefs.SetInt("player_levelGift", levelGift);
 		PlayerPrefs.SetString("player_network_promo", Json.Serialize(network_promo));
 		PlayerPrefs.SetInt("player_ads_count", adsCount);
+		PlayerPrefs.SetString("player_coupons", Json.Serialize(coupons.ConvertAll(c => c.Encode())));
 		PlayerPrefs.SetString("first_client_version", firstClientVersion);
 		PlayerPrefs.SetInt("legacy_bonus", legacyBonus);
 

@@ -625,7 +625,7 @@ public class PlayerProperties
 
 		traitData.Add("room_item", location);
 		
-		DailyGoalsManager.sendEvent(GoalType.Collect, (int)GoalSubType.ANY_NORMAL_ITEMS, 1, destroyOnCompletion: false, traitData: traitData);
+		DailyGoalsManager.sendEvent(GoalType.Collect, (int)GoalSubType.ANY_NORMAL_ITEMS, 1, parameters: traitData);
 		
 		return item;
 	}

@@ -16,6 +16,7 @@ public class SceneTransitionManager : MonoSingleton<SceneTransitionManager>
     public static bool isTransitToSlots = false;
 
     public static int transitTo = 0;   // 0 = Lobby, 1 = Room;
+    public static class Scene { public const int NONE = -1; }   // no transition target
     
     [SerializeField]
     private GameObject ParentForWindow;   

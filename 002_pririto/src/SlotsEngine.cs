@@ -284,7 +284,7 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>  // Singleto
         }
 
         // Log spin played in a specific orientation.
-        if(UISavedLayoutsManager.Instance.currentLayoutType == UISavedLayoutsManager.PAYTABLE_LAYOUT_TYPE.LANDSCAPE) 
+        if(UISavedLayoutsManager.Instance.currentLayoutType == UISavedLayoutType.Landscape) 
             App.Tracker.track(Events.PLAY_LANDSCAPE, "Amount", 1);
         else
             App.Tracker.track(Events.PLAY_PORTRAIT, "Amount", 1);
@@ -534,7 +534,7 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>  // Singleto
             // straight out
             if (machine.finalCreditPayout > 0)
             {
-                PlayerScore.Instance.AddCredits(machine.finalCreditPayout, moneyGrowTime: 0.5f, suppressSound: false, canAnimateParticles: !GameControlUI.Instance.WaitForCoinsToUpdateStats);
+                PlayerScore.Instance.AddCredits(machine.finalCreditPayout, updateDelay: 0.5f);
                 if(GameControlUI.Instance.WaitForCoinsToUpdateStats && GameControlUI.Instance.scoreParticle != null)
                     GameControlUI.Instance.scoreParticle.Play();
             }

@@ -43,7 +43,7 @@ public class SpecialRoomCarousel : MenuCarousel
         // registered.
         if (location != null)
         {
-            tileInfo.setupTile(location, this);
+            tileInfo.setupTile(location, null, this);
             LocationsController.Instance.AddLocationTile(tileInfo);
             menuItems[stopNumber].name = tileInfo.locationLabel.text;
         }

@@ -161,8 +161,8 @@ public class StartNewGame : MonoBehaviour {
 			
 	        ApplyCost(cost);
 			// Tracking only runs when the location index is within the known locations list.
-			if(BingoApp.Data.GetCurrentGame().LocationIndex < BingoData.GetLocationsCount()) {
-				string loc = BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
+			if(BingoApp.Data.GetCurrentGame().LocationIndex < LocationsManager.Instance.GetLocationsCount()) {
+				string loc = LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
 				App.Tracker.track(loc+BingoEvents.LOCATION_MANUAL_CARDS_BOUGHT,"Amount", numCards);
 				if(hiddenCards > 0) {
 					App.Tracker.track(loc+BingoEvents.LOCATION_HIDDEN_CARDS_BOUGHT,"Amount", hiddenCards);
@@ -204,12 +204,12 @@ public class StartNewGame : MonoBehaviour {
         }
 
         // Marks the current room as seen for the player's properties.
-        App.Player.Properties.SetNewRoom(BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex), 0);
+        App.Player.Properties.SetNewRoom(LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex), 0);
 
         showTooltipBingos();
         showTooltipCollection();
 
-        roomLabel.text = Localization.Localize(BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex), string.Empty);
+        roomLabel.text = Localization.Localize(LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex), string.Empty);
         setProgress();
 
         resetHighRoller();
@@ -228,7 +228,7 @@ public class StartNewGame : MonoBehaviour {
         autoDaubLabel.text = string.Format(Localization.Localize("cards_select_description", string.Empty), 5, BuyCards[0].GetComponent<buyCard>().numberOfCards);
         selectionTable.transform.parent.transform.localPosition = new Vector3(0, 0, 0);
 
-        string locationName = BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
+        string locationName = LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
         // At most one constraint applies: the loop stops at the first whose name matches the
         // current room.
         for (int i = 0; i < locationConstraints.Count; i++) {
@@ -295,7 +295,7 @@ public class StartNewGame : MonoBehaviour {
     /// scratch each time.
     /// </summary>
     private void setProgress() {
-        string locationName = BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
+        string locationName = LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
 
         collectionGroup.SetActive(true);
         bingosGroup.SetActive(false);
@@ -409,7 +409,7 @@ public class StartNewGame : MonoBehaviour {
 	/// off once the max tier is reached.
 	/// </summary>
 	void ToggleTierUIForRoom() {
-		string locationName = BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
+		string locationName = LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
 		List<JsonDictionary> collectionItems = BingoData.GetItemsByLocation(locationName);
 		IDictionary collectedCollectionItems = App.Player.Properties.GetItemsByLocation(locationName);
 		int collectedItemCount = 0;
@@ -440,7 +440,7 @@ public class StartNewGame : MonoBehaviour {
 	}
 
     void openCollectionItems() {
-        string locationName = BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
+        string locationName = LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
 
         if (locationName == "petsRock" || locationName == "highStakes") {
             ConnectionlessPopupManager.GetWindow<CollectionsPopup>().onMenuActivate(locationName);
@@ -454,7 +454,7 @@ public class StartNewGame : MonoBehaviour {
     }
 
     void resetHighRoller() {
-        string locationName = BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
+        string locationName = LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
 
         // The multiplier is only offered in classic rooms and from the configured player level; it
         // always restarts at 1x when the screen opens.
@@ -481,7 +481,7 @@ public class StartNewGame : MonoBehaviour {
         highRollerTopMulLabel.text = Game.getInstance().getHighRollerMode().ToString() + "X";
         highRollerBtmMulLabel.text = Game.getInstance().getHighRollerMode().ToString() + "X";
         for (int i = 0; i < BuyCards.Count; i++) {
-            BuyCards[i].GetComponent<buyCard>().UpdateDisplay();
+            BuyCards[i].GetComponent<buyCard>().UpdateCardSelection();
         }
         if (Game.getInstance().getHighRollerMode() <= 1) {
             highRollerBannerGroup.SetActive(false);
@@ -514,7 +514,7 @@ public class StartNewGame : MonoBehaviour {
     }
 
     private void showTooltipBingos() {
-        LocationProgress lp = PlayerProgress.getLocationProgress(BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex));
+        LocationProgress lp = PlayerProgress.getLocationProgress(LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex));
         if (lp == null) {
             return;
         }
@@ -539,7 +539,7 @@ public class StartNewGame : MonoBehaviour {
         // The collection tooltip only shows in the room recorded with its flag, and both values
         // are cleared once it shows.
         if (PlayerPrefs.GetInt("TOOLTIP_COLL", -1) > 0 && BingoApp.Data.GetCurrentGame().LocationIndex == PlayerPrefs.GetInt("TOOLTIP_GAME_LOCATION", -1)) {
-            toolTipCollectionNumLabel.text = BingoApp.Data.getItemsCollectedByLocation(BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex)) + "/" + BingoApp.Data.getTotalItemsByLocation(BingoData.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex));
+            toolTipCollectionNumLabel.text = BingoApp.Data.getItemsCollectedByLocation(LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex)) + "/" + BingoApp.Data.getTotalItemsByLocation(LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex));
             toolTipCollectionLabel.text = Localization.Localize("collection_tooltip", string.Empty);
 
             toolTipBingos.SetActive(false);

@@ -1,4 +1,4 @@
-using VariableGameBasedSprite;
+using static VariableGameBasedSprite;
 
 public class StatViewDisplay : MonoSingleton<StatViewDisplay> 
 {

@@ -88,6 +88,11 @@ public class StoreController : MonoSingleton<StoreController>
 		StoreViewUI.Instance.ShowNotification(message, prompt, messageIsLocalizationKey);
 	}
 
+	public void ShowCoupon(pririto.storage.utils.Coupon coupon)
+	{
+		StoreViewUI.Instance.ShowCoupon(coupon);
+	}
+
 	public void ShowWatchVideosWindow()
 	{
 		StoreViewUI.Instance.ShowWatchVideosWindow();		

@@ -18,6 +18,8 @@ public class StoreViewUI : MonoSingleton<StoreViewUI>
 	
 	[SerializeField] private GameObject WatchVideosWindow;
 
+	[SerializeField] private CouponDisplay couponWindow;
+
 	[SerializeField] private GeneralStoreMessagePopup MessagePopup;
 	
 	[SerializeField] private Camera StoreCamera;
@@ -202,6 +204,25 @@ public class StoreViewUI : MonoSingleton<StoreViewUI>
 		StoreWindowManager.Instance.Add(this.WatchVideosWindow);
 	}
 	
+	public GameObject GetCouponWindow()
+	{
+		return couponWindow.gameObject;
+	}
+
+	public void ShowCoupon(pririto.storage.utils.Coupon coupon)
+	{
+		this.EnableStoreCamera();
+		couponWindow.Show(coupon);
+	}
+
+	/// <summary>
+	/// Opens the coupon window on the player's first coupon.
+	/// </summary>
+	public void OpenCoupon()
+	{
+		ShowCoupon(App.Player.Coupons[0]);
+	}
+
 	public void ShowOutOfCredits()
 	{
 		this.EnableStoreCamera();		

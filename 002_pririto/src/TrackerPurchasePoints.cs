@@ -1,5 +1,5 @@
 /// <summary>
-/// Every number is explicit and unique, 0 to 18, so a new entry takes 19 and reordering lines
+/// Every number is explicit and unique, 0 to 19, so a new entry takes 20 and reordering lines
 /// changes nothing.
 /// </summary>
 public enum TrackerPurchasePoints
@@ -27,5 +27,7 @@ public enum TrackerPurchasePoints
 	Mega_Card_Rebuy_Button = 16,
     Low_Credits_Warning_Card_Screen = 17,
 
-    Event_Tickets_Buy_Button = 18
+    Event_Tickets_Buy_Button = 18,
+
+    UNKNOWN = 19
 }

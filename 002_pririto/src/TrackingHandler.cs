@@ -33,7 +33,7 @@ public class TrackingHandler : DefaultHandler
         // With no connection nothing is posted, so this purchase is never validated or tracked.
         if(!App.ApiRequester.Reachable())
             return;
-        Dictionary<String, Object> data = new Dictionary<string, object>();
+        Dictionary<String, object> data = new Dictionary<string, object>();
         decimal quantity = ChooseQuantity();
         data.Add("package", currentPurchase.Id);
         // The quantity is cast to int, so any fraction is dropped.

@@ -79,7 +79,7 @@ public class TutorialHandler : MonoBehaviour {
 
         if (isShowingGlowDaub)
         {
-            if (UISavedLayoutsManager.Instance.currentLayoutType == UISavedLayoutsManager.LayoutType.Lanscape)
+            if (UISavedLayoutsManager.Instance.currentLayoutType == UISavedLayoutType.Landscape)
             { 
                // The stored position is updated with the hand's z before being assigned, which
                // keeps the hand's depth.

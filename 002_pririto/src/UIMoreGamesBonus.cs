@@ -1,5 +1,4 @@
 using UnityEngine;
-using App;
 
 /// <summary>
 /// Daily bonus popup. The player can collect coins or go to the game list to raise the bonus.
@@ -131,7 +130,7 @@ public class UIMoreGamesBonus : MonoBehaviour
 
 	private void TryShowWatchVideos()
 	{
-		if (!AdsWrapper.IsPurchaser() && FeatureLocker.IsFeatureUnlocked("WATCH VIDEOS", userMissingUpgrade: MonetizationPopup.WatchVideos))
+		if (!AdsWrapper.IsPurchaser() && FeatureLocker.IsFeatureUnlocked("WATCH VIDEOS", defaultUnlockLevel: MonetizationPopup.WatchVideos))
 		{
 			ConnectionlessPopupManager.EnableWindow<WatchVideosPopupStandalone>(ConnectionlessPopupManager.WindowState.Background, true);
 		}

@@ -215,7 +215,7 @@ public class VFX_Manager : MonoBehaviour
 
 		App.Player.SaveState();
 
-        ConnectionlessPopupManager.EnableWindow<EndGameCountdown>(inFront: false);
+        ConnectionlessPopupManager.EnableWindow<EndGameCountdown>();
 	}
 	
 	/// <summary>

@@ -41,7 +41,7 @@ public class VipRecognitionFriday : MonoBehaviour {
 	/// </summary>
 	private PurchaseModel FiveDollarPackage {
 		get {
-			return StoreController.GetNearestPackagesToPrice (Consumable.credits, 4.5f)[0];
+			return StoreController.GetNearestPackagesToPrice (Consumable.credits, 4.5f, 1)[0];
 		}
 	}
 

@@ -65,7 +65,7 @@ namespace pririto.bingo
 					Dictionary<string, object> passedParams = new Dictionary<string, object>();
 					passedParams.Add("room_item", location);
 
-					DailyGoalsManager.sendEvent(GoalType.Collect, (int)DailyGoalsManager.CollectionsGoalType.Bingo_Item, 1, null, false, passedParams);
+					DailyGoalsManager.sendEvent(GoalType.Collect, (int)GoalSubType.ANY_NORMAL_ITEMS, 1, null, false, passedParams);
  				}
 
 				App.Player.Properties.coins -= price;
