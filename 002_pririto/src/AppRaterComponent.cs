@@ -1,6 +1,5 @@
 using pririto.storage;
 using UnityEngine;
-using pririto.Utils;
 using Newtonsoft.Json;
 
 /// <summary>

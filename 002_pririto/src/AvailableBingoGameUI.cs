@@ -1,5 +1,4 @@
 using UnityEngine;
-using pririto.core;
 using pririto.bingo;
 
 /// <summary>

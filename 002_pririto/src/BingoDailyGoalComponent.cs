@@ -1,6 +1,5 @@
 using UnityEngine;
 using pririto.storage;
-using pririto.Utils;
 
 public class BingoDailyGoalComponent : AppComponent
 {

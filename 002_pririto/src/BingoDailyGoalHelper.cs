@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using pririto.plugins;
-using NKV;
 
 /// <summary>
 /// Game-specific rules for daily goals: eligibility checks, parameter rolls, goal texts and the

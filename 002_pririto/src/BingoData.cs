@@ -3,9 +3,7 @@ using System.Collections.Generic;
 
 
 
-using otg.serverLoginPackageDef;
 using pririto.storage;
-using otg.models.audit;
 
 public class BingoData
 {
@@ -604,7 +602,7 @@ public class BingoData
 					{"coinsquarelow",30},
 					{"coinsquarehigh",40},
 					{"creditchest",2},
-					{"gameEventType", (int)GameEventTypes.Multi},
+					{"gameEventType", (int)GameEvent.Type.MultiBingo},
 					{"collection", new List<Dictionary<string, object>>()}
 			}},
 			
@@ -617,7 +615,7 @@ public class BingoData
 					{"coinsquarelow",30},
 					{"coinsquarehigh",40},
 					{"creditchest",2},
-					{"gameEventType", (int)GameEventTypes.Blackout},
+					{"gameEventType", (int)GameEvent.Type.Blackout},
 					{"collection", new List<Dictionary<string, object>>()}
 			}},
 			
@@ -630,7 +628,7 @@ public class BingoData
 					{"coinsquarelow",30},
 					{"coinsquarehigh",40},
 					{"creditchest",2},
-					{"gameEventType", (int)GameEventTypes.Turkey},
+					{"gameEventType", (int)GameEvent.Type.Turkey},
 					{"collection", new List<Dictionary<string, object>>()}
 			}},
 			

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using NKV;
 
 /// <summary>
 /// Declares every daily goal the bingo game can hand out, with its parameters and eligibility

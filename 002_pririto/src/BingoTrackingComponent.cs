@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using AppEvents;
 using pririto.storage;
 using UnityEngine;
-using pririto.Utils;
 
 /// <summary>
 /// Registers the bingo currency events with the currency tracker, together with the field that

@@ -3,10 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using DataChangeJson;
-using HighRollerBonusGame;
-using Wheel;
-using solmeRa.Unity.Components;
 
 /// <summary>
 /// One lobby card for one machine. Setup fills the visuals once, and HandleLock recomputes the
@@ -342,7 +338,7 @@ public class ButtonLevelLoader : MonoBehaviour
 		if(this.reelsBG )
 		{
 			// custom machine background for dragon tale
-			if(SlotsLiteConstants.getGame() == Game.DRAGON_TALE)
+			if(SlotsLiteConstants.getGame() == SlotsLiteConstants.GameNames.DragonTale)
 				this.reelsBG .color = this.levelDef.background;
 			else
 				this.reelsBG.color = this.levelDef.reelsBG;
@@ -796,7 +792,7 @@ public class ButtonLevelLoader : MonoBehaviour
 				unlockLocationDialog.SetUnlockWindow(this.levelDef.levelName, this.levelDef.unlockLevel);
 			}
 
-			if(this.levelManager.lockedMessage && SlotsLiteConstants.getGame() != Game.DRAGON_TALE)
+			if(this.levelManager.lockedMessage && SlotsLiteConstants.getGame() != SlotsLiteConstants.GameNames.DragonTale)
 			{
 				this.levelManager.lockedMessage.ShowMessage(String.Format(Localization.Localize("locked_until_level_6", string.Empty), this.unlockLevel));
 			}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using pririto.core;
 using pririto.storage;
 
 public class CollectBonusButton : MonoBehaviour 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using pririto.core;
-using pririto.events;
 using pririto.plugins;
 using System.Collections;
 using pririto.storage;

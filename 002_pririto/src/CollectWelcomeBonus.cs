@@ -1,6 +1,5 @@
 using UnityEngine;
 using pririto.storage;
-using pririto.core;
  
 /// <summary>
 /// First-run bonus. It pays the first-collection amount and starts the daily interval from now.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Hats;
 /// <summary>
 /// Default hooks for the daily goals manager. With no overrides, the feature reports itself
 /// unavailable and every condition passes.

@@ -1,5 +1,4 @@
 using System.Collections;
-using Com.Rentarix.ProphetSlots.Util.EventManager;
 using UnityEngine;
 
 public class DailyGoalsWindow : MonoBehaviour

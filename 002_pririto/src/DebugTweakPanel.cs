@@ -1,5 +1,4 @@
 using UnityEngine;
-using ValterenSlots;
 
 public class DebugTweakPanel : MonoBehaviour
 {

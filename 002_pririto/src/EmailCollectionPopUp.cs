@@ -3,8 +3,6 @@ using System.Text.RegularExpressions;
 using Com.EpixCode.Util.Events.EpixEvents;
 using UnityEngine;
 
-using Com.Rentarix.ProphetSlots.Util.EventManager;
-using Com.Rentarix.ProphetSlots.EventManager;
 
 public class EmailCollectionPopUp : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using pririto;
-using pririto.events;
-using pririto.iap;
 using UnityEngine;
 
 /// <summary>

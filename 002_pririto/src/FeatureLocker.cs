@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Com.Rentarix.ProphetSlots.InGame.Utility;
 using UnityEngine;
 
 public class FeatureLocker : MonoBehaviour

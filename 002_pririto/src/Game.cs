@@ -4,14 +4,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using pririto.bingo;
-using pririto.common;
-using pririto.exceptions;
-using pririto.extensions;
 using pririto.net;
 using pririto.storage;
-using pririto.tracker;
-using pririto.tracker.events;
-using pririto.device;
 
 
 

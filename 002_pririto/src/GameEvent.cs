@@ -64,11 +64,11 @@ public class GameEvent
 		Dictionary<string, object> d = new Dictionary<string, object>();
 		d.Add("type", (int)type);
 		d.Add("timeEnd", timeEnd.Ticks);
-		d.Add("hardCurrencyAmount", hardCurrencyAmount);
-		d.Add("restartCost", restartCost);
+		d.Add("hardCurrencyAmount", (double)hardCurrencyAmount);
+		d.Add("restartCost", (double)restartCost);
 		Dictionary<string, object> soft = new Dictionary<string, object>();
 		foreach (KeyValuePair<string, decimal> kv in softCurrencies)
-			soft.Add(kv.Key, kv.Value);
+			soft.Add(kv.Key, (double)kv.Value);
 		d.Add("softCurrencies", soft);
 		List<object> list = new List<object>();
 		foreach (GameEventReward r in rewards)

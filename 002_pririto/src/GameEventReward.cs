@@ -55,10 +55,10 @@ public class GameEventReward
 	{
 		Dictionary<string, object> d = new Dictionary<string, object>();
 		d.Add("softCurrencyName", softCurrencyName);
-		d.Add("softCurrencyTarget", softCurrencyTarget);
-		d.Add("amount", amount);
-		d.Add("extraParam", extraParam);
-		d.Add("bet", bet);
+		d.Add("softCurrencyTarget", (double)softCurrencyTarget);
+		d.Add("amount", (double)amount);
+		d.Add("extraParam", (double)extraParam);
+		d.Add("bet", (double)bet);
 		d.Add("completion", (int)completion);
 		d.Add("winners", new List<object>(winners.ConvertAll(w => (object)w)));
 		d.Add("avatars", new List<object>(avatars.ConvertAll(a => (object)a)));

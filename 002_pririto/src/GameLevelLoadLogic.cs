@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using pririto.fsm;
 
 public class GameLevelLoadLogic
 {

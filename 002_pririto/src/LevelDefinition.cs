@@ -3,7 +3,6 @@ using System;
 using pririto.plugins;
 #endif
 using UnityEngine;
-using PririTo.Tools;
 
 [System.Serializable]
 public class LevelDefinition : ScriptableObject {

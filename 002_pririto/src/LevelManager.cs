@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PririTo;
-using PririTo.Common;
 using UnityEngine;
 
 /// <summary>

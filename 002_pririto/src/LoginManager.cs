@@ -1,4 +1,3 @@
-using pririto.core;
 using pririto.storage;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Bingo;
-using ShopifyGame;
 
 /// <summary>
 /// Drives the small previews of hidden auto-marked cards beside the main cards, pages them in steps

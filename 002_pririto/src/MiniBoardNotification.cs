@@ -1,6 +1,4 @@
 using UnityEngine;
-using Bingo;
-using ShopifyGame;
 
 /// <summary>
 /// Shows the bingo popup for hidden cards, either as a count with a prize or as the number of the

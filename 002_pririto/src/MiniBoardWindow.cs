@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Bingo;
-using ShopifyGame;
 
 /// <summary>
 /// Summary window listing bingos, coins, chests and marked squares for the hidden cards, with two

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using pririto.plugins;
-using pririto.store;
 
 /// <summary>
 /// Computes the daily bonus from the installed sister games and tracks when the player last

@@ -1,6 +1,4 @@
 using UnityEngine;
-using pririto.encryption;
-using pririto.ui;
 
 
 /// <summary>

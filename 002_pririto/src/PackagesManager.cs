@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using pririto.external;
 using pririto.storage;
 using System.Globalization;
 

@@ -3,15 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using pririto.operations;
 using pririto.plugins;
-using pririto.integrations;
-using pririto.plugins.reqs;
-using pririto.models;
-using pririto.events;
-using pririto.enums;
-using pririto.core;
-using pririto.cloaking;
 
 public class ScriptedDebugPanelContent : ScriptedUI {
 	ScriptedLabel playerCredits;

@@ -71,12 +71,10 @@ public class SlotMachine
 	public bool bigWin { get; private set; }
 	public bool freespinFeatureTriggered { get; private set; }
 	public bool minigameFeatureTriggered { get; private set; }
-	public int scatterCount { get; private set; }
-	public int freespinSymbolCount { get; private set; }
-	public int wildCount { get; private set; }
+	protected int freespinSymbolCount { get; private set; }
 	/// <summary>Win multiplier of the running free spins.</summary>
 	protected decimal freespinMult = 1;
-	public decimal bigWinFactor = 10;
+	const decimal BIG_WIN_BETS = 10;
 
 	long sampleSpins, sampleHits, sampleFreespinFeatures, sampleMinigames;
 	decimal sampleBet, sampleWon, sampleMaxWin;
@@ -95,8 +93,8 @@ public class SlotMachine
 		m.Setup(20,
 			new[] { SYMBOL_WILD, "01", "02", "03", "04", "05", "06", "07", "08", "09", SYMBOL_SCATTER, SYMBOL_FREESPIN, SYMBOL_MINIGAME },
 			new[] { 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 1, 1, 1 },
-			new[] { 50, 200, 1000 }, new[] { 20, 80, 400 }, new[] { 15, 50, 250 }, new[] { 12, 40, 150 }, new[] { 10, 30, 100 },
-			new[] { 8, 20, 80 }, new[] { 6, 15, 60 }, new[] { 5, 12, 50 }, new[] { 4, 10, 40 }, new[] { 3, 8, 30 });
+			new[] { 150, 600, 3000 }, new[] { 60, 240, 1200 }, new[] { 45, 150, 750 }, new[] { 36, 120, 450 }, new[] { 30, 90, 300 },
+			new[] { 24, 60, 240 }, new[] { 18, 45, 180 }, new[] { 15, 36, 150 }, new[] { 12, 30, 120 }, new[] { 9, 24, 90 });
 		return m;
 	}
 
@@ -445,10 +443,9 @@ public class SlotMachine
 			}
 		}
 
-		scatterCount = CountSymbol(SYMBOL_SCATTER);
+		int scatters = CountSymbol(SYMBOL_SCATTER);
 		freespinSymbolCount = CountSymbol(SYMBOL_FREESPIN);
-		wildCount = CountSymbol(SYMBOL_WILD);
-		scatterCreditValue = scatterPays[Math.Min(scatterCount, scatterPays.Length - 1)] * spinTotalBet;
+		scatterCreditValue = scatterPays[Math.Min(scatters, scatterPays.Length - 1)] * spinTotalBet;
 		freespinFeatureTriggered = FreespinsTriggered();
 		minigameFeatureTriggered = CountSymbol(SYMBOL_MINIGAME) >= 3;
 	}
@@ -556,7 +553,7 @@ public class SlotMachine
 			engine.bonusSpinWinnings += total;
 		}
 		finalCreditPayout = total;
-		bigWin = total > 0 && total >= spinTotalBet * bigWinFactor;
+		bigWin = total > 0 && total >= spinTotalBet * BIG_WIN_BETS;
 		MachinePayout();
 
 		sampleSpins++;

@@ -263,7 +263,7 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>  // Singleto
         
         SetDebugOverrides();
 
-        NotificationCenter.DefaultCenter.PostNotification(this, "OnSlotsEngine_SpinStarted");
+        NotificationCenter.DefaultCenter.PostNotification(this, "OnSpinStarted");
     }
 
     void RunOnSpinMiscellany()
@@ -548,7 +548,7 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>  // Singleto
         //save Player data
         App.Player.SaveState();
         
-        NotificationCenter.DefaultCenter.PostNotification(this, "OnSlotsEngine_SpinEnded");
+        NotificationCenter.DefaultCenter.PostNotification(this, "OnSpinEnded");
         
         CheckPowerupSystem();
         RunKeySystem();

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Com.Rentarix.ProphetSlots.Util.EventManager;
-using Com.Rentarix.ProphetSlots.EventManager;
 
 public class UIGoal : MonoBehaviour
 {

@@ -5,9 +5,6 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-	public enum Clipping { None, HardClip, AlphaClip, SoftClip }
-
-	public Clipping clipping = Clipping.None;
 	/// <summary>Clip area: x, y = centre offset, z, w = width, height.</summary>
 	public Vector4 clipRange = Vector4.zero;
 	float mAlpha = 1f;
@@ -108,13 +105,10 @@ public class UIAnchor : MonoBehaviour
 		}
 		else
 		{
-			Camera cam = uiCamera != null ? uiCamera : Camera.main;
+			Camera cam = uiCamera != null ? uiCamera : (UICamera.mList.Count > 0 ? UICamera.mList[0].cachedCamera : Camera.main);
 			if (cam == null) return;
-			float w = Screen.width, h = Screen.height;
-			Vector3 sp = cam.WorldToScreenPoint(t.position);
-			sp.x = w * (fx + relativeOffset.x);
-			sp.y = h * (fy + relativeOffset.y);
-			t.position = cam.ScreenToWorldPoint(sp);
+			Vector3 wp = UICamera.ScreenToWorld(cam, new Vector2(Screen.width * (fx + relativeOffset.x), Screen.height * (fy + relativeOffset.y)));
+			t.position = new Vector3(wp.x, wp.y, t.position.z);
 		}
 		if (runOnlyOnce) enabled = false;
 	}
@@ -379,7 +373,6 @@ public class SpringPanel : IgnoreTimeScale
 		sp.target = pos;
 		sp.strength = strength;
 		sp.onFinished = null;
-		sp.UpdateRealTimeDelta();
 		sp.enabled = true;
 		return sp;
 	}

@@ -10,6 +10,9 @@ public class IgnoreTimeScale : MonoBehaviour
 	/// <summary>Time passed since the previous call, regardless of Time.timeScale.</summary>
 	public float realTimeDelta { get { return mDelta; } }
 
+	/// <summary>Time spent disabled does not count.</summary>
+	protected virtual void OnEnable() { mLast = -1f; mDelta = 0f; }
+
 	protected float UpdateRealTimeDelta()
 	{
 		float now = Time.realtimeSinceStartup;

@@ -136,10 +136,8 @@ public class UISlicedSprite : UISprite
 	public UISlicedSprite() { type = Type.Sliced; }
 }
 
-public class UITexture : UIWidget
-{
-	public Material material;
-}
+/// <summary>A widget showing a whole texture (mainTexture).</summary>
+public class UITexture : UIWidget { }
 
 public class UIAtlas : MonoBehaviour
 {

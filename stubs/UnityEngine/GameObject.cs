@@ -51,7 +51,12 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			if (componentType == null || componentType.IsAbstract) return null;
+			if (componentType == typeof(Transform)) return tr;
+			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+					if (t != null && GetComponent(t) == null) AddComponent(t);
 			var c = (Component)Activator.CreateInstance(componentType, true);
+			Engine.InitSerialized(c, 0);
 			c.go = this;
 			components.Add(c);
 			if (c is MonoBehaviour mb) { Engine.behaviours.Add(mb); Engine.pendingStart.Add(mb); }

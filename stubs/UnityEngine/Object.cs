@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal bool destroyed;
 		string objName;
 
-		public virtual string name { get { return objName; } set { objName = value; } }
+		public virtual string name { get { return objName ?? ""; } set { objName = value; } }
 		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return base.Equals(o); }
@@ -62,8 +62,8 @@ namespace UnityEngine
 			root.name = src.name + "(Clone)";
 			foreach (var pair in map)
 				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
-			if (pos.HasValue) root.transform.position = pos.Value;
-			if (rot.HasValue) root.transform.rotation = rot.Value;
+			root.transform.position = pos ?? src.transform.position;
+			root.transform.rotation = rot ?? src.transform.rotation;
 			if (src.activeSelf) root.SetActive(true);
 			return map[original];
 		}
@@ -92,7 +92,7 @@ namespace UnityEngine
 				bool builtin = t.Namespace == "UnityEngine";
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!builtin && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
@@ -127,6 +127,7 @@ namespace UnityEngine
 		{
 			if (type == null) return null;
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Engine.InitSerialized(so, 0);
 			so.name = "";
 			Engine.Send(so, "Awake", null);
 			Engine.Send(so, "OnEnable", null);

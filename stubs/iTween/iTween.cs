@@ -15,8 +15,7 @@ public class iTween : MonoBehaviour
 	Hashtable args;
 	float time = 1f, delay, elapsed;
 	EaseType ease = EaseType.easeOutExpo;
-	bool local, ignoreTimeScale, started, stopped, paused;
-	float lastReal;
+	bool local, ignoreTimeScale, begun, stopped, paused;
 	Vector3 from, to;
 	double fromValue, toValue;
 
@@ -44,7 +43,7 @@ public class iTween : MonoBehaviour
 
 	public static void Resume(GameObject target)
 	{
-		foreach (iTween t in target.GetComponents<iTween>()) { t.paused = false; t.lastReal = Time.realtimeSinceStartup; }
+		foreach (iTween t in target.GetComponents<iTween>()) t.paused = false;
 	}
 
 	static void Launch(GameObject target, Hashtable raw, Kind kind)
@@ -64,16 +63,14 @@ public class iTween : MonoBehaviour
 		else if (ease is string) Enum.TryParse((string)ease, true, out t.ease);
 		t.local = a.Contains("islocal") && Convert.ToBoolean(a["islocal"]);
 		t.ignoreTimeScale = a.Contains("ignoretimescale") && Convert.ToBoolean(a["ignoretimescale"]);
-		t.lastReal = Time.realtimeSinceStartup;
 	}
 
 	void Update()
 	{
 		if (stopped || paused) return;
-		float dt = Time.deltaTime;
-		if (ignoreTimeScale) { dt = Time.timeScale > 0 ? dt / Time.timeScale : Time.realtimeSinceStartup - lastReal; lastReal = Time.realtimeSinceStartup; }
+		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		if (delay > 0) { delay -= dt; if (delay > 0) return; dt = -delay; delay = 0; }
-		if (!started) { Begin(); started = true; }
+		if (!begun) { Begin(); begun = true; }
 		elapsed += dt;
 		float t = time <= 0 ? 1f : Math.Min(1f, elapsed / time);
 		float e = t >= 1f ? 1f : Ease(ease, t);

@@ -1,0 +1,73 @@
+/// <summary>
+/// Event and property names handed to App.Tracker; each value is the constant's own name.
+/// </summary>
+public static class Events
+{
+	public const string ALT_PAY_CREDITS = "ALT_PAY_CREDITS";
+	public const string APPLICATION_VERSION = "APPLICATION_VERSION";
+	public const string APP_LAUNCHED = "APP_LAUNCHED";
+	public const string BET_TIP = "BET_TIP";
+	public const string BOGO = "BOGO";
+	public const string BONUS = "BONUS";
+	public const string BUCKET = "BUCKET";
+	public const string BUY_BUTTON = "BUY_BUTTON";
+	public const string CHANGE_BET_FTUX = "CHANGE_BET_FTUX";
+	public const string COUPONS_RECEIVE_COUPONS = "COUPONS_RECEIVE_COUPONS";
+	public const string CREDITS_VALUE = "CREDITS_VALUE";
+	public const string CURRENT_CREDITS = "CURRENT_CREDITS";
+	public const string CURRENT_LEVEL = "CURRENT_LEVEL";
+	public const string DAILY_LEADERBOARD_REWARD = "DAILY_LEADERBOARD_REWARD";
+	public const string DISCOUNT = "DISCOUNT";
+	public const string FIRST_TIME_BUYER = "FIRST_TIME_BUYER";
+	public const string FREE_SPIN_WIN = "FREE_SPIN_WIN";
+	public const string FTUX_COMPLETED = "FTUX_COMPLETED";
+	public const string GAMEPLAY_CHANGE_BET = "GAMEPLAY_CHANGE_BET";
+	public const string GAMEPLAY_LEVEL_UP = "GAMEPLAY_LEVEL_UP";
+	public const string GAME_INITIATED_FTUX = "GAME_INITIATED_FTUX";
+	public const string GRAPHICS_DEVICE_NAME = "GRAPHICS_DEVICE_NAME";
+	public const string GRAPHICS_DEVICE_VENDOR = "GRAPHICS_DEVICE_VENDOR";
+	public const string GRAPHICS_MEMORY_SIZE = "GRAPHICS_MEMORY_SIZE";
+	public const string HOURLY_LEADERBOARD_REWARD = "HOURLY_LEADERBOARD_REWARD";
+	public const string LEADERBOARDS_CLOSED = "LEADERBOARDS_CLOSED";
+	public const string LEVELUP_COINS = "LEVELUP_COINS";
+	public const string LEVELUP_CREDITS = "LEVELUP_CREDITS";
+	public const string LEVEL_GIFT = "LEVEL_GIFT";
+	public const string LIFETIME_REVENUE = "LIFETIME_REVENUE";
+	public const string LOCATION_BONUS_SPIN = "LOCATION_BONUS_SPIN";
+	public const string LOCATION_FREE_SPIN = "LOCATION_FREE_SPIN";
+	public const string LOCATION_MINIGAME = "LOCATION_MINIGAME";
+	public const string LOCATION_PURCHASE_CASH_SPENT = "LOCATION_PURCHASE_CASH_SPENT";
+	public const string LOCATION_PURCHASE_COUNT = "LOCATION_PURCHASE_COUNT";
+	public const string LOCATION_SPIN = "LOCATION_SPIN";
+	public const string MAX_BET_FTUX = "MAX_BET_FTUX";
+	public const string MEGABONUS_CREDITS = "MEGABONUS_CREDITS";
+	public const string MINIGAME_WIN = "MINIGAME_WIN";
+	public const string MOST_RECENT_PURCHASE = "MOST_RECENT_PURCHASE";
+	public const string OUT_OF_CREDITS = "OUT_OF_CREDITS";
+	public const string OUT_OF_CREDITS_FTUX = "OUT_OF_CREDITS_FTUX";
+	public const string PERIODIC_CREDITS = "PERIODIC_CREDITS";
+	public const string PLAY_LANDSCAPE = "PLAY_LANDSCAPE";
+	public const string PLAY_PORTRAIT = "PLAY_PORTRAIT";
+	public const string PROCESSOR_COUNT = "PROCESSOR_COUNT";
+	public const string PROCESSOR_TYPE = "PROCESSOR_TYPE";
+	public const string PURCHASE_BUNDLE = "PURCHASE_BUNDLE";
+	public const string PURCHASE_CHANCES = "PURCHASE_CHANCES";
+	public const string PURCHASE_COINS = "PURCHASE_COINS";
+	public const string PURCHASE_COUPON = "PURCHASE_COUPON";
+	public const string PURCHASE_CREDITS = "PURCHASE_CREDITS";
+	public const string PURCHASE_EGGS = "PURCHASE_EGGS";
+	public const string PURCHASE_INTENT = "PURCHASE_INTENT";
+	public const string PURCHASE_KEYS = "PURCHASE_KEYS";
+	public const string PURCHASE_POWERSPIN = "PURCHASE_POWERSPIN";
+	public const string PURCHASE_POWERUPS = "PURCHASE_POWERUPS";
+	public const string REAL_PURCHASE = "REAL_PURCHASE";
+	public const string SIGNUP = "SIGNUP";
+	public const string SLOT_SELECTED_FTUX = "SLOT_SELECTED_FTUX";
+	public const string SPIN_SPEND = "SPIN_SPEND";
+	public const string SPIN_WIN = "SPIN_WIN";
+	public const string SYSTEM_MEMORY_SIZE = "SYSTEM_MEMORY_SIZE";
+	public const string TOURNAMENT_SPEND = "TOURNAMENT_SPEND";
+	public const string TOURNAMENT_WIN = "TOURNAMENT_WIN";
+	public const string TRANSACTION = "TRANSACTION";
+	public const string WEEKLY_LEADERBOARD_REWARD = "WEEKLY_LEADERBOARD_REWARD";
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Buttons a store message shows: OK, CLOSE or both.
+/// </summary>
+public enum PromptType
+{
+	OK,
+	CLOSE,
+	OK_CLOSE
+}

@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game booted once for the whole run, through the host's own setup (App keeps its modules in
+/// statics, as in Unity, so a process boots it once).
+/// </summary>
+public class BootedGame : IDisposable
+{
+	public readonly GameServer Server;
+	public readonly BingoApp App;
+
+	public BootedGame()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+		Engine.Reset();
+		Server = HostSetup.StartServer(null);
+		HostSetup.CreateLocationsManager("florida");
+		App = HostSetup.CreateAppMainObject();
+		RunUntil(() => ServerHandler.Instance != null && global::App.Player.id != " ", 600);
+	}
+
+	/// <summary>Runs frames until the condition holds (the game's network threads answer in between).</summary>
+	public static bool RunUntil(Func<bool> condition, int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			if (condition()) return true;
+			Engine.Step();
+			Thread.Sleep(1);
+		}
+		return condition();
+	}
+
+	public void Dispose() { Server.Dispose(); }
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<BootedGame> { }
+
+[Collection("game")]
+public class BootTests
+{
+	readonly BootedGame game;
+	public BootTests(BootedGame game) { this.game = game; }
+
+	[Fact]
+	public void BootBuildsTheComponentsLoadsTheDataAndTalksToTheServer()
+	{
+		Assert.True(BootedGame.RunUntil(() => Engine.DeviceCalls.Any(c => c.Contains("sendTimeToGA")), 100));
+		Assert.NotNull(App.Storage.getKnobs());
+		Assert.Equal("1", App.Player.id);
+		Assert.Contains(game.Server.Requests, r => r.StartsWith("/data/flush "));
+	}
+}
