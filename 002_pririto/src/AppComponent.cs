@@ -19,6 +19,8 @@ public class AppComponent
 		this.gameName = gameName;
 		GAME_OBJECT_NAME = gameObjectName;
 		componentName = GetType().Name;
+		// Registered as it is built, so App's server, start and pause hooks reach it.
+		App.AddComponent(this);
 	}
 
 	/// <summary>

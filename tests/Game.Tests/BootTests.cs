@@ -57,5 +57,6 @@ public class BootTests
 		Assert.NotNull(App.Storage.getKnobs());
 		Assert.Equal("1", App.Player.id);
 		Assert.Contains(game.Server.Requests, r => r.StartsWith("/data/flush "));
+		Assert.True((bool)typeof(App).GetField("initialServerCallDone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
 	}
 }
