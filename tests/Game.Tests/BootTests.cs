@@ -53,10 +53,24 @@ public class BootTests
 	[Fact]
 	public void BootBuildsTheComponentsLoadsTheDataAndTalksToTheServer()
 	{
-		Assert.True(BootedGame.RunUntil(() => Engine.DeviceCalls.Any(c => c.Contains("sendTimeToGA")), 100));
-		Assert.NotNull(App.Storage.getKnobs());
-		Assert.Equal("1", App.Player.id);
+		// All ten components, built with the game name and the native callbacks object.
+		foreach (Type component in game.App.GameComponents)
+			Assert.NotNull(App.GetComponent(component));
+		// Knobs and specials from the shipped data files.
+		Assert.Equal(6, App.Storage.getKnobs().getMaximumCoupons());
+		Assert.True(App.Storage.getKnobs().isPlayerCardEnabled());
+		// The flush reached the server, whose answer gave the player an account and ran the
+		// components' initial server update.
 		Assert.Contains(game.Server.Requests, r => r.StartsWith("/data/flush "));
-		Assert.True((bool)typeof(App).GetField("initialServerCallDone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
+		Assert.Equal("1", App.Player.id);
+		Assert.Equal("00-00-01", App.Player.support);
+		Assert.True(AppProbe.InitialServerCallDone);
+		// App.Start's timer went to the device.
+		Assert.Contains(Engine.DeviceCalls, c => c.Contains("sendTimeToGA"));
+	}
+
+	class AppProbe : App
+	{
+		public static bool InitialServerCallDone { get { return initialServerCallDone; } }
 	}
 }

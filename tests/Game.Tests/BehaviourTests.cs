@@ -1,0 +1,23 @@
+// The game's small behaviours run their Unity messages in the frame loop.
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class BehaviourTests
+{
+	public BehaviourTests(BootedGame game) { }
+
+	[Fact]
+	public void RotateTurnsByItsSpeedPerSecondAndDestroySelfRemovesTheObject()
+	{
+		GameObject spinner = new GameObject("spinner");
+		spinner.AddComponent<rotate>().rotateSpeed = 90f;
+		for (int i = 0; i < 30; i++) Engine.Step();  // one second of simulated time
+		Assert.Equal(90f, spinner.transform.localEulerAngles.z, 1);
+
+		spinner.AddComponent<DestorySelf>().destorySelf();
+		Assert.True(spinner != null);
+		Engine.Step();
+		Assert.True(spinner == null);
+	}
+}
