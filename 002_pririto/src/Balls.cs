@@ -390,14 +390,15 @@ public class Balls : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Calls every remaining regular ball at once without animation. It starts at the current
-	/// counter, so the last shown ball may be counted again.
+	/// Calls every remaining regular ball at once without animation, starting after the last ball
+	/// shown; counter ends on the last regular ball.
 	/// </summary>
 	public void callRemainingBalls()
 	{
-		while (counter <= totalBalls)
+		while (counter < totalBalls)
 		{
-			if (counter > 0 && counter <= generatedNumbers.Count)
+			counter++;
+			if (counter <= generatedNumbers.Count)
 			{
 				int number = generatedNumbers[counter - 1];
 				if (GameRoom.room != GameRoom.Room.Tournament && GameRoom.room != GameRoom.Room.TowerFall && GameRoom.room != GameRoom.Room.WaterWell && GameRoom.room != GameRoom.Room.Loteria)
@@ -407,7 +408,6 @@ public class Balls : MonoBehaviour
 				totalBallsCalled++;
 				Game.getInstance().ballCalled(number);
 			}
-			counter++;
 		}
 	}
 
