@@ -18,6 +18,7 @@ public class GameEventsManager : MonoBehaviour
 	void Awake()
 	{
 		load();
+		NotificationCenter.DefaultCenter.PostNotification(this, "OnEventsDataLoaded");
 	}
 
 	void load()

@@ -27,7 +27,7 @@ public class GeneralCoinStackManager : MonoBehaviour {
 	
 	void Awake(){
 		// Every spin start triggers an immediate cash out of whatever stacks are showing.
-		NotificationCenter.DefaultCenter.AddObserver(this, "OnSpinStart");
+		NotificationCenter.DefaultCenter.AddObserver(this, "OnSpinStarted");
 	}
 	
 	void Start () {
@@ -206,7 +206,7 @@ public class GeneralCoinStackManager : MonoBehaviour {
 		firstStackReachedDestination = false;
 	}
 	
-	void OnSpinStart(){
+	void OnSpinStarted(){
 		CashOutStacks();
 	}
 	

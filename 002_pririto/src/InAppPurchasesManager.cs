@@ -147,6 +147,8 @@ public class InAppPurchasesManager
 				TrackingHandler.Instance.DoTrackValidatedPurchase(native);
 			if (native.Sku.IndexOf("removeads") < 0)
 				bridge.Consume(native);
+			else
+				NotificationCenter.DefaultCenter.PostNotification(this, "OnNoAdsPurchaseCompleted");
 			if (ServerHandler.Instance != null)
 				ServerHandler.Instance.RequestDataFlush(false);
 		}

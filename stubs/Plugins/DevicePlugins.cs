@@ -101,7 +101,7 @@ namespace pririto.plugins
 
 		public static bool IsInstalled(string packageName) { return Array.Exists(PackagesToCheck, a => a.isInstalled && a.GetPackageName() == packageName); }
 
-		public static void UpdateInstalledApps() { NativePluginRecord.Record("InstalledApps", "UpdateInstalledApps"); }
+		public static void UpdateInstalledApps() { NativePluginRecord.Record("InstalledApps", "UpdateInstalledApps"); NotificationCenter.DefaultCenter.PostNotification(null, "OnInstalledAppsResponded"); }
 
 		public static void OpenApp(string packageName, string referrer) { NativePluginRecord.Record("InstalledApps", "OpenApp(" + packageName + ", " + referrer + ")"); }
 	}
