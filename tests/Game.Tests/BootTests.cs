@@ -20,7 +20,8 @@ public class BootedGame : IDisposable
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 		Engine.Reset();
-		Server = HostSetup.StartServer(null);
+		// Server-side data (awards, clubs) the tests' server holds.
+		Server = HostSetup.StartServer(Path.Combine(AppContext.BaseDirectory, "server-data.json"));
 		HostSetup.CreateLocationsManager("florida");
 		App = HostSetup.CreateAppMainObject();
 		RunUntil(() => ServerHandler.Instance != null && global::App.Player.id != " ", 600);
