@@ -31,6 +31,7 @@ public static class AdsWrapper
 	public static int GamesToShowInterstitials
 	{
 		get { return gamesToShowInterstitials; }
+		set { gamesToShowInterstitials = value; }
 	}
 
 	public static void Init()

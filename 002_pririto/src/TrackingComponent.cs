@@ -121,6 +121,7 @@ public class TrackingComponent : AppComponent
 		
 		// Runs after addTrackers, so overrides see every tracker already registered.
 		postTrackerLogic();
+		AdsWrapper.GamesToShowInterstitials = GamesToShowAds;
 		
 		App.Tracker.identify(DeviceIdPlugin.GetDeviceId());
 		
