@@ -58,6 +58,18 @@ public class SalesController : MonoSingleton<SalesController>
 		return price;
 	}
 
+	// The credits package sold at this price (packageIndex indexes the credits packages).
+	static int creditsPackageIndex(float price)
+	{
+		List<JsonDictionary> packages = PackagesManager.GetPackagesByType(PackagesManager.CREDITS);
+		for (int i = 0; i < packages.Count; i++)
+		{
+			if (Mathf.Approximately(packages[i].getFloat(PackagesManager.PRICE, 0f), price))
+				return i;
+		}
+		return 0;
+	}
+
 	/// <summary>Store id of the credits package a sale is sold as.</summary>
 	public static string GetPurchaseIdBySale(Sale sale)
 	{
@@ -153,7 +165,7 @@ public class SalesController : MonoSingleton<SalesController>
 		sale.startDate = DateTime.UtcNow;
 		sale.durationInMinutes = hackedTime ? 1 : (minutes > 0 ? minutes : SALE_MINUTES);
 		sale.pricePoint = ChoosePriceForTimedSale(EPIC_SALE_pricePoints[1]);
-		sale.packageIndex = Array.IndexOf(EPIC_SALE_pricePoints, sale.pricePoint);
+		sale.packageIndex = creditsPackageIndex(sale.pricePoint);
 		currentSale = sale;
 		SaveCurrentSale();
 		return sale;
