@@ -21,18 +21,13 @@ public static class AdsWrapper
 	private const int DefaultGamesToShowInterstitials = 10;
 	private const int AdsFeatureLevel = 9;
 
-	private static int gamesToShowInterstitials = DefaultGamesToShowInterstitials;
 	private static bool adsForced;
 	private static bool videoAdsForced;
 	private static bool chartboostOnly;
 	private static bool applovinOnly;
 	private static bool canShowAds;
 
-	public static int GamesToShowInterstitials
-	{
-		get { return gamesToShowInterstitials; }
-		set { gamesToShowInterstitials = value; }
-	}
+	public static int GamesToShowInterstitials { get; set; } = DefaultGamesToShowInterstitials;
 
 	public static void Init()
 	{
@@ -88,8 +83,7 @@ public static class AdsWrapper
 	/// </summary>
 	public static bool ShowInterstitial(InterstitialContext context)
 	{
-		bool enabled = context == InterstitialContext.OOCFLOW ? InterstitialOOCEnabled() : InterstitialAdsEnabled();
-		if (!enabled)
+		if (!InterstitialAdsEnabled())
 			return false;
 		return ShowFromNetworks(context.ToString());
 	}
@@ -101,7 +95,7 @@ public static class AdsWrapper
 	public static void ShowIngameInterstitial()
 	{
 		gamesPlayed++;
-		if (gamesPlayed < gamesToShowInterstitials)
+		if (gamesPlayed < GamesToShowInterstitials)
 			return;
 		if (ShowInterstitial(InterstitialContext.MAIN_LOOP))
 			gamesPlayed = 0;
@@ -190,7 +184,7 @@ public static class AdsWrapper
 	public static void ForceAdsToShow()
 	{
 		adsForced = true;
-		gamesPlayed = gamesToShowInterstitials;
+		gamesPlayed = GamesToShowInterstitials;
 	}
 
 	public static void RestoreAdsLogic()

@@ -33,28 +33,11 @@ public class AppComponent
 	}
 
 	/// <summary>
-	/// Thread entry for background initialisation; an exception is logged so that the join in
-	/// App.awakeApp still returns and the next component is built.
+	/// Thread entry for background initialisation (no component has background work).
 	/// </summary>
 	public void initAsynchronous()
 	{
-		try
-		{
-			Log("initAsynchronous");
-			initialize();
-		}
-		catch (System.Exception e)
-		{
-			Debug.LogError(componentName + ": background init failed: " + e);
-		}
-	}
-
-	/// <summary>
-	/// Background work of a component that does not run in the main thread.
-	/// </summary>
-	protected virtual void initialize()
-	{
-		Log("initialized");
+		Log("initAsynchronous");
 	}
 
 	public virtual void initializeOnMainThread()

@@ -57,11 +57,6 @@ public class AuditTracker : MonoBehaviour
 		}
 	}
 
-	public List<string> Lines
-	{
-		get { return recorder == null ? new List<string>() : recorder.Lines; }
-	}
-
 	void Update()
 	{
 		if (activate && recorder == null && App.Tracker != null)

@@ -27,7 +27,6 @@ public class DeeplinkComponent : AppComponent
 
 	public DeeplinkComponent(string gameName, string gameObjectName) : base(gameName, gameObjectName)
 	{
-		componentName = "DeeplinkComponent";
 	}
 
 	public override bool RunInMainThread

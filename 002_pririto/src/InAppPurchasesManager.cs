@@ -127,19 +127,14 @@ public class InAppPurchasesManager
 			pending = null;
 		Log("Purchase succeeded: " + native);
 
-		bool special = HasSpecialHandler(native.Sku);
-		if (native.State == NativePurchase.PurchaseState.Restored)
+		// A restore re-applies what was bought; it is no new payment.
+		bool restored = native.State == NativePurchase.PurchaseState.Restored;
+		if (HasSpecialHandler(native.Sku))
+			DeliverSpecial(ref model);
+		else if (!restored)
+			DeliverPackage(ref model);
+		if (!restored)
 		{
-			// A restore re-applies what was bought; it is no new payment.
-			if (special)
-				DeliverSpecial(ref model);
-		}
-		else
-		{
-			if (special)
-				DeliverSpecial(ref model);
-			else
-				DeliverPackage(ref model);
 			RecordOnPlayer(model);
 			TrackingHandler.Instance.ProcessPurchase(model, native);
 			// Revenue counts as validated only with the store's signed proof of payment.
@@ -149,8 +144,7 @@ public class InAppPurchasesManager
 				bridge.Consume(native);
 			else
 				NotificationCenter.DefaultCenter.PostNotification(this, "OnNoAdsPurchaseCompleted");
-			if (ServerHandler.Instance != null)
-				ServerHandler.Instance.RequestDataFlush(false);
+			ServerHandler.Instance.RequestDataFlush(false);
 		}
 
 		if (StoreController.Instance != null)

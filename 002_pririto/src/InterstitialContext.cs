@@ -1,5 +1,5 @@
 /// <summary>
-/// Where an interstitial is asked for; out-of-credits requests follow their own switch in AdsWrapper.
+/// Where an interstitial is asked for; the name is the ad location.
 /// </summary>
 public enum InterstitialContext
 {

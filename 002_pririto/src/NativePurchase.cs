@@ -28,11 +28,6 @@ public class NativePurchase
 		Store = store;
 	}
 
-	public bool Paid
-	{
-		get { return State == PurchaseState.Purchased || State == PurchaseState.Restored; }
-	}
-
 	/// <summary>
 	/// Adds what the server needs to check this purchase with its store; proof the store did not give
 	/// is left out.

@@ -52,7 +52,7 @@ public class NotificationCenter
 		List<Component> list;
 		if (observers.TryGetValue(name, out list))
 		{
-			list.RemoveAll(o => o == observer || (object)o == (object)observer);
+			list.RemoveAll(o => o == observer);
 		}
 	}
 

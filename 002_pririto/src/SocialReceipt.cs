@@ -1,18 +1,10 @@
 using System;
 
 /// <summary>
-/// Social invite results: listeners of InviteSucceeded hear each invite that went through.
+/// Social invite results: listeners of InviteSucceeded hear each invite that went through (no
+/// invite plugin reports one on this build).
 /// </summary>
 public static class SocialReceipt
 {
 	public static event Action<object, EventArgs> InviteSucceeded;
-
-	/// <summary>
-	/// Called by the invite plugin's callback when an invite has been sent.
-	/// </summary>
-	public static void ReportInviteSucceeded(object sender)
-	{
-		Action<object, EventArgs> handler = InviteSucceeded;
-		if (handler != null) handler(sender, EventArgs.Empty);
-	}
 }

@@ -84,7 +84,15 @@ public class StorageManager
 	private static int versionOf(IDictionary data)
 	{
 		int version;
-		return data["version"] != null && int.TryParse(data["version"].ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out version) ? version : 0;
+		tryInt(data["version"], out version);
+		return version;
+	}
+
+	// False (and 0) when value is null or not an integer.
+	private static bool tryInt(object value, out int result)
+	{
+		result = 0;
+		return value != null && int.TryParse(value.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out result);
 	}
 
 	/// <summary>
@@ -146,7 +154,7 @@ public class StorageManager
 				continue;
 			}
 			int version;
-			if (versions == null || versions[model.Key] == null || !int.TryParse(versions[model.Key].ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out version))
+			if (versions == null || !tryInt(versions[model.Key], out version))
 			{
 				version = int.Parse(data.getVersion());
 			}

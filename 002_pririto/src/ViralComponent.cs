@@ -8,7 +8,6 @@ public class ViralComponent : AppComponent
 {
 	public ViralComponent(string gameName, string gameObjectName) : base(gameName, gameObjectName)
 	{
-		componentName = "ViralComponent";
 	}
 
 	public override bool RunInMainThread
