@@ -11,14 +11,6 @@ namespace Com.EpixCode.Util.Events.EpixEvents
 {
 	public class EventObject : IEventObject
 	{
-		public string EventName;
-		public GameObject Target;
-
-		public EventObject(string eventName, GameObject target)
-		{
-			EventName = eventName;
-			Target = target;
-		}
 	}
 }
 
@@ -26,7 +18,6 @@ namespace Com.GalviliaCode.Util.Events.GalviliaEvents
 {
 	public class EventObject : Com.EpixCode.Util.Events.EpixEvents.EventObject
 	{
-		public EventObject(string eventName, GameObject target) : base(eventName, target) { }
 	}
 }
 
@@ -73,11 +64,11 @@ public static class EventExtension
 		foreach (Entry e in list.FindAll(x => Same(x.handler, handler))) { e.removed = true; list.Remove(e); }
 	}
 
-	static void Dispatch(GameObject dispatcher, GameObject source, string eventName)
+	static void Dispatch(GameObject dispatcher, string eventName)
 	{
 		List<Entry> list = Listeners(dispatcher, eventName, false);
 		if (list == null) return;
-		IEventObject evt = new Com.EpixCode.Util.Events.EpixEvents.EventObject(eventName, source);
+		IEventObject evt = new Com.EpixCode.Util.Events.EpixEvents.EventObject();
 		foreach (Entry e in list.ToArray())
 		{
 			if (e.removed) continue;
@@ -92,6 +83,6 @@ public static class EventExtension
 	public static void RemoveEventListener(this GameObject listener, string eventName, GameObject dispatcher, Delegate handler) { Remove(dispatcher, eventName, handler); }
 	public static void AddGlobalEventListener(this Component listener, string eventName, Action<IEventObject> handler, int priority = 0) { Add(listener, null, eventName, handler, priority); }
 	public static void RemoveGlobalEventListener(this Component listener, string eventName, Delegate handler) { Remove(null, eventName, handler); }
-	public static void DispatchEvent(this GameObject dispatcher, string eventName) { Dispatch(dispatcher, dispatcher, eventName); }
-	public static void DispatchGlobalEvent(this GameObject source, string eventName) { Dispatch(null, source, eventName); }
+	public static void DispatchEvent(this GameObject dispatcher, string eventName) { Dispatch(dispatcher, eventName); }
+	public static void DispatchGlobalEvent(this GameObject source, string eventName) { Dispatch(null, eventName); }
 }

@@ -33,7 +33,7 @@ public sealed class GameServer : IDisposable
 	}
 
 	/// <summary>Starts the server on a free port of this machine.</summary>
-	public static GameServer Start(string dataFile = null)
+	public static GameServer Start(string dataFile)
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();

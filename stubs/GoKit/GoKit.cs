@@ -108,7 +108,7 @@ public class GoTween : AbstractGoTween
 		int n = config.props.Count;
 		starts = new Vector3[n];
 		members = new MemberInfo[n];
-		Transform tr = target as Transform ?? (target is Component ? ((Component)target).transform : null);
+		Transform tr = target as Transform;
 		for (int i = 0; i < n; i++)
 		{
 			GoTweenConfig.Prop p = config.props[i];
@@ -127,7 +127,7 @@ public class GoTween : AbstractGoTween
 
 	void Apply(float e, bool last)
 	{
-		Transform tr = target as Transform ?? (target is Component ? ((Component)target).transform : null);
+		Transform tr = target as Transform;
 		for (int i = 0; i < config.props.Count; i++)
 		{
 			GoTweenConfig.Prop p = config.props[i];

@@ -1,6 +1,5 @@
 // Stand-in for the native ad and offer SDK plugins (AppLovin, Chartboost, SponsorPay): no ad, video or offer is ever available; calls are recorded.
 using System;
-using System.Collections.Generic;
 
 public class ChartboostPlugin
 {
@@ -18,16 +17,10 @@ public class SponsorPayPlugin
 {
 	public static readonly SponsorPayPlugin Instance = new SponsorPayPlugin();
 
-	// No offer ever downloads, so subscribers are kept but never called; callers time out on their own.
+	// No offer ever downloads, so subscribers are never called; callers time out on their own.
 	public static bool OffersAvailable { get { return false; } }
 
-	public readonly List<Action<bool>> DownloadSubscribers = new List<Action<bool>>();
-
-	public void SubscribeToDownload(Action<bool> onDownload)
-	{
-		DownloadSubscribers.Add(onDownload);
-		NativePluginRecord.Record("SponsorPay", "SubscribeToDownload");
-	}
+	public void SubscribeToDownload(Action<bool> onDownload) { NativePluginRecord.Record("SponsorPay", "SubscribeToDownload"); }
 
 	// There is no video to play: the caller hears at once that it did not complete.
 	public void ShowVideo(Action<bool> onFinished)

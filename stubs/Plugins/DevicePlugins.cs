@@ -36,10 +36,9 @@ public static class DeeplinkPlugin
 
 public static class LoadingDialogPlugin
 {
-	public static bool Visible = true;
 	public static int Taps;
 
-	public static void hide() { Visible = false; }
+	public static void hide() { }
 
 	// Taps the player made on the loading screen.
 	public static string getTaps() { return Taps.ToString(); }
@@ -82,13 +81,6 @@ namespace pririto.plugins
 		{
 			public bool isInstalled;
 			string packageName, gameName, assetName;
-
-			public GameApp(string packageName, string gameName, string assetName)
-			{
-				this.packageName = packageName;
-				this.gameName = gameName;
-				this.assetName = assetName;
-			}
 
 			public string GetPackageName() { return packageName; }
 			public string GetGameName() { return gameName; }

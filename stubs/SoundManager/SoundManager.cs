@@ -1,4 +1,4 @@
-// Stand-in for SoundManager Pro (SoundManager, SoundManagerTools): no audio output; every play and stop is recorded with the current volumes.
+// Stand-in for SoundManager Pro (SoundManager, SoundManagerTools): no audio output: play, stop and volume calls do nothing.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -6,47 +6,21 @@ using UnityEngine;
 
 public static class SoundManager
 {
-	public static readonly List<string> Played = new List<string>();
-	public static AudioClip CurrentMusic;
-	public static bool MusicLooping;
-	public static float Volume = 1f, VolumeMusic = 1f, VolumeSFX = 1f;
+	public static void Play(AudioClip clip, bool repeat = false, Action runOnEndFunction = null) { }
 
-	static void Record(string what) { Played.Add(what); }
+	public static void StopMusic() { }
 
-	static string Name(UnityEngine.Object o) { return o == null ? "null" : o.name; }
+	public static AudioSource PlaySFX(AudioClip clip, bool looping = false, float delay = 0f) { return null; }
 
-	public static void Play(AudioClip clip, bool repeat = false, Action runOnEndFunction = null)
-	{
-		CurrentMusic = clip;
-		MusicLooping = repeat;
-		Record("music " + Name(clip) + (repeat ? " loop" : ""));
-	}
+	public static AudioSource PlayCappedSFX(AudioClip clip, string cappedID) { return null; }
 
-	public static void StopMusic()
-	{
-		CurrentMusic = null;
-		Record("stop music");
-	}
+	public static void StopSFXObject(AudioSource source) { }
 
-	public static AudioSource PlaySFX(AudioClip clip, bool looping = false, float delay = 0f)
-	{
-		Record("sfx " + Name(clip) + (looping ? " loop" : "") + (delay > 0 ? " delay " + delay : ""));
-		return null;
-	}
+	public static void SetVolume(float volume) { }
 
-	public static AudioSource PlayCappedSFX(AudioClip clip, string cappedID)
-	{
-		Record("sfx " + Name(clip) + " capped " + cappedID);
-		return null;
-	}
+	public static void SetVolumeMusic(float volume) { }
 
-	public static void StopSFXObject(AudioSource source) { Record("stop sfx " + Name(source)); }
-
-	public static void SetVolume(float volume) { Volume = volume; }
-
-	public static void SetVolumeMusic(float volume) { VolumeMusic = volume; }
-
-	public static void SetVolumeSFX(float volume) { VolumeSFX = volume; }
+	public static void SetVolumeSFX(float volume) { }
 }
 
 public static class SoundManagerTools

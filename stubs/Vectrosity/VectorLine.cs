@@ -1,4 +1,4 @@
-// Stand-in for Vectrosity (line drawing library): a VectorLine keeps its points, colour, width and GameObject; Draw3D records the drawn state instead of building a mesh.
+// Stand-in for Vectrosity (line drawing library): a VectorLine has its width and GameObject; Draw3D puts that object on the 3D vector layer instead of building a mesh.
 using UnityEngine;
 
 namespace Vectrosity
@@ -10,41 +10,25 @@ namespace Vectrosity
 	public class VectorLine
 	{
 		public static int vectorLayer3D;
-		public static Camera camera3D;
 
-		public string name;
-		public Vector3[] points3D;
-		public Color color;
-		public Material material;
 		public float lineWidth;
-		public LineType lineType;
-		public Joins joins;
-		public float textureScale;
 		public GameObject vectorObject;
-		public int drawCount;
 
 		public VectorLine(string name, Vector3[] points, Color color, Material material, float width, LineType lineType, Joins joins)
 		{
-			this.name = name;
-			points3D = points;
-			this.color = color;
-			this.material = material;
 			lineWidth = width;
-			this.lineType = lineType;
-			this.joins = joins;
 			vectorObject = new GameObject("Vector " + name);
 		}
 
-		public static void SetCamera3D(Camera camera) { camera3D = camera; }
+		public static void SetCamera3D(Camera camera) { }
 
-		public void SetColor(Color color) { this.color = color; }
+		public void SetColor(Color color) { }
 
-		public void SetTextureScale(Transform transform, float scale) { textureScale = scale; }
+		public void SetTextureScale(Transform transform, float scale) { }
 
 		public void Draw3D()
 		{
 			vectorObject.layer = vectorLayer3D;
-			drawCount++;
 		}
 	}
 }

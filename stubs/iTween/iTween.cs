@@ -58,9 +58,7 @@ public class iTween : MonoBehaviour
 		t.args = a;
 		if (a.Contains("time")) t.time = Convert.ToSingle(a["time"], CultureInfo.InvariantCulture);
 		if (a.Contains("delay")) t.delay = Convert.ToSingle(a["delay"], CultureInfo.InvariantCulture);
-		object ease = a["easetype"];
-		if (ease is EaseType) t.ease = (EaseType)ease;
-		else if (ease is string) Enum.TryParse((string)ease, true, out t.ease);
+		if (a["easetype"] is EaseType) t.ease = (EaseType)a["easetype"];
 		t.local = a.Contains("islocal") && Convert.ToBoolean(a["islocal"]);
 		t.ignoreTimeScale = a.Contains("ignoretimescale") && Convert.ToBoolean(a["ignoretimescale"]);
 	}
@@ -85,7 +83,6 @@ public class iTween : MonoBehaviour
 			if (kind == Kind.RotateAdd) { if (local) transform.localEulerAngles = v; else transform.eulerAngles = v; }
 			else if (local) transform.localPosition = v;
 			else transform.position = v;
-			if (args.Contains("onupdate")) Call("onupdate", "onupdatetarget", args["onupdateparams"]);
 		}
 		if (t < 1f || stopped) return;
 		stopped = true;
@@ -103,14 +100,8 @@ public class iTween : MonoBehaviour
 		}
 		if (kind == Kind.RotateAdd) from = local ? transform.localEulerAngles : transform.eulerAngles;
 		else from = local ? transform.localPosition : transform.position;
-		if (kind == Kind.MoveTo)
-		{
-			object p = args["position"];
-			to = p is Transform ? ((Transform)p).position : (Vector3)p;
-			return;
-		}
-		Vector3 amount = args.Contains("amount") ? (Vector3)args["amount"] : new Vector3(Axis("x"), Axis("y"), Axis("z"));
-		to = from + amount;
+		if (kind == Kind.MoveTo) to = ((Transform)args["position"]).position;
+		else to = from + new Vector3(Axis("x"), Axis("y"), Axis("z"));
 	}
 
 	float Axis(string key) { return args.Contains(key) ? Convert.ToSingle(args[key], CultureInfo.InvariantCulture) : 0f; }
