@@ -86,8 +86,8 @@ public static class ClubManager
 
 	/// <summary>
 	/// Adds club points for an action. They count locally at once and are sent with the next sync;
-	/// syncNow (or a NONE call, made at the end of a round) sends them now. With notify the
-	/// "OnClubPointsEarned" notification tells the UI (points, condition, priority, count).
+	/// syncNow (or a NONE call, made at the end of a round) sends them now. notify, priority and
+	/// count are taken for the callers' club score popup, which this game does not have.
 	/// </summary>
 	public static void contribute(int points, ContributionCondition condition, bool syncNow, bool notify, int priority, int count = 1)
 	{
@@ -97,15 +97,6 @@ public static class ClubManager
 			clubScore += points;
 			clubUserContribution += points;
 			PlayerPrefs.Save();
-			if (notify)
-			{
-				Hashtable data = new Hashtable();
-				data.Add("points", points);
-				data.Add("condition", condition);
-				data.Add("priority", priority);
-				data.Add("count", count);
-				NotificationCenter.DefaultCenter.PostNotification(null, "OnClubPointsEarned", data);
-			}
 		}
 		if ((syncNow || condition == ContributionCondition.NONE) && pendingContribution > 0)
 			sync(null);

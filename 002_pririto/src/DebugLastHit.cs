@@ -20,9 +20,4 @@ public class DebugLastHit : MonoBehaviour
 		}
 		infoLabel.text = NGUITools.GetHierarchy(hit.collider.gameObject) + "\n" + hit.point;
 	}
-
-	public void OnClose()
-	{
-		NGUITools.SetActive(gameObject, false);
-	}
 }

@@ -27,10 +27,6 @@ public class GameEvent
 	public Dictionary<string, decimal> softCurrencies = new Dictionary<string, decimal>();
 	public List<GameEventReward> rewards = new List<GameEventReward>();
 
-	public GameEvent()
-	{
-	}
-
 	public GameEvent(Dictionary<string, object> data)
 	{
 		type = (Type)(int)readDecimal(data, "type");

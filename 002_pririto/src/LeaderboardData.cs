@@ -8,12 +8,4 @@ public class LeaderboardData
 	public int minutes;
 	public int lowThreshold;
 	public int highThreshold;
-
-	public LeaderboardData(string name, int minutes, int lowThreshold, int highThreshold)
-	{
-		this.name = name;
-		this.minutes = minutes;
-		this.lowThreshold = lowThreshold;
-		this.highThreshold = highThreshold;
-	}
 }

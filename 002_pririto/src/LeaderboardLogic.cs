@@ -37,10 +37,7 @@ public static class LeaderboardLogic
 		daysSinceDawn = (int)since.TotalDays;
 		weeksSinceDawn = daysSinceDawn / 7;
 		if (force || (lastMinute >= 0 && minute != lastMinute))
-		{
-			lastMinute = minute;
 			NotificationCenter.DefaultCenter.PostNotification((Component)null, "OnLeaderboardLogicUpdate");
-		}
 		lastMinute = minute;
 	}
 }

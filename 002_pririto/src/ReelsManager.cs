@@ -48,7 +48,6 @@ public class ReelsManager : MonoSingleton<ReelsManager>
 
 	public ReelDisplayConfig reelDisplayConfig;
 	public SpinStyle spinStyle = SpinStyle.Staggered;
-	public ReelSymbol symbolPrefab;
 	public Reel[] reels;
 	public float spinTime = 0.8f;
 	public float winShowTime = 1.2f;
@@ -95,12 +94,11 @@ public class ReelsManager : MonoSingleton<ReelsManager>
 			strip.symbols = new ReelSymbol[machine.numberOfRows];
 			for (int row = 0; row < strip.symbols.Length; row++)
 			{
-				GameObject go = symbolPrefab ? NGUITools.AddChild(gameObject, symbolPrefab.gameObject) : NGUITools.AddChild(gameObject);
+				GameObject go = NGUITools.AddChild(gameObject);
 				go.name = "symbol" + r + row;
 				go.transform.localPosition = LocalSymbolPosition(r, row);
 				go.transform.localScale = Vector3.one * reelDisplayConfig.symbolScale;
-				ReelSymbol symbol = go.GetComponent<ReelSymbol>();
-				strip.symbols[row] = symbol ? symbol : go.AddComponent<ReelSymbol>();
+				strip.symbols[row] = go.AddComponent<ReelSymbol>();
 			}
 			reels[r] = new Reel();
 			reels[r].reel2DSymbolStrips = new Reel2DSymbolStrip[] { strip };

@@ -4,9 +4,8 @@ using UnityEngine;
 /// A section of a ScriptedUI: a coloured header button that folds and unfolds the content, a
 /// column of tables, grids, buttons, labels and spaces.
 /// </summary>
-public class ScriptedCollapsibleSection : MonoBehaviour
+public class ScriptedCollapsibleSection : ScriptedContainer
 {
-	ScriptedUI owner;
 	GameObject header;
 	UITable content;
 	bool expanded = true;
@@ -34,29 +33,9 @@ public class ScriptedCollapsibleSection : MonoBehaviour
 		owner.Relayout();
 	}
 
-	public GameObject GenerateButton(string text, Color color)
+	protected override GameObject Content
 	{
-		GameObject button = owner.MakeButton(content.gameObject, text, color, owner.defaultButtonWidth, owner.defaultButtonHeight);
-		owner.Relayout();
-		return button;
-	}
-
-	public ScriptedLabel GenerateLabel(string text)
-	{
-		return GenerateLabel(text, owner.defaultLabelWidth);
-	}
-
-	public ScriptedLabel GenerateLabel(string text, int width)
-	{
-		ScriptedLabel label = owner.MakeLabel(content.gameObject, text, width);
-		owner.Relayout();
-		return label;
-	}
-
-	public void GenerateSpace(float width, float height)
-	{
-		owner.MakeSpace(content.gameObject, width, height);
-		owner.Relayout();
+		get { return content.gameObject; }
 	}
 
 	public ScriptedTable GenerateTable(int columns, UITable.Direction direction, float paddingX, float paddingY)

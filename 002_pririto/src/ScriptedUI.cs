@@ -63,8 +63,6 @@ public class ScriptedUI : MonoBehaviour
 		UIGrid[] grids = GetComponentsInChildren<UIGrid>(true);
 		foreach (UIGrid g in grids)
 			g.Reposition();
-		foreach (ScriptedGrid sg in GetComponentsInChildren<ScriptedGrid>(true))
-			sg.ApplyCenter();
 		for (int i = tables.Length - 1; i >= 0; i--)
 			tables[i].Reposition();
 	}

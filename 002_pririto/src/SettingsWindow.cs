@@ -53,10 +53,4 @@ public class SettingsWindow : MonoBehaviour
 			MonoSingleton<SoundManagerLocal>.Instance.SetSoundVolume();
 		}
 	}
-
-	public void OnClose()
-	{
-		PlayerPrefs.Save();
-		NGUITools.SetActive(gameObject, false);
-	}
 }

@@ -10,8 +10,6 @@ public class UIRadialGrid : MonoBehaviour
 {
 	public float radius = 0f;
 	public float startAngle = 90f;
-	public bool rotateChildren = true;
-	public bool hideInactive = true;
 
 	public void Reposition()
 	{
@@ -19,7 +17,7 @@ public class UIRadialGrid : MonoBehaviour
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform t = transform.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf)
+			if (t.gameObject.activeSelf)
 				children.Add(t);
 		}
 		if (children.Count == 0)
@@ -31,8 +29,7 @@ public class UIRadialGrid : MonoBehaviour
 			float rad = angle * Mathf.Deg2Rad;
 			Transform t = children[i];
 			t.localPosition = new Vector3(Mathf.Cos(rad) * radius, Mathf.Sin(rad) * radius, t.localPosition.z);
-			if (rotateChildren)
-				t.localRotation = Quaternion.Euler(0f, 0f, angle - 90f);
+			t.localRotation = Quaternion.Euler(0f, 0f, angle - 90f);
 		}
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Dialog shown when a locked machine is tapped: names the location and the player level that
-/// unlocks it. It is queued by the caller; OnClose hides it.
+/// unlocks it. It is queued by the caller.
 /// </summary>
 public class UnlockLocationDialog : MonoBehaviour
 {
@@ -15,10 +15,5 @@ public class UnlockLocationDialog : MonoBehaviour
 			titleLabel.text = Localization.Localize(locationName, locationName);
 		if (messageLabel != null)
 			messageLabel.text = string.Format(Localization.Localize("unlock_at_level", "Reach level {0} to unlock!"), unlockLevel);
-	}
-
-	public void OnClose()
-	{
-		NGUITools.SetActive(gameObject, false);
 	}
 }

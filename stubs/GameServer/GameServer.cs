@@ -19,8 +19,10 @@ public sealed class GameServer : IDisposable
 	readonly HashSet<string> cashedOut = new HashSet<string>();
 	readonly object gate = new object();
 
+	readonly List<string> requests = new List<string>();
+
 	/// <summary>Every request body, as "path body", in the order received.</summary>
-	public readonly List<string> Requests = new List<string>();
+	public List<string> Requests { get { lock (gate) return new List<string>(requests); } }
 	public string Url { get; private set; }
 
 	GameServer(int port, string dataFile)
@@ -49,20 +51,31 @@ public sealed class GameServer : IDisposable
 			HttpListenerContext context;
 			try { context = listener.GetContext(); }
 			catch (Exception) { return; }
-			string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-			string path = context.Request.Url.AbsolutePath;
-			JsonObject answer;
-			lock (gate)
+			try { Handle(context); }
+			catch (Exception e)
 			{
-				Requests.Add(path + " " + body);
-				answer = Answer(path, body.Length == 0 ? new JsonObject() : JsonNode.Parse(body) as JsonObject);
+				// A malformed request or a client gone before the answer: that request fails, the server goes on.
+				Console.WriteLine("GameServer: " + e.Message);
+				try { context.Response.StatusCode = 500; context.Response.Close(); } catch (Exception) { }
 			}
-			context.Response.StatusCode = answer == null ? 404 : 200;
-			byte[] bytes = Encoding.UTF8.GetBytes(answer == null ? "{\"error\":\"no data for " + path + "\"}" : answer.ToJsonString());
-			context.Response.ContentType = "application/json";
-			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-			context.Response.Close();
 		}
+	}
+
+	void Handle(HttpListenerContext context)
+	{
+		string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+		string path = context.Request.Url.AbsolutePath;
+		JsonObject answer;
+		lock (gate)
+		{
+			requests.Add(path + " " + body);
+			answer = Answer(path, body.Length == 0 ? new JsonObject() : JsonNode.Parse(body) as JsonObject);
+		}
+		context.Response.StatusCode = answer == null ? 404 : 200;
+		byte[] bytes = Encoding.UTF8.GetBytes(answer == null ? "{\"error\":\"no data for " + path + "\"}" : answer.ToJsonString());
+		context.Response.ContentType = "application/json";
+		context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+		context.Response.Close();
 	}
 
 	JsonObject Answer(string path, JsonObject request)

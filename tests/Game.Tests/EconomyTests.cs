@@ -31,7 +31,7 @@ public class EconomyTests
 
 	string LastRequest(string path)
 	{
-		lock (game.Server.Requests) return game.Server.Requests.Last(r => r.StartsWith(path + " "));
+		return game.Server.Requests.Last(r => r.StartsWith(path + " "));
 	}
 
 	[Fact]
@@ -92,7 +92,7 @@ public class EconomyTests
 		int bonus = ClubManager.availableClubMilestoneBonus;
 		Assert.Equal(250, bonus);
 		int collects;
-		lock (game.Server.Requests) collects = game.Server.Requests.Count(r => r.StartsWith("/api/clubs/collect "));
+		collects = game.Server.Requests.Count(r => r.StartsWith("/api/clubs/collect "));
 
 		GameObject screen = new GameObject("club-screen");
 		screen.SetActive(false);
@@ -118,7 +118,7 @@ public class EconomyTests
 			// With nothing else to collect the screen moves on to the next-reward countdown.
 			Assert.True(club.nextReward.activeSelf);
 			Assert.False(plateObject.activeSelf);
-			Assert.True(BootedGame.RunUntil(() => { lock (game.Server.Requests) return game.Server.Requests.Count(r => r.StartsWith("/api/clubs/collect ")) > collects; }, 300));
+			Assert.True(BootedGame.RunUntil(() => game.Server.Requests.Count(r => r.StartsWith("/api/clubs/collect ")) > collects, 300));
 			Assert.Contains("\"bonus\":\"milestone\"", LastRequest("/api/clubs/collect"));
 		}
 		finally
