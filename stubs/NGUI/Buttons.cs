@@ -113,8 +113,7 @@ public class UIButtonScale : MonoBehaviour
 	{
 		if (!enabled) return;
 		if (!mStarted) Init();
-		Vector3 s = isPressed ? pressed : (mHighlighted ? hover : Vector3.one);
-		TweenScale.Begin(tweenTarget.gameObject, duration, new Vector3(mScale.x * s.x, mScale.y * s.y, mScale.z * s.z)).method = UITweener.Method.EaseInOut;
+		TweenTo(isPressed ? pressed : (mHighlighted ? hover : Vector3.one));
 	}
 
 	protected virtual void OnHover(bool isOver)
@@ -122,9 +121,10 @@ public class UIButtonScale : MonoBehaviour
 		if (!enabled) return;
 		if (!mStarted) Init();
 		mHighlighted = isOver;
-		Vector3 s = isOver ? hover : Vector3.one;
-		TweenScale.Begin(tweenTarget.gameObject, duration, new Vector3(mScale.x * s.x, mScale.y * s.y, mScale.z * s.z)).method = UITweener.Method.EaseInOut;
+		TweenTo(isOver ? hover : Vector3.one);
 	}
+
+	void TweenTo(Vector3 s) { TweenScale.Begin(tweenTarget.gameObject, duration, Vector3.Scale(mScale, s)).method = UITweener.Method.EaseInOut; }
 }
 
 /// <summary>Sends functionName to the target (or its whole hierarchy) when the trigger happens.</summary>
@@ -260,7 +260,6 @@ public class UIButtonSound : MonoBehaviour
 public class UICheckbox : MonoBehaviour
 {
 	public delegate void OnStateChange(bool state);
-	public static UICheckbox current;
 
 	public UISprite checkSprite;
 	public bool startsChecked = true;
@@ -312,11 +311,9 @@ public class UICheckbox : MonoBehaviour
 		}
 		mChecked = state;
 		if (checkSprite != null) TweenAlpha.Begin(checkSprite.gameObject, 0.15f, state ? 1f : 0f);
-		current = this;
 		if (onStateChange != null) onStateChange(state);
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 			eventReceiver.SendMessage(functionName, state, SendMessageOptions.DontRequireReceiver);
-		current = null;
 	}
 }
 
@@ -325,7 +322,6 @@ public class UISlider : IgnoreTimeScale
 {
 	public enum Direction { Horizontal, Vertical }
 	public delegate void OnValueChange(float val);
-	public static UISlider current;
 
 	public Transform foreground;
 	public Direction direction = Direction.Horizontal;
@@ -374,11 +370,9 @@ public class UISlider : IgnoreTimeScale
 				foreground.localScale = s;
 			}
 		}
-		current = this;
 		if (onValueChange != null) onValueChange(val);
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 			eventReceiver.SendMessage(functionName, val, SendMessageOptions.DontRequireReceiver);
-		current = null;
 	}
 }
 

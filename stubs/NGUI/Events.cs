@@ -10,7 +10,6 @@ public class UIEventListener : MonoBehaviour
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 	public delegate void ObjectDelegate(GameObject go, GameObject draggedObject);
 
-	public object parameter;
 	public VoidDelegate onSubmit;
 	public VoidDelegate onClick;
 	public VoidDelegate onDoubleClick;
@@ -44,7 +43,6 @@ public class UICamera : MonoBehaviour
 	public static List<UICamera> mList = new List<UICamera>();
 	public static Vector2 lastTouchPosition = Vector2.zero;
 	public static RaycastHit lastHit;
-	public static GameObject hoveredObject;
 
 	static GameObject mSel;
 	List<Vector2> mFake = new List<Vector2>();
@@ -79,7 +77,7 @@ public class UICamera : MonoBehaviour
 	public void AddFakeTouch(float x, float y) { mFake.Add(new Vector2(x, y)); }
 
 	/// <summary>Drops the queued touches.</summary>
-	public void resetFakeTouch() { mFake.Clear(); hoveredObject = null; }
+	public void resetFakeTouch() { mFake.Clear(); }
 
 	protected virtual void Update()
 	{
@@ -93,7 +91,6 @@ public class UICamera : MonoBehaviour
 	{
 		lastTouchPosition = pos;
 		GameObject go = Raycast(pos);
-		hoveredObject = go;
 		if (go == null) return;
 		Notify(go, "OnPress", true);
 		selectedObject = go;

@@ -106,7 +106,6 @@ public static class NGUITools
 		return t.gameObject;
 	}
 
-	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
 
 	public static void SetActive(GameObject go, bool state)
 	{
@@ -167,39 +166,5 @@ public class BetterList<T> : IEnumerable<T>
 	{
 		if (buffer == null) return -1;
 		return Array.IndexOf(buffer, item, 0, size);
-	}
-
-	public bool Remove(T item)
-	{
-		int i = IndexOf(item);
-		if (i < 0) return false;
-		RemoveAt(i);
-		return true;
-	}
-
-	public void RemoveAt(int index)
-	{
-		if (buffer == null || index < 0 || index >= size) return;
-		--size;
-		Array.Copy(buffer, index + 1, buffer, index, size - index);
-		buffer[size] = default(T);
-	}
-
-	/// <summary>Empties the list but keeps the buffer.</summary>
-	public void Clear() { size = 0; }
-
-	/// <summary>Empties the list and drops the buffer.</summary>
-	public void Release() { size = 0; buffer = null; }
-
-	public T[] ToArray()
-	{
-		T[] a = new T[size];
-		if (size > 0) Array.Copy(buffer, a, size);
-		return a;
-	}
-
-	public void Sort(Comparison<T> comparer)
-	{
-		if (size > 1) Array.Sort(buffer, 0, size, Comparer<T>.Create(comparer));
 	}
 }

@@ -10,14 +10,11 @@ public class UIPanel : MonoBehaviour
 	float mAlpha = 1f;
 	Transform mTrans;
 
-	public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); Refresh(); } }
+	public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 	public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
 
-	/// <summary>Marks every widget under this panel as changed.</summary>
-	public void Refresh()
-	{
-		foreach (UIWidget w in GetComponentsInChildren<UIWidget>()) w.MarkAsChanged();
-	}
+	/// <summary>Nothing is drawn, so there is nothing to redraw.</summary>
+	public void Refresh() { }
 }
 
 public class UIRoot : MonoBehaviour
@@ -291,7 +288,6 @@ public class UIDraggablePanel : IgnoreTimeScale
 	UIPanel mPanel;
 	bool mHaveStart;
 	Vector3 mStartPos;
-	Vector4 mStartClip;
 
 	public Vector3 currentMomentum { get { return mMomentum; } set { mMomentum = value; } }
 	public UIPanel panel { get { if (mPanel == null) mPanel = GetComponent<UIPanel>(); return mPanel; } }
@@ -303,7 +299,6 @@ public class UIDraggablePanel : IgnoreTimeScale
 		if (mHaveStart) return;
 		mHaveStart = true;
 		mStartPos = transform.localPosition;
-		if (panel != null) mStartClip = panel.clipRange;
 	}
 
 	/// <summary>Moves the contents by the given local offset; the clip area moves the other way so the view stays put.</summary>
@@ -383,9 +378,6 @@ public class UICenterOnChild : MonoBehaviour
 {
 	public float springStrength = 8f;
 	public SpringPanel.OnFinished onFinished;
-	GameObject mCentered;
-
-	public GameObject centeredObject { get { return mCentered; } }
 
 	protected virtual void OnEnable() { Recenter(); }
 
@@ -406,8 +398,7 @@ public class UICenterOnChild : MonoBehaviour
 			if (d < bestDist) { bestDist = d; best = c; }
 		}
 		drag.currentMomentum = Vector3.zero;
-		if (best == null) { mCentered = null; return; }
-		mCentered = best.gameObject;
+		if (best == null) return;
 		Vector3 offset = pt.InverseTransformPoint(best.position) - centre;
 		if (drag.scale.x == 0f) offset.x = 0f;
 		if (drag.scale.y == 0f) offset.y = 0f;

@@ -5,20 +5,16 @@ using UnityEngine;
 public class IgnoreTimeScale : MonoBehaviour
 {
 	float mLast = -1f;
-	float mDelta;
-
-	/// <summary>Time passed since the previous call, regardless of Time.timeScale.</summary>
-	public float realTimeDelta { get { return mDelta; } }
 
 	/// <summary>Time spent disabled does not count.</summary>
-	protected virtual void OnEnable() { mLast = -1f; mDelta = 0f; }
+	protected virtual void OnEnable() { mLast = -1f; }
 
 	protected float UpdateRealTimeDelta()
 	{
 		float now = Time.realtimeSinceStartup;
-		mDelta = mLast < 0f ? 0f : Math.Max(0f, now - mLast);
+		float delta = mLast < 0f ? 0f : Math.Max(0f, now - mLast);
 		mLast = now;
-		return mDelta;
+		return delta;
 	}
 }
 
@@ -45,7 +41,6 @@ public abstract class UITweener : IgnoreTimeScale
 
 	/// <summary>Signed change of the factor per second; the sign is the play direction.</summary>
 	public float amountPerDelta { get { return mDir * (duration > 0f ? 1f / duration : 1000f); } }
-	public float tweenFactor { get { return mFactor; } }
 
 	protected virtual void Start() { Update(); }
 

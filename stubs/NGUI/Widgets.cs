@@ -12,23 +12,20 @@ public class UIWidget : MonoBehaviour
 	int mDepth;
 	Texture mTex;
 	UIPanel mPanel;
-	bool mChanged = true;
 
-	public Color color { get { return mColor; } set { if (mColor != value) { mColor = value; mChanged = true; } } }
+	public Color color { get { return mColor; } set { mColor = value; } }
 	public float alpha { get { return mColor.a; } set { Color c = mColor; c.a = value; color = c; } }
-	public int depth { get { return mDepth; } set { if (mDepth != value) { mDepth = value; mChanged = true; } } }
-	public Pivot pivot { get { return mPivot; } set { if (mPivot != value) { mPivot = value; mChanged = true; } } }
-	public virtual Texture mainTexture { get { return mTex; } set { mTex = value; mChanged = true; } }
-
-	/// <summary>True after a change until the panel picks it up (UIPanel.Refresh).</summary>
-	public bool changed { get { return mChanged; } set { mChanged = value; } }
+	public int depth { get { return mDepth; } set { mDepth = value; } }
+	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
+	public virtual Texture mainTexture { get { return mTex; } set { mTex = value; } }
 
 	public UIPanel panel { get { if (mPanel == null) mPanel = NGUITools.FindInParents<UIPanel>(gameObject); return mPanel; } }
 
-	public void MarkAsChanged() { mChanged = true; }
+	/// <summary>Nothing is drawn, so there is nothing to redraw.</summary>
+	public void MarkAsChanged() { }
 
 	/// <summary>Forgets the cached panel so it is looked up again under the new parent.</summary>
-	public void ParentHasChanged() { mPanel = null; mChanged = true; }
+	public void ParentHasChanged() { mPanel = null; }
 
 	/// <summary>Size of the drawn area in local units, before the transform's scale (the scale is the pixel size).</summary>
 	public virtual Vector2 relativeSize { get { return Vector2.one; } }
@@ -59,16 +56,14 @@ public class UIWidget : MonoBehaviour
 		t.localPosition = new Vector3((float)Math.Round(p.x), (float)Math.Round(p.y), p.z);
 		Vector3 s = t.localScale;
 		t.localScale = new Vector3(Math.Max(1f, (float)Math.Round(s.x)), Math.Max(1f, (float)Math.Round(s.y)), 1f);
-		mChanged = true;
 	}
 }
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	string mText = "";
-	public UIFont font;
 	public int lineWidth;
 	public bool shrinkToFit;
 	public Effect effectStyle = Effect.None;
@@ -78,7 +73,7 @@ public class UILabel : UIWidget
 	public string text
 	{
 		get { return mText; }
-		set { string v = value ?? ""; if (mText != v) { mText = v; MarkAsChanged(); } }
+		set { mText = value ?? ""; }
 	}
 
 	/// <summary>Rough text extent: half an em per character of the longest line, one em per line.</summary>
@@ -107,7 +102,7 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled }
+	public enum Type { Simple, Sliced, Filled }
 
 	UIAtlas mAtlas;
 	string mSpriteName;
@@ -115,9 +110,9 @@ public class UISprite : UIWidget
 	public Type type = Type.Simple;
 	public bool fillCenter = true;
 
-	public UIAtlas atlas { get { return mAtlas; } set { if (mAtlas != value) { mAtlas = value; MarkAsChanged(); } } }
-	public string spriteName { get { return mSpriteName; } set { if (mSpriteName != value) { mSpriteName = value; MarkAsChanged(); } } }
-	public float fillAmount { get { return mFill; } set { float v = Mathf.Clamp01(value); if (mFill != v) { mFill = v; MarkAsChanged(); } } }
+	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
+	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+	public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
 
 	/// <summary>The atlas entry named by spriteName, or null.</summary>
 	public UIAtlas.Sprite sprite { get { return mAtlas != null && mSpriteName != null ? mAtlas.GetSprite(mSpriteName) : null; } }

@@ -8,25 +8,16 @@ namespace UnityEngine
 	{
 		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public float orthographicSize { get; set; } = 1f;
-		public bool orthographic { get; set; }
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
 		public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); } }
 		public static Camera[] allCameras { get { return Engine.LiveObjects(typeof(Camera), false).Cast<Camera>().Where(c => c.enabled).ToArray(); } }
-		public static int allCamerasCount { get { return allCameras.Length; } }
 		// Plain identity-like mapping: one world unit per pixel, screen origin at world origin.
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
 		public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
-		public Vector3 WorldToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-		public Vector3 ScreenToViewportPoint(Vector3 p) { return WorldToViewportPoint(p); }
-		public Vector3 ViewportToScreenPoint(Vector3 p) { return ViewportToWorldPoint(p); }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
@@ -37,22 +28,13 @@ namespace UnityEngine
 		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-	}
-
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
-		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
 	}
 
-	public struct JointLimits { public float min, max, minBounce, maxBounce; }
-	public struct JointSpring { public float spring, damper, targetPosition; }
+	public struct JointLimits { public float min, max; }
+	public struct JointSpring { public float spring, targetPosition; }
 
 	public class Joint : Component { }
 
@@ -62,26 +44,20 @@ namespace UnityEngine
 		public JointSpring spring { get; set; }
 		public bool useLimits { get; set; }
 		public bool useSpring { get; set; }
-		public bool useMotor { get; set; }
 		public float velocity { get { var rb = GetComponent<Rigidbody>(); return rb == null ? 0f : rb.angularVelocity.y * Mathf.Rad2Deg; } }
-		public float angle { get { return transform.localEulerAngles.y; } }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 point;
 		public Vector2 textureCoord;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Material : Object
 	{
 		public Material() { }
-		public Material(Material source) { if (source != null) { mainTexture = source.mainTexture; color = source.color; } }
 		public Texture mainTexture { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class Mesh : Object { }
@@ -89,20 +65,10 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material mat;
-		public bool enabled { get; set; } = true;
 		public Material material { get { return mat ?? (mat = new Material { name = "Default-Material (Instance)" }); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { mat = value; } }
-		public Material[] materials { get { return new[] { material }; } set { mat = value != null && value.Length > 0 ? value[0] : null; } }
-		public int sortingOrder { get; set; }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class TrailRenderer : Renderer
-	{
-		public float time { get; set; } = 5f;
-		public float startWidth { get; set; } = 1f;
-		public float endWidth { get; set; } = 1f;
-	}
+	public class TrailRenderer : Renderer { }
 
 	public class Texture : Object
 	{
@@ -124,38 +90,22 @@ namespace UnityEngine
 		public TextureFormat format { get; private set; }
 		public Color GetPixel(int x, int y) { x = Mathf.Clamp(x, 0, width - 1); y = Mathf.Clamp(y, 0, height - 1); return pixels.Length == 0 ? Color.clear : pixels[y * width + x]; }
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] colors) { if (colors.Length == pixels.Length) pixels = (Color[])colors.Clone(); }
 		public Color32[] GetPixels32() { return pixels.Select(c => (Color32)c).ToArray(); }
 		public void SetPixels32(Color32[] colors) { if (colors.Length == pixels.Length) pixels = colors.Select(c => (Color)c).ToArray(); }
-		public void Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; }
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void ReadPixels(Rect source, int destX, int destY) { }
 		internal override Object CloneAsset() { var t = (Texture2D)base.CloneAsset(); t.pixels = (Color[])pixels.Clone(); return t; }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length { get; set; }
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
-		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public bool isPlaying { get; set; }
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 	}
 
 	public class AudioListener : Behaviour
@@ -168,42 +118,32 @@ namespace UnityEngine
 	{
 		public struct Particle
 		{
-			public Vector3 position, velocity;
-			public float lifetime, startLifetime, size, rotation;
-			public Color32 color;
+			public Vector3 position;
 		}
 
 		List<Particle> particles = new List<Particle>();
 		public bool isPlaying { get; private set; }
-		public bool isStopped { get { return !isPlaying && particles.Count == 0; } }
-		public bool isPaused { get; private set; }
-		public bool loop { get; set; } = true;
-		public bool playOnAwake { get; set; } = true;
+				public bool loop { get; set; } = true;
 		public float duration { get; set; } = 5f;
 		public float startDelay { get; set; }
 		public float startLifetime { get; set; } = 5f;
-		public float startSpeed { get; set; } = 5f;
 		public float startSize { get; set; } = 1f;
 		public float emissionRate { get; set; } = 10f;
-		public bool enableEmission { get; set; } = true;
 		public Color startColor { get; set; } = Color.white;
 		public int maxParticles { get; set; } = 1000;
 		public int particleCount { get { return particles.Count; } }
-		public float time { get; set; }
 
 		IEnumerable<ParticleSystem> Systems(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
 		public void Play() { Play(true); }
-		public void Play(bool withChildren) { foreach (var p in Systems(withChildren)) { p.isPlaying = true; p.isPaused = false; } }
+		public void Play(bool withChildren) { foreach (var p in Systems(withChildren)) p.isPlaying = true; }
 		public void Stop() { Stop(true); }
-		public void Stop(bool withChildren) { foreach (var p in Systems(withChildren)) { p.isPlaying = false; p.isPaused = false; } }
-		public void Pause() { Pause(true); }
-		public void Pause(bool withChildren) { foreach (var p in Systems(withChildren)) { p.isPlaying = false; p.isPaused = true; } }
+		public void Stop(bool withChildren) { foreach (var p in Systems(withChildren)) p.isPlaying = false; }
 		public void Clear() { Clear(true); }
 		public void Clear(bool withChildren) { foreach (var p in Systems(withChildren)) p.particles.Clear(); }
 		public void Emit(int count)
 		{
 			for (int i = 0; i < count && particles.Count < maxParticles; i++)
-				particles.Add(new Particle { position = transform.position, lifetime = startLifetime, startLifetime = startLifetime, size = startSize, color = startColor });
+				particles.Add(new Particle { position = transform.position });
 		}
 		public int GetParticles(Particle[] buffer) { int n = Mathf.Min(buffer.Length, particles.Count); particles.CopyTo(0, buffer, 0, n); return n; }
 		public void SetParticles(Particle[] buffer, int size) { particles = buffer.Take(Mathf.Min(size, buffer.Length)).ToList(); }

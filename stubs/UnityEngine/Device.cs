@@ -7,8 +7,7 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		internal readonly string className;
-		public AndroidJavaObject(string className, params object[] args) : this(className, false) { Record("new", args); }
-		internal AndroidJavaObject(string className, bool isClass) { this.className = className; }
+		internal AndroidJavaObject(string className) { this.className = className; }
 
 		protected void Record(string method, object[] args)
 		{
@@ -19,27 +18,22 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return Answer<T>(methodName); }
 		public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return Answer<T>(methodName); }
-		public T Get<T>(string fieldName) { Record("get_" + fieldName, null); return default(T); }
-		public T GetStatic<T>(string fieldName) { Record("get_" + fieldName, null); return default(T); }
-		public void Set<T>(string fieldName, T val) { Record("set_" + fieldName, new object[] { val }); }
-		public void SetStatic<T>(string fieldName, T val) { Record("set_" + fieldName, new object[] { val }); }
 		public void Dispose() { }
 
 		T Answer<T>(string methodName)
 		{
-			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + methodName + "()", false);
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + methodName + "()");
 			return default(T);
 		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className, true) { }
+		public AndroidJavaClass(string className) : base(className) { }
 	}
 
 	public static class AndroidJNI
 	{
 		public static int AttachCurrentThread() { Engine.DeviceCalls.Add("AndroidJNI.AttachCurrentThread()"); return 0; }
-		public static int DetachCurrentThread() { Engine.DeviceCalls.Add("AndroidJNI.DetachCurrentThread()"); return 0; }
 	}
 }

@@ -10,12 +10,9 @@ namespace UnityEngine
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; } = true;
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -34,12 +31,9 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; } = 1f / 30f;
 		public static float unscaledDeltaTime { get; internal set; } = 1f / 30f;
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeSinceLevelLoad { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 	}
 
 	public static class Engine
@@ -53,7 +47,7 @@ namespace UnityEngine
 		internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-		static double timeD, realD, levelD;
+		static double timeD, realD;
 		static bool quitSent;
 
 		/// <summary>Fixed simulated frame length in seconds (unscaled).</summary>
@@ -78,8 +72,8 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
-			timeD += Time.deltaTime; levelD += Time.deltaTime; realD += FrameTime;
-			Time.time = (float)timeD; Time.timeSinceLevelLoad = (float)levelD; Time.realtimeSinceStartup = (float)realD;
+			timeD += Time.deltaTime; realD += FrameTime;
+			Time.time = (float)timeD; Time.realtimeSinceStartup = (float)realD;
 
 			foreach (var mb in pendingStart.ToArray())
 			{
@@ -113,8 +107,8 @@ namespace UnityEngine
 		{
 			foreach (var g in objects.ToArray()) if (g.transform.parentField == null) DestroyNow(g);
 			objects.Clear(); behaviours.Clear(); pendingStart.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
-			timeD = realD = levelD = 0;
-			Time.time = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0f;
+			timeD = realD = 0;
+			Time.time = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0; Time.timeScale = 1f; Time.deltaTime = Time.unscaledDeltaTime = FrameTime;
 			QuitRequested = false; quitSent = false;
 			DeviceCalls.Clear();
@@ -147,7 +141,6 @@ namespace UnityEngine
 				}
 		}
 
-		internal static void ResetLevelTime() { levelD = 0; Time.timeSinceLevelLoad = 0f; }
 
 		static void Broadcast(string message)
 		{

@@ -30,13 +30,10 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy { get { return !destroyed && !isAsset && activeSelfField && (tr.parentField == null || tr.parentField.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public void SetActive(bool value)
 		{
@@ -53,8 +50,7 @@ namespace UnityEngine
 			if (componentType == null || componentType.IsAbstract) return null;
 			if (componentType == typeof(Transform)) return tr;
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			Engine.InitSerialized(c, 0);
 			c.go = this;
@@ -68,7 +64,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return (Component[])Engine.TypedArray(type, components.Where(type.IsInstanceOfType)); }
 
 		internal IEnumerable<GameObject> Tree(bool includeInactive)
 		{
@@ -82,7 +77,6 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray(); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			return (Component[])Engine.TypedArray(type, Tree(includeInactive).SelectMany(g => g.components.Where(type.IsInstanceOfType)));
@@ -93,26 +87,19 @@ namespace UnityEngine
 				if (t.gameObject.activeInHierarchy) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
 			return default(T);
 		}
-		public T[] GetComponentsInParent<T>() { var l = new List<T>(); for (var t = tr; t != null; t = t.parentField) l.AddRange(t.gameObject.GetComponents<T>()); return l.ToArray(); }
 
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Deliver(new[] { this }, methodName, value, options); }
 		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			var l = new List<GameObject>();
 			for (var t = tr; t != null; t = t.parentField) l.Add(t.gameObject);
 			Deliver(l, methodName, value, options);
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Deliver(Tree(false).ToList(), methodName, parameter, options); }
 
 		static void Deliver(IEnumerable<GameObject> targets, string methodName, object value, SendMessageOptions options)
@@ -130,23 +117,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + first.name + ")");
 		}
 
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/"))
-			{
-				string path = name.TrimStart('/');
-				int i = path.IndexOf('/');
-				string rootName = i < 0 ? path : path.Substring(0, i);
-				foreach (var g in Engine.objects.ToArray())
-					if (g.tr.parentField == null && g.name == rootName && g.activeInHierarchy)
-					{
-						var t = i < 0 ? g.tr : g.tr.Find(path.Substring(i + 1));
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
-			return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }

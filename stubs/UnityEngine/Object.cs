@@ -33,7 +33,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -46,8 +45,6 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.LiveObjects(typeof(T), false).Cast<T>().ToArray(); }
 		public static Object[] FindObjectsOfType(Type type) { return (Object[])Engine.TypedArray(type, Engine.LiveObjects(type, false)); }
 
-		public static Object Instantiate(Object original) { return Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
 		internal virtual Object CloneAsset() { var o = (Object)MemberwiseClone(); o.id = ++nextId; return o; }
@@ -122,7 +119,6 @@ namespace UnityEngine
 	public class ScriptableObject : Object
 	{
 		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		public static ScriptableObject CreateInstance(string className) { return CreateInstance(Engine.FindType(className, typeof(ScriptableObject))); }
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			if (type == null) return null;

@@ -34,7 +34,6 @@ namespace UnityEngine
 			hasChanged = true;
 		}
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == parentField) return;
@@ -51,8 +50,6 @@ namespace UnityEngine
 			if (go.activeInHierarchy != before) Engine.Propagate(go, !before);
 		}
 
-		public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
 		public Transform FindChild(string name) { return Find(name); }
 		public Transform Find(string name)
 		{
@@ -81,30 +78,20 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentField == null ? ls : Vector3.Scale(parentField.lossyScale, ls); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			var v = lp + lr * Vector3.Scale(ls, p);
 			return parentField == null ? v : parentField.TransformPoint(v);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (parentField != null) p = parentField.InverseTransformPoint(p);
 			var v = Quaternion.Inverse(lr) * (p - lp);
 			return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public Matrix4x4 localToWorldMatrix
-		{
-			get { var m = Matrix4x4.TRS(lp, lr, ls); return parentField == null ? m : parentField.localToWorldMatrix * m; }
-		}
 		public Matrix4x4 worldToLocalMatrix
 		{
 			get
@@ -114,20 +101,14 @@ namespace UnityEngine
 			}
 		}
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : TransformDirection(translation); }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
 			var q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) localRotation = lr * q; else rotation = q * rotation;
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 worldPosition) { var d = worldPosition - position; if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d); }
 	}
 
 	// Not engine API: the game's own Transform helpers that its files call as extension methods.
