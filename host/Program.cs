@@ -53,7 +53,8 @@ public static class HostSetup
 		return manager;
 	}
 
-	static void Serialize(object target, string field, object value)
+	/// <summary>Sets a serialized field, as the scene loader does.</summary>
+	public static void Serialize(object target, string field, object value)
 	{
 		for (Type type = target.GetType(); type != null; type = type.BaseType)
 		{

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -82,14 +81,14 @@ public class BingoTestsCard : IDisposable
 		GameObject panel = new GameObject("MegaCardsGameUI");
 		panel.transform.parent = holder.transform;
 		MegaCardsGameUI megaCards = panel.AddComponent<MegaCardsGameUI>();
-		SetField(megaCards, "bingosLabel", panel.AddComponent<UILabel>());
+		HostSetup.Serialize(megaCards, "bingosLabel", panel.AddComponent<UILabel>());
 		game.megaCardsGameUI = megaCards;
 
 		balls = holder.AddComponent<Balls>();
 		balls.bingoBallsObj = Child("BingoBalls");
 		balls.ballsLeftGroup = Child("BallsLeft");
 		balls.goodLuckLabel = Child("GoodLuck");
-		SetField(balls, "sceneCalledTable", new Called[] { Child("Called").AddComponent<Called>() });
+		HostSetup.Serialize(balls, "sceneCalledTable", new Called[] { Child("Called").AddComponent<Called>() });
 		game.balls = balls;
 	}
 
@@ -98,11 +97,6 @@ public class BingoTestsCard : IDisposable
 		GameObject child = new GameObject(name);
 		child.transform.parent = holder.transform;
 		return child;
-	}
-
-	static void SetField(object target, string name, object value)
-	{
-		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 
 	public void Dispose()
