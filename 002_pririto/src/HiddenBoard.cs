@@ -174,7 +174,7 @@ public class HiddenBoard {
 			}
 		}
 		
-		// Only the Game room pre-daubs free boxes and places bonuses. Free boxes are daubed first
+		// Only the standard room pre-daubs free boxes and places bonuses. Free boxes are daubed first
 		// so addBonus skips them.
 		if ( GameRoom.room == GameRoom.Room.Standard ) {
 			for ( int i = 0; i < hiddenFreeMarks.Count; ++i ) {
