@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -40,6 +41,37 @@ public class BootedGame : IDisposable
 	}
 
 	public void Dispose() { Server.Dispose(); }
+}
+
+/// <summary>Counts the notifications it receives, by name.</summary>
+public class NoteCounter : MonoBehaviour
+{
+	public readonly List<string> Received = new List<string>();
+	public Notification Last;
+	public bool Throw;
+
+	void OnServerImportResponded(Notification n) { Received.Add(n.name); }
+	void OnServerImportFailed(Notification n) { Received.Add(n.name); }
+	void OnServerResponded() { Received.Add("OnServerResponded"); }
+	void OnServerFailed() { Received.Add("OnServerFailed"); }
+	void OnVideoFinished() { Received.Add("OnVideoFinished"); }
+	void OnPurchaseIntent() { Received.Add("OnPurchaseIntent"); }
+	void NoArgs() { Received.Add("NoArgs"); if (Throw) throw new InvalidOperationException("observer fault"); }
+	void Both() { Received.Add("Both()"); }
+	void Both(Notification n) { Received.Add("Both(n)"); Last = n; }
+
+	public static NoteCounter Observe(params string[] names)
+	{
+		NoteCounter counter = new GameObject("note-counter").AddComponent<NoteCounter>();
+		foreach (string name in names) NotificationCenter.DefaultCenter.AddObserver(counter, name);
+		return counter;
+	}
+
+	public static void Forget(NoteCounter counter, params string[] names)
+	{
+		foreach (string name in names) NotificationCenter.DefaultCenter.RemoveObserver(counter, name);
+		UnityEngine.Object.DestroyImmediate(counter.gameObject);
+	}
 }
 
 [CollectionDefinition("game")]

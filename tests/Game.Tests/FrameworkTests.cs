@@ -11,16 +11,6 @@ using pririto.storage;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Counts the framework's notifications it receives, by name.</summary>
-public class FrameworkNoteCounter : MonoBehaviour
-{
-	public readonly List<string> Received = new List<string>();
-
-	void OnServerFailed() { Received.Add("OnServerFailed"); }
-	void OnServerResponded() { Received.Add("OnServerResponded"); }
-	void OnVideoFinished() { Received.Add("OnVideoFinished"); }
-}
-
 /// <summary>A tracker that keeps the names (and single property) of what reaches it.</summary>
 public class FrameworkRecordingTracker : Tracker
 {
@@ -37,19 +27,6 @@ public class FrameworkTests
 	readonly BootedGame game;
 
 	public FrameworkTests(BootedGame game) { this.game = game; }
-
-	static FrameworkNoteCounter Observe(params string[] names)
-	{
-		FrameworkNoteCounter counter = new GameObject("framework-note-counter").AddComponent<FrameworkNoteCounter>();
-		foreach (string name in names) NotificationCenter.DefaultCenter.AddObserver(counter, name);
-		return counter;
-	}
-
-	static void Forget(FrameworkNoteCounter counter, params string[] names)
-	{
-		foreach (string name in names) NotificationCenter.DefaultCenter.RemoveObserver(counter, name);
-		UnityEngine.Object.DestroyImmediate(counter.gameObject);
-	}
 
 	static bool NoRequestRunning() { return UnityEngine.Object.FindObjectsOfType<NetworkThreadingHandler>().Length == 0; }
 
@@ -112,7 +89,7 @@ public class FrameworkTests
 	{
 		int port = FreePort();
 		JsonApiRequester requester = new JsonApiRequester("http://127.0.0.1:" + port + "/", false);
-		FrameworkNoteCounter counter = Observe("OnServerFailed", "OnServerResponded");
+		NoteCounter counter = NoteCounter.Observe("OnServerFailed", "OnServerResponded");
 		List<string> paths = new List<string>();
 		try
 		{
@@ -143,7 +120,7 @@ public class FrameworkTests
 		}
 		finally
 		{
-			Forget(counter, "OnServerFailed", "OnServerResponded");
+			NoteCounter.Forget(counter, "OnServerFailed", "OnServerResponded");
 		}
 	}
 
@@ -323,7 +300,7 @@ public class FrameworkTests
 		Player player = App.Player;
 		(int Level, int Purchases, float Total) saved = (player.level, player.NumPurchase, player.TotalPurchase);
 		int gamesPlayed = AdsWrapper.gamesPlayed;
-		FrameworkNoteCounter counter = Observe("OnVideoFinished");
+		NoteCounter counter = NoteCounter.Observe("OnVideoFinished");
 		bool paid = false;
 		try
 		{
@@ -357,7 +334,7 @@ public class FrameworkTests
 			player.NumPurchase = saved.Purchases;
 			player.TotalPurchase = saved.Total;
 			AdsWrapper.Update();
-			Forget(counter, "OnVideoFinished");
+			NoteCounter.Forget(counter, "OnVideoFinished");
 		}
 	}
 }

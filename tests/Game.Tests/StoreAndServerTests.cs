@@ -9,22 +9,6 @@ using pririto.storage.utils;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Counts the notifications it receives, by name.</summary>
-public class StoreServerNoteCounter : MonoBehaviour
-{
-	public readonly List<string> Received = new List<string>();
-	public Notification Last;
-	public bool Throw;
-
-	void OnServerImportResponded(Notification n) { Received.Add(n.name); }
-	void OnServerImportFailed(Notification n) { Received.Add(n.name); }
-	void OnServerResponded() { Received.Add("OnServerResponded"); }
-	void OnPurchaseIntent() { Received.Add("OnPurchaseIntent"); }
-	void NoArgs() { Received.Add("NoArgs"); if (Throw) throw new InvalidOperationException("observer fault"); }
-	void Both() { Received.Add("Both()"); }
-	void Both(Notification n) { Received.Add("Both(n)"); Last = n; }
-}
-
 [Collection("game")]
 public class StoreAndServerTests
 {
@@ -36,19 +20,6 @@ public class StoreAndServerTests
 		BootedGame.RunUntil(() => App.Purchases.Initialized, 200);
 	}
 
-	static StoreServerNoteCounter Observe(params string[] names)
-	{
-		StoreServerNoteCounter counter = new GameObject("note-counter").AddComponent<StoreServerNoteCounter>();
-		foreach (string name in names) NotificationCenter.DefaultCenter.AddObserver(counter, name);
-		return counter;
-	}
-
-	static void Forget(StoreServerNoteCounter counter, params string[] names)
-	{
-		foreach (string name in names) NotificationCenter.DefaultCenter.RemoveObserver(counter, name);
-		UnityEngine.Object.DestroyImmediate(counter.gameObject);
-	}
-
 	[Fact]
 	public void UnpaidPurchasePaysNothingTakesTheFailurePathAndFreesTheStore()
 	{
@@ -57,7 +28,7 @@ public class StoreAndServerTests
 		int purchases = player.NumPurchase;
 		NativePurchase failed = null, completed = null;
 		Action<NativePurchase> onDone = p => completed = p, onFail = p => failed = p;
-		StoreServerNoteCounter counter = Observe("OnPurchaseIntent");
+		NoteCounter counter = NoteCounter.Observe("OnPurchaseIntent");
 		App.Purchases.addPurchaseListener(onDone, onFail);
 		try
 		{
@@ -77,7 +48,7 @@ public class StoreAndServerTests
 		finally
 		{
 			App.Purchases.RemovePurchaseListeners(onDone, onFail);
-			Forget(counter, "OnPurchaseIntent");
+			NoteCounter.Forget(counter, "OnPurchaseIntent");
 		}
 	}
 
@@ -151,7 +122,7 @@ public class StoreAndServerTests
 	public void ImportWithTheOwnCodesRestoresTheServerCopyAndAWrongCodeFails()
 	{
 		string[] names = { "OnServerImportResponded", "OnServerImportFailed", "OnServerResponded" };
-		StoreServerNoteCounter counter = Observe(names);
+		NoteCounter counter = NoteCounter.Observe(names);
 		try
 		{
 			// Make the server's copy current, then drift locally.
@@ -171,7 +142,7 @@ public class StoreAndServerTests
 		}
 		finally
 		{
-			Forget(counter, names);
+			NoteCounter.Forget(counter, names);
 		}
 	}
 
@@ -224,7 +195,7 @@ public class StoreAndServerTests
 	[Fact]
 	public void PostsReachObserversByMethodNameWithOrWithoutTheNotification()
 	{
-		StoreServerNoteCounter counter = Observe("NoArgs", "Both");
+		NoteCounter counter = NoteCounter.Observe("NoArgs", "Both");
 		counter.gameObject.SetActive(false);
 		try
 		{
@@ -240,17 +211,17 @@ public class StoreAndServerTests
 		}
 		finally
 		{
-			Forget(counter, "NoArgs", "Both");
+			NoteCounter.Forget(counter, "NoArgs", "Both");
 		}
 	}
 
 	[Fact]
 	public void RemovedDestroyedAndFaultyObserversDoNotStopDelivery()
 	{
-		StoreServerNoteCounter removed = Observe("NoArgs");
-		StoreServerNoteCounter destroyed = Observe("NoArgs");
-		StoreServerNoteCounter faulty = Observe("NoArgs");
-		StoreServerNoteCounter last = Observe("NoArgs");
+		NoteCounter removed = NoteCounter.Observe("NoArgs");
+		NoteCounter destroyed = NoteCounter.Observe("NoArgs");
+		NoteCounter faulty = NoteCounter.Observe("NoArgs");
+		NoteCounter last = NoteCounter.Observe("NoArgs");
 		faulty.Throw = true;
 		try
 		{
@@ -266,7 +237,7 @@ public class StoreAndServerTests
 		}
 		finally
 		{
-			foreach (StoreServerNoteCounter c in new[] { removed, faulty, last }) Forget(c, "NoArgs");
+			foreach (NoteCounter c in new[] { removed, faulty, last }) NoteCounter.Forget(c, "NoArgs");
 			NotificationCenter.DefaultCenter.RemoveObserver(destroyed, "NoArgs");
 		}
 	}
