@@ -38,17 +38,16 @@ public static class HostSetup
 	}
 
 	/// <summary>
-	/// The first scene's LocationsManager, holding the room definitions shipped under Resources/rooms.
+	/// The first scene's LocationsManager, holding the room definitions shipped under Resources/rooms,
+	/// and beside it the LocationAssetManager with its reference atlas (blank art).
 	/// </summary>
-	public static LocationsManager CreateLocationsManager(params string[] rooms)
+	public static LocationsManager CreateLocationsManager()
 	{
 		GameObject holder = new GameObject("LocationsManager");
 		holder.SetActive(false);
 		LocationsManager manager = holder.AddComponent<LocationsManager>();
-		List<LocationDefinition> definitions = new List<LocationDefinition>();
-		foreach (string room in rooms)
-			definitions.Add(Resources.Load<LocationDefinition>("rooms/" + room));
-		Serialize(manager, "locations", definitions);
+		Serialize(manager, "locations", new List<LocationDefinition>(Resources.LoadAll<LocationDefinition>("rooms")));
+		Serialize(holder.AddComponent<LocationAssetManager>(), "referenceAtlas", Resources.Load<UIAtlas>("LocationReferenceAtlas"));
 		holder.SetActive(true);
 		return manager;
 	}
@@ -76,7 +75,7 @@ public static class Program
 		using (GameServer server = HostSetup.StartServer(args.Length > 1 ? args[1] : null))
 		{
 			Debug.Log("Game server stand-in at " + server.Url);
-			HostSetup.CreateLocationsManager("florida");
+			HostSetup.CreateLocationsManager();
 			HostSetup.CreateAppMainObject();
 			// Simulated frames; the short pause lets the game's network threads answer in between.
 			for (int i = 0; i < frames && !Engine.QuitRequested; i++)

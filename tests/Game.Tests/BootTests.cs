@@ -23,7 +23,7 @@ public class BootedGame : IDisposable
 		Engine.Reset();
 		// Server-side data (awards, clubs) the tests' server holds.
 		Server = HostSetup.StartServer(Path.Combine(AppContext.BaseDirectory, "server-data.json"));
-		HostSetup.CreateLocationsManager("florida");
+		HostSetup.CreateLocationsManager();
 		App = HostSetup.CreateAppMainObject();
 		RunUntil(() => ServerHandler.Instance != null && global::App.Player.id != " ", 600);
 	}
