@@ -19,6 +19,10 @@ public class BingoTrackingComponent : TrackingComponent {
         UIButtonLogManager.Init(amplitude);
     }
 
+    public override string getPlayerVirtualCurrencies () {
+        return BingoApp.Data.getPlayerVirtualCurrencies ();
+    }
+
     /// <summary>
     /// Bingo's value for the base class's ad threshold: 40 games.
     /// </summary>

@@ -54,6 +54,12 @@ public class QuitConfirmPopup : MonoBehaviour
 	{
 		tween.Play(false);
 	}
+	// The confirm button's handler: the session ends by the quit button.
+	private void OnConfirm()
+	{
+		TrackingComponent.TrackSession(true, forceShutdown: true);
+		Application.Quit();
+	}
 
 	[SerializeField]
 	private UITweener tween;

@@ -17,7 +17,7 @@ public class StorageManager
 	/// Knobs the server may override. Their server values are kept as JSON in PlayerPrefs under the
 	/// knob id, where KnobsModel reads them in place of the file's.
 	/// </summary>
-	public static readonly List<string> RequiredUpdatedKnobs = new List<string>() { "leaderboard", "update_prompt" };
+	public static readonly List<string> RequiredUpdatedKnobs = new List<string>() { "leaderboard", "update_prompt", "news_flash" };
 
 	private static HashSet<string> registeredTypes = new HashSet<string>();
 

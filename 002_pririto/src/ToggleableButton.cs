@@ -88,19 +88,17 @@ public class ToggleableButton : MonoBehaviour
 			NotificationCenter.DefaultCenter.PostNotification( null, notificationName, new System.Collections.Hashtable() { { "state", isOn } } );
 		}
 		
-		// When sendNotifications is off this returns early, so the saved state below is never
-		// written either.
+		if( isSavedState && !string.IsNullOrEmpty( savedStateKey ) )
+		{
+			PlayerPrefs.SetInt( savedStateKey, isOn ? 1 : 0 );
+		}		
+		
 		if( !sendNotifications )
 			return;
 		
 		foreach( var obj in objectsToNotify )
 		{
 			obj.SendMessage( functionName, isOn, SendMessageOptions.DontRequireReceiver );
-		}		
-		
-		if( isSavedState && !string.IsNullOrEmpty( savedStateKey ) )
-		{
-			PlayerPrefs.SetInt( savedStateKey, isOn ? 1 : 0 );
 		}		
 	}
     

@@ -158,6 +158,9 @@ public class UIPlayerCard : MonoBehaviour {
 
 	#region Utility Methods
 	private void UpdateLabels(UILabel[] labels, int[] values, bool isPercent) {
+		for (int i = 0; i < labels.Length; i++) {
+			labels[i].text = isPercent ? values[i] + "%" : "$" + values[i];
+		}
 	}
 
 

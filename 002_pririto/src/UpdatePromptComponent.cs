@@ -27,6 +27,7 @@ public class UpdatePromptComponent : AppComponent
 	private void ShowUpdatePrompt()
 	{
 		UpdatePrompt.Init(UpdatePromptConfig);
+		NewsFlash.DataReady();
 	}
 
 	/// <summary>

@@ -376,7 +376,7 @@ public class UISlider : IgnoreTimeScale
 	}
 }
 
-/// <summary>A text field shown through a label; selected while it is UICamera.selectedObject.</summary>
+/// <summary>A text field that keeps its own text and shows it through a label; selected while it is UICamera.selectedObject.</summary>
 public class UIInput : MonoBehaviour
 {
 	public delegate void OnSubmit(string inputString);
@@ -385,13 +385,16 @@ public class UIInput : MonoBehaviour
 	public int maxChars = 0;
 	public OnSubmit onSubmit;
 
+	string mText = "";
+
 	public string text
 	{
-		get { return label != null ? label.text : ""; }
+		get { return mText; }
 		set
 		{
 			string v = value ?? "";
 			if (maxChars > 0 && v.Length > maxChars) v = v.Substring(0, maxChars);
+			mText = v;
 			if (label != null) label.text = v;
 		}
 	}
@@ -406,10 +409,12 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	/// <summary>Leaving the field submits its text.</summary>
+	/// <summary>Leaving the field shows its text on the label again and submits it.</summary>
 	protected virtual void OnSelect(bool isSelected)
 	{
-		if (!isSelected && onSubmit != null) onSubmit(text);
+		if (isSelected) return;
+		if (label != null) label.text = mText;
+		if (onSubmit != null) onSubmit(mText);
 	}
 }
 

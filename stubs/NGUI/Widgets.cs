@@ -104,8 +104,8 @@ public class UISprite : UIWidget
 {
 	public enum Type { Simple, Sliced, Filled }
 
-	UIAtlas mAtlas;
-	string mSpriteName;
+	[SerializeField] UIAtlas mAtlas;
+	[SerializeField] string mSpriteName;
 	float mFill = 1f;
 	public Type type = Type.Simple;
 	public bool fillCenter = true;

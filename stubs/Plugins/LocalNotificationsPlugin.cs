@@ -1,4 +1,4 @@
-// Stand-in for the native local-notifications plugin (pririto.plugins.LocalNotificationsPlugin): keeps the scheduled notifications in a list the game posts to, kills and clears; on/off switches persist in PlayerPrefs like the device's settings.
+// Stand-in for the native local-notifications plugin (pririto.plugins.LocalNotificationsPlugin): keeps the scheduled notifications in a list the game posts to and kills (Clear, for the delivered ones and the badge, is recorded); on/off switches persist in PlayerPrefs like the device's settings.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,7 +34,8 @@ namespace pririto.plugins
 			NativePluginRecord.Record("LocalNotifications", "Initialize(" + gameName + ")");
 		}
 
-		public static void Clear() { Scheduled.Clear(); }
+		// Removes the delivered notifications and the badge; what is scheduled stays.
+		public static void Clear() { NativePluginRecord.Record("LocalNotifications", "Clear()"); }
 
 		public static void KillNotification(NotificationType type) { Scheduled.RemoveAll(n => type == NotificationType.ALL || n.type == type); }
 

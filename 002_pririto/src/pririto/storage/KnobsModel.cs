@@ -105,6 +105,11 @@ namespace pririto.storage
 		/// </summary>
 		public JsonDictionary getNewsFlashConfiguration()
 		{
+			object dynamicProperty = IsDynamicKnob("news_flash");
+			if (dynamicProperty != null)
+			{
+				return new JsonDictionary(dynamicProperty as IDictionary);
+			}
 			if (mainDataSource.Contains("news_flash") == false)
 			{
 				return null;
