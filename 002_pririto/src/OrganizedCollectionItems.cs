@@ -76,6 +76,7 @@ public class OrganizedCollectionItems : MonoBehaviour
 		chests = Game.getInstance().numChests;
 		
 		chestRewardCreator.init(BingoApp.Data.GetCurrentGame().LocationIndex);
+		chestRewardCreator.SetupRoll();
 		ResetAll();
 		
 		NGUITools.SetActive(animationObject, false);
@@ -141,7 +142,7 @@ public class OrganizedCollectionItems : MonoBehaviour
 		}
 		else
 		{
-			ConnectionlessPopupManager.GetWindow<GameSummary>().earnedCollections++;
+			ConnectionlessPopupManager.GetWindow<GameSummaryPopup>().earnedCollections++;
 			AddToCollection(spriteName, count);
 		}
 	}
@@ -260,7 +261,7 @@ public class OrganizedCollectionItems : MonoBehaviour
 	/// </summary>
 	void OnComplete()
 	{	
-		collectionItemLabel.text = ConnectionlessPopupManager.GetWindow<GameSummary>().earnedCollections + "";
+		collectionItemLabel.text = ConnectionlessPopupManager.GetWindow<GameSummaryPopup>().earnedCollections + "";
 		tweeningNode.ShowItem(true);
 		
 		NGUITools.SetActive(animationObject, false);
@@ -412,16 +413,16 @@ public class OrganizedCollectionItems : MonoBehaviour
 		switch (spriteName) 
 		{
 			case "credit_fx":
-				ConnectionlessPopupManager.GetWindow<GameSummary>().earnedCredits += amt;
+				ConnectionlessPopupManager.GetWindow<GameSummaryPopup>().earnedCredits += amt;
 				return true;
 			case "coin_fx":
-				ConnectionlessPopupManager.GetWindow<GameSummary>().earnedCoins += amt;
+				ConnectionlessPopupManager.GetWindow<GameSummaryPopup>().earnedCoins += amt;
 				return true;
 			case "powerup_fx":
-				ConnectionlessPopupManager.GetWindow<GameSummary>().earnedPowerUps += amt;
+				ConnectionlessPopupManager.GetWindow<GameSummaryPopup>().earnedPowerUps += amt;
 				return true;
 			case "key_fx":
-				ConnectionlessPopupManager.GetWindow<GameSummary>().earnedKeys += amt;
+				ConnectionlessPopupManager.GetWindow<GameSummaryPopup>().earnedKeys += amt;
 				return true;
 			default:
 				return false;

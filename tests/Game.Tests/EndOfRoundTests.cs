@@ -1,0 +1,142 @@
+// Covers the end of a round after the last ball: opening the chests won with keys (prizes into the round's summary) and collecting the secret gift.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class EndOfRoundTests : IDisposable
+{
+	readonly BootedGame booted;
+	readonly GameObject holder;
+
+	public EndOfRoundTests(BootedGame booted)
+	{
+		this.booted = booted;
+		holder = new GameObject("EndOfRoundTests");
+	}
+
+	public void Dispose()
+	{
+		UnityEngine.Object.DestroyImmediate(holder);
+	}
+
+	T Part<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child.AddComponent<T>();
+	}
+
+	GameObject Part(GameObject parent, string name)
+	{
+		return Part<Transform>(parent, name).gameObject;
+	}
+
+	[Fact]
+	public void OpeningTheChestsSpendsAKeyEachAndTheSummaryShowsTheirPrizes()
+	{
+		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
+		PlayerProperties props = App.Player.Properties;
+		decimal coins = props.coins, credits = App.Player.credits;
+		int keys = props.keys, powerups = props.powerups_count;
+		Dictionary<string, int> floridaBefore = new Dictionary<string, int>(props.GetItemsByLocation("florida"));
+		GameSummaryPopup summary = ConnectionlessPopupManager.GetWindow<GameSummaryPopup>();
+		int[] earnedBefore = { summary.earnedCoins, summary.earnedCredits, summary.earnedKeys, summary.earnedPowerUps, summary.earnedCollections };
+		// As on a fresh start: no chest roll has been set up yet.
+		FieldInfo generator = typeof(Chest).GetField("distributionGenerator", BindingFlags.NonPublic | BindingFlags.Static);
+		generator.SetValue(null, null);
+		try
+		{
+			// The round is over with five chests won and six keys (the Game's start and updates are not run again).
+			Game game = holder.AddComponent<Game>();
+			game.enabled = false;
+			holder.AddComponent<SoundManagerLocal>();
+			game.gainChests(5);
+			props.keys = 6;
+			App.Player.AddCredits(1000 - App.Player.credits, false);
+			decimal coinsAtStart = props.coins;
+
+			// The chest screen's panel, as the window holds it.
+			GameObject panel = Part(holder, "ChestPanel");
+			panel.SetActive(false);
+			OrganizedCollectionItems chests = panel.AddComponent<OrganizedCollectionItems>();
+			chests.chestRewardCreator = panel.AddComponent<Chest>();
+			chests.animationTween = Part<TweenTransform>(panel, "Animation");
+			chests.animationObject = chests.animationTween.gameObject;
+			chests.animationSprite = Part<UISprite>(chests.animationObject, "Sprite");
+			chests.collectionAnimationTween = Part<TweenTransform>(panel, "AnimationOut");
+			chests.animationObjectOut = chests.collectionAnimationTween.gameObject;
+			chests.animationOutSprite = Part<UISprite>(chests.animationObjectOut, "Sprite");
+			chests.lightAlphas = new[] { Part<TweenAlpha>(panel, "Light") };
+			chests.chestOpen = Part<UISprite>(panel, "ChestOpen");
+			chests.chestClose = Part<UISprite>(panel, "ChestClose");
+			chests.keyLabel = Part<UILabel>(panel, "Keys");
+			chests.requiredKeyLabel = Part<UILabel>(panel, "RequiredKeys");
+			chests.chestLabel = Part<UILabel>(panel, "Chests");
+			chests.openChestButtonBG = Part<UISprite>(panel, "OpenChest");
+			chests.openChestButton = chests.openChestButtonBG.gameObject;
+			chests.openChestButton.AddComponent<BoxCollider>();
+			chests.continueButton = Part(panel, "Continue");
+			chests.noKeyLabel = Part(panel, "NoKey");
+			chests.buyKeysButton = Part(panel, "BuyKeys");
+			chests.buyKeyLabel = Part<UILabel>(chests.buyKeysButton, "Label");
+			chests.buyKeyCoinLabel = Part<UILabel>(chests.buyKeysButton, "Coins");
+			chests.resourceSprites = Enumerable.Range(0, 4).Select(i => Part<CollectionItemNode>(panel, "Resource" + i)).ToArray();
+			chests.locationSprites = Enumerable.Range(0, 6).Select(i => Part<CollectionItemNode>(panel, "Item" + i)).ToArray();
+			chests.collectionItemNode = Part<CollectionItemNode>(panel, "Collection");
+			chests.collectionItemLabel = Part<UILabel>(chests.collectionItemNode.gameObject, "Count");
+
+			// The summary waits in its queue, not shown, while the chests are opened.
+			summary.gameObject.SetActive(false);
+			UnityEngine.Random.seed = 13;
+			panel.SetActive(true);
+			Assert.Equal("x5", chests.chestLabel.text);
+
+			// Open, then a double tap skips the animations of the chests after the first.
+			chests.OpenChestButtonClick();
+			chests.SkipAnimationDoubleClick();
+			Assert.True(BootedGame.RunUntil(() => chests.continueButton.activeSelf, 120));
+
+			int coinsWon = summary.earnedCoins - earnedBefore[0], creditsWon = summary.earnedCredits - earnedBefore[1];
+			int keysWon = summary.earnedKeys - earnedBefore[2], powerupsWon = summary.earnedPowerUps - earnedBefore[3];
+			int itemsWon = summary.earnedCollections - earnedBefore[4];
+			// The seeded draw gives each kind of prize.
+			Assert.All(new[] { coinsWon, creditsWon, keysWon, powerupsWon, itemsWon }, won => Assert.True(won > 0));
+			Assert.Equal(6 - 5 + keysWon, props.keys);
+			Assert.Equal(coinsAtStart + coinsWon, props.coins);
+			Assert.Equal(1000m + creditsWon, App.Player.credits);
+			Assert.Equal(powerups + powerupsWon, props.powerups_count);
+			Assert.Equal(itemsWon, props.GetItemsByLocation("florida").Sum(i => i.Value) - floridaBefore.Sum(i => i.Value));
+			Assert.Equal(itemsWon.ToString(), chests.collectionItemLabel.text);
+			Assert.Equal("x0", chests.chestLabel.text);
+
+			// The round's summary then counts up to them.
+			summary.gameObject.SetActive(true);
+			BootedGame.RunUntil(() => false, 400);
+			Assert.Equal(summary.earnedCoins.ToString(), summary.coinLabel.text);
+			Assert.Equal(summary.earnedCredits.ToString(), summary.creditLabel.text);
+			Assert.Equal(summary.earnedPowerUps.ToString(), summary.powerUpLabel.text);
+			Assert.Equal(summary.earnedCollections.ToString(), summary.collectionLabel.text);
+		}
+		finally
+		{
+			summary.gameObject.SetActive(false);
+			summary.earnedCoins = earnedBefore[0];
+			summary.earnedCredits = earnedBefore[1];
+			summary.earnedKeys = earnedBefore[2];
+			summary.earnedPowerUps = earnedBefore[3];
+			summary.earnedCollections = earnedBefore[4];
+			props.coins = coins;
+			App.Player.AddCredits(credits - App.Player.credits, false);
+			props.keys = keys;
+			props.powerups_count = powerups;
+			Dictionary<string, int> floridaItems = props.GetItemsByLocation("florida");
+			floridaItems.Clear();
+			foreach (KeyValuePair<string, int> item in floridaBefore)
+				floridaItems.Add(item.Key, item.Value);
+		}
+	}
+}
