@@ -30,6 +30,7 @@ public class SecretGiftAnimation : MonoBehaviour
 	private CurrencyStatView	currencyStatViewPowerUps;
 	
     public int creditAnimValue { get; set; }
+    public int powerUpAnimValue { get; set; }
 
     private void Awake()
     {
@@ -148,17 +149,18 @@ public class SecretGiftAnimation : MonoBehaviour
 	private void CollectEffect(TweenPosition tpos, ParticleSystem system, int amount, UILabel label)
 	{
 		tpos.Play(true);
-		// Both currencies share creditAnimValue, so collecting both runs two tweens on one value.
-		creditAnimValue = amount;
+		// Credits and power-ups each count down their own value.
+		bool isCredit = label == giftCreditLabel;
+		if (isCredit) creditAnimValue = amount; else powerUpAnimValue = amount;
 		
-		// intProp tweens the property by name and needs creditAnimValue to stay a public property.
+		// intProp tweens the property by name and needs both values to stay public properties.
 		GoTweenConfig config = new GoTweenConfig()
-		  .intProp("creditAnimValue", 0, false)
+		  .intProp(isCredit ? "creditAnimValue" : "powerUpAnimValue", 0, false)
 		  .setDelay(1.0f)
 		  .onUpdate(delegate(AbstractGoTween animUpdate)
 		  {
 				// Each tween update emits one particle and shows the current value.
-				EmitCoin(system, creditAnimValue, label);
+				EmitCoin(system, isCredit ? creditAnimValue : powerUpAnimValue, label);
 			})
 		  .onComplete(delegate(AbstractGoTween animComplete) 
 		  {

@@ -139,4 +139,62 @@ public class EndOfRoundTests : IDisposable
 				floridaItems.Add(item.Key, item.Value);
 		}
 	}
+
+	[Fact]
+	public void CollectingASecretGiftCountsTheCreditsAndThePowerUpsDownFromTheirOwnAmounts()
+	{
+		int giftCredit = Economy.totalSecretGiftCredit, giftPowerUp = Economy.totalSecretGiftPowerUp;
+		decimal credits = App.Player.credits;
+		int powerups = App.Player.Properties.powerups_count;
+		try
+		{
+			// The secret gift window, as the scene holds it, with a level-up gift of both kinds.
+			GameObject window = Part(holder, "SecretGiftAnimation");
+			window.SetActive(false);
+			SecretGiftAnimation gift = window.AddComponent<SecretGiftAnimation>();
+			gift.levelLabel = Part<UILabel>(window, "Level");
+			gift.currencyGrid = Part<UIGrid>(window, "Grid");
+			gift.creditsGO = Part(gift.currencyGrid.gameObject, "Credits");
+			gift.giftCreditLabel = Part<UILabel>(gift.creditsGO, "Label");
+			gift.powerUpsGO = Part(gift.currencyGrid.gameObject, "PowerUps");
+			gift.giftPowerUpLabel = Part<UILabel>(gift.powerUpsGO, "Label");
+			HostSetup.Serialize(gift, "statViewTweenCreditPos", Part<TweenPosition>(window, "CreditsStat"));
+			HostSetup.Serialize(gift, "creditSystem", Part<ParticleSystem>(window, "CreditsParticles"));
+			HostSetup.Serialize(gift, "statViewTweenPowerupPos", Part<TweenPosition>(window, "PowerUpsStat"));
+			HostSetup.Serialize(gift, "powerUpSystem", Part<ParticleSystem>(window, "PowerUpsParticles"));
+			UIButtonMessage collect = Part<UIButtonMessage>(window, "Collect");
+			collect.target = window;
+			collect.functionName = "CollectRewards";
+			Economy.totalSecretGiftCredit = 2500;
+			Economy.totalSecretGiftPowerUp = 5;
+
+			window.SetActive(true);
+			Assert.Equal("+ 2,500", gift.giftCreditLabel.text);
+			Assert.Equal("+ 5", gift.giftPowerUpLabel.text);
+
+			collect.gameObject.SendMessage("OnClick");
+			Assert.Equal(credits + 2500, App.Player.credits);
+			Assert.Equal(powerups + 5, App.Player.Properties.powerups_count);
+
+			// Each label counts down from its own amount to 0, then the window closes.
+			List<int> creditShown = new List<int>(), powerUpShown = new List<int>();
+			Assert.True(BootedGame.RunUntil(() =>
+			{
+				creditShown.Add(int.Parse(gift.giftCreditLabel.text.TrimStart('+', ' ').Replace(",", "")));
+				powerUpShown.Add(int.Parse(gift.giftPowerUpLabel.text.TrimStart('+', ' ').Replace(",", "")));
+				return !window.activeSelf;
+			}, 300));
+			Assert.InRange(creditShown.Where(n => n < 2500).Max(), 2000, 2499);
+			Assert.Equal(5, powerUpShown.Max());
+			Assert.Equal(0, creditShown.Last());
+			Assert.Equal(0, powerUpShown.Last());
+		}
+		finally
+		{
+			Economy.totalSecretGiftCredit = giftCredit;
+			Economy.totalSecretGiftPowerUp = giftPowerUp;
+			App.Player.AddCredits(credits - App.Player.credits, false);
+			App.Player.Properties.powerups_count = powerups;
+		}
+	}
 }
