@@ -135,9 +135,7 @@ public class ItemsGrantedWindow : MonoBehaviour
 			{
 				NGUITools.SetActive( _ClubsLabel.transform.parent.gameObject, true );
 				_ClubsLabel.text = "+"+ _ClubsAmount.ToString();				
-				// Clubs use index 3 like powerups, so they count only credits, coins and keys
-				// ahead of them and share a slot with powerups when both are positive.
-				_ClubsLabel.transform.parent.localPosition = GroupPositions[ GetFirstUnoccupiedIndex( 3 ) ];				
+				_ClubsLabel.transform.parent.localPosition = GroupPositions[ GetFirstUnoccupiedIndex( 4 ) ];				
 			}
 		}
 	}

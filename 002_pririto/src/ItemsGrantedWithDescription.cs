@@ -177,9 +177,7 @@ public class ItemsGrantedWithDescription : MonoBehaviour
             {
                 NGUITools.SetActive(_ClubsLabel.transform.parent.gameObject, true);
                 _ClubsLabel.text = "+" + _ClubsAmount;
-                // Shares index 3 with powerups and ignores whether powerups are shown, so with
-                // both present the two groups land on the same slot.
-                _ClubsLabel.transform.parent.localPosition = GroupPositions[GetFirstUnoccupiedIndex(3)];
+                _ClubsLabel.transform.parent.localPosition = GroupPositions[GetFirstUnoccupiedIndex(4)];
             }
         }
     }
