@@ -83,10 +83,8 @@ public class AlternateNewGame : MonoBehaviour {
 
 		//Is player going to be able to afford this bet?
 
-		if(currentCredits < (numCards+hiddenCards)*creditsCost)
+		if(currentCredits < (numCards+hiddenCards)*creditsCost*Game.getInstance().getHighRollerMode())
 		{
-			// The affordability check ignores the high roller multiplier that ApplyCost applies,
-			// so a player can pass the check and still be charged more than this total.
 			ConnectionlessPopupManager.EnableWindow<OutOfCreditsWindow>(128, true);
 			return;
 		}		

@@ -13,6 +13,9 @@ public class BingoSavedGame : SavedGame {
     private int coins;
 
     [SerializeField]
+    private int chests;
+
+    [SerializeField]
     private int experience;
 
     [SerializeField]

@@ -6,7 +6,7 @@ public class BirthdayPartyBoard : TourneyBoard
 {
 	public BirthdayPartyBoard() : base()
 	{
-		TourneyBoard.completionValue = 0;
+		completionValue = 0;
 		generate();
 		// Every box starts as NONE because canPlaceGift treats any other bonus as occupied.
 		bonuses = new BoardBox.Bonus[GameRoom.BOARD_WIDTH * GameRoom.BOARD_HEIGHT];

@@ -64,7 +64,7 @@ public class CardSelectAlternateNewGame : MonoBehaviour {
 		int playerCredits = (int)App.Player.credits;
 
 		// Compare the cost of the user with the credit stored
-		if (playerCredits < ((numCards + hiddenCards) * creditsCost))
+		if (playerCredits < ((numCards + hiddenCards) * creditsCost * Game.getInstance().getMegaCardMultiplier()))
 		{
 			ConnectionlessPopupManager.EnableWindow<OutOfCreditsWindow>(128, true);
 			return;

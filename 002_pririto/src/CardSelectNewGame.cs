@@ -310,7 +310,7 @@ public class CardSelectNewGame : MonoBehaviour {
 					oldMegaCardsTweenDuration = megaCardsTweenPos.duration;
 					megaCardsTweenPos.duration = 0.001f;
 					megaCardsTweenPos.Play(true);
-					resetMegaCards(Economy.megaCardsMultiplier[2]);
+					resetMegaCards(2);
 				}
 		}
 		else {

@@ -27,7 +27,7 @@ public class CollectionItemButton : MonoBehaviour {
 
 	private Action<int, int, string, CollectionItemButton> clickCallback;
 
-	public void setup(int index, string item, int quantity, Action<int, int, string, CollectionItemButton> clickCallback, int lLevel)
+	public void setup(int index, string item, int quantity, Action<int, int, string, CollectionItemButton> clickCallback, int lLevel, int cost)
 	{
 		name = "CollectionItem_" + index;
 
@@ -35,6 +35,7 @@ public class CollectionItemButton : MonoBehaviour {
 		collectionItemSprite.spriteName = item;
 		collectionItemSprite.MakePixelPerfect();
 		this.quantity = quantity;
+		this.cost = cost;
 
 		this.clickCallback = clickCallback;
 
@@ -49,6 +50,7 @@ public class CollectionItemButton : MonoBehaviour {
 			NGUITools.SetActive(coinSprite.gameObject, false);
 		} else {
 			buyLabel.text = "BUY FOR";
+			costLabel.text = cost.ToString();
 			NGUITools.SetActive(coinSprite.gameObject, true);
 			buttonBG.spriteName = buttonGreenBG;
 			buttonCollider.enabled = true;

@@ -416,13 +416,13 @@ public class CollectionsNewNormalPopup : MonoBehaviour
 		int TierRewardIndex = 0;
 		int TierRewardIndexLocal = 0;
 		
-		// If the rank exceeds the table length, the index is clamped to the last reward.
-		if( getLocationRank() > collectionRewards.Length )
+		// If the rank reaches the table length, the index is clamped to the last reward.
+		if( getLocationRank() >= collectionRewards.Length )
 			TierRewardIndex = collectionRewards.Length - 1;
 		else
 			TierRewardIndex = getLocationRank();
 		
-		if( App.Player.Properties.GetRankByLocation(currentLocation) > collectionRewards.Length )
+		if( App.Player.Properties.GetRankByLocation(currentLocation) >= collectionRewards.Length )
 			TierRewardIndexLocal = collectionRewards.Length - 1;
 		else
 			TierRewardIndexLocal = App.Player.Properties.GetRankByLocation(currentLocation);

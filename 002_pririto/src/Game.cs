@@ -2033,7 +2033,7 @@ public class Game : MonoBehaviour
 		playing					= true;
 		
 		for (int i = 0; i < boards.Length; i++) {
-			if (i <= boardCount) {
+			if (i < boardCount) {
 				boards[i].startPlaying();
 				NGUITools.SetActive(boards[i].gameObject, true);
 			} else {

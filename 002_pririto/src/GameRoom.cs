@@ -880,7 +880,7 @@ public class GameRoom
 			tournamentPlayers.Add(new TourneyPlayer(i, boardCountRand.roll()));
 			
 			if(tournamentType == TournamentType.TowerFall)
-				tournamentPlayers[i].freeDaubAllBoards(1);
+				tournamentPlayers[i + 1].freeDaubAllBoards(1);
 		}
 		
 		// This is only valid because Sort has not run yet. Hidden boards start at slot 4, which

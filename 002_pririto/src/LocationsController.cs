@@ -265,8 +265,8 @@ public class LocationsController : MonoBehaviour
     public void resumeGame(IEventObject ieobj = null)
     {
         //Set card counts that need to be played
-        BingoApp.Data.GetCurrentGame().PlayingCards = App.SavedGame.GetInt("numCards", 1);
-        BingoApp.Data.GetCurrentGame().HiddenCards = App.SavedGame.GetInt("hiddenCards", 0);
+        BingoApp.Data.GetCurrentGame().PlayingCards = App.SavedGame.GetInt("boardCount", 1);
+        BingoApp.Data.GetCurrentGame().HiddenCards = App.SavedGame.GetInt("numHiddenBoards", 0);
 
         OnPlayClicked();
     }
@@ -290,10 +290,7 @@ public class LocationsController : MonoBehaviour
 
     public static void Play(int number)
     {
-        if (number > 4)
-        {
-            hiddenCards = number - 4;
-        }
+        hiddenCards = Mathf.Max(number - 4, 0);
 
         PlayCards(Mathf.Min(number, 4));
     }
@@ -430,6 +427,7 @@ public class LocationsController : MonoBehaviour
     public void populateCollectionsTable(LocationDefinition locationInfo)
     {
         currentLocation = locationInfo;
+        currentIndex = LocationsManager.Instance.GetIndexByLocation(locationInfo.roomId);
 
         if (currentLocation.roomId == "petsRock" || currentLocation.roomId == "highStakes")
         {
@@ -475,11 +473,11 @@ public class LocationsController : MonoBehaviour
     {
         var buttonGo = NGUITools.AddChild(collectionsTable.gameObject, collectionItemPrefab);
 
-        int coinCost = 0;   //Get price from Item Class
+        int coinCost = currentLocation.collectionItemPrice;
         bool affordable = App.Player.Properties.coins >= coinCost && App.Player.level >= currentLocation.unlockLevel;
 
         buttonGo.GetComponent<CollectionItemButton>().setup(index, item, 
-            quantity, clickedCollectionItem, currentLocation.unlockLevel);
+            quantity, clickedCollectionItem, currentLocation.unlockLevel, coinCost);
     }
 
     void CheckCollectionCompletedAchievement()

@@ -102,7 +102,7 @@ public class MegaCardsWheelsController : MonoBehaviour {
 		
 		// Shows a completed-tier text once the location rank reaches the maximum tier, otherwise
 		// owned over total mega cards for the location.
-		collectionsLabel.text = (App.Player.Properties.GetRankMCByLocation(idLocation) >= BingoApp.Data.GetCurrentGame().CollectionMaxTier ? Localization.Localize("tier_completed", string.Empty) : numRegularMegacards + "/" + MonoSingletonSelfGenerating<LocationsManager>.Instance.GetMegaCardsCountByLocation(idLocation));
+		collectionsLabel.text = (App.Player.Properties.GetRankMCByLocation(idLocation) >= BingoApp.Data.GetCurrentGame().MegaCardsMaxTier ? Localization.Localize("tier_completed", string.Empty) : numRegularMegacards + "/" + MonoSingletonSelfGenerating<LocationsManager>.Instance.GetMegaCardsCountByLocation(idLocation));
 	}
 	
 	private void SpinWheels(){

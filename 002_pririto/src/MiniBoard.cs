@@ -418,7 +418,7 @@ public class MiniBoard : MonoBehaviour {
         if( referenceBoard != null ) {
             referenceBoard.updateBoard( h.getChecks() );
         }
-        if ( hb < boxes.Length ) {
+        if ( index < boxes.Length ) {
             boxes[index].GetComponent<MiniBoardTile> ().label.color = Color.white;
         }
     }

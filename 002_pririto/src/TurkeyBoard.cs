@@ -3,7 +3,7 @@ using System.Collections.Generic;
 public class TourneyBoard
 {
 	public static int bingoValue = 5;
-	public static int completionValue = 15;
+	public int completionValue = 15;
 
 	public int numBingos { get { return bingoIndexes.Count; } }
 
@@ -293,8 +293,6 @@ public class TurkeyBoard : TourneyBoard
 			turkeyRoller.add(17, 1);
 			turkeyRoller.add(18, 1);
 		}
-		// This writes the shared static, so every board type scores completion as 1 once any
-		// TurkeyBoard exists.
 		completionValue = 1;
 		generate();
 		// The starting mark is placed on an inner 3x3 cell. Those indexes assume a board 5 wide.
