@@ -1,0 +1,315 @@
+// Covers a bingo round in the game scene and the lobby around it: the boards a round shows, a saved round's chests, card counts bought, the TowerFall rivals' head start and collection item prices.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The game scene's objects a round reaches (Game, its boards, Balls and side panels), built as the scene holds them.</summary>
+[Collection("game")]
+public class RoundTests : IDisposable
+{
+	readonly BootedGame booted;
+	GameObject holder;
+	readonly GameObject prefabs;
+	readonly decimal credits;
+	Game game;
+
+	public RoundTests(BootedGame booted)
+	{
+		this.booted = booted;
+		credits = App.Player.credits;
+		holder = new GameObject("RoundTestsScene");
+		// Prefabs the scene instantiates: kept under an inactive object, so they never wake themselves.
+		prefabs = new GameObject("RoundTestsPrefabs");
+		prefabs.SetActive(false);
+	}
+
+	public void Dispose()
+	{
+		UnityEngine.Object.DestroyImmediate(holder);
+		UnityEngine.Object.DestroyImmediate(prefabs);
+		App.SavedGame.MustResume = false;
+		App.SavedGame.SaveState();
+		App.Player.AddCredits(credits - App.Player.credits, false);
+		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
+	}
+
+	GameObject Child(string name, GameObject parent = null)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = (parent ?? holder).transform;
+		return child;
+	}
+
+	GameObject[] Children(string name, int count)
+	{
+		return Enumerable.Range(0, count).Select(i => Child(name + i)).ToArray();
+	}
+
+	/// <summary>An inactive object carrying T in its plainest form (as a prefab without content: empty arrays and
+	/// lists, a plain object for each engine or NGUI reference), so its fields can be set before it wakes.</summary>
+	T Part<T>(string name, GameObject parent = null) where T : Component
+	{
+		GameObject go = Child(name, parent);
+		go.SetActive(false);
+		T part = go.AddComponent<T>();
+		for (Type type = typeof(T); type != typeof(MonoBehaviour); type = type.BaseType)
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(part) != null && !(f.GetValue(part) is UnityEngine.Object o && o == null)) continue;
+				Type ft = f.FieldType;
+				if (ft.IsArray) f.SetValue(part, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(part, Activator.CreateInstance(ft));
+				else if (ft == typeof(GameObject)) f.SetValue(part, Child(f.Name, go));
+				else if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(UILabel).Assembly) f.SetValue(part, Child(f.Name, go).AddComponent(ft));
+			}
+		return part;
+	}
+
+	/// <summary>The game scene for the room: Game with its boards' containers and prefab, panels and Balls; started as the scene starts.</summary>
+	void BuildGameScene(LocationDefinition room)
+	{
+		GameRoom.SetCurrentGame(room);
+		BingoApp.Data.GetCurrentGame().LocationIndex = LocationsManager.Instance.GetIndexByLocation(room.roomId);
+		BingoApp.Data.GetCurrentGame().CardCost = room.cardCost;
+
+		game = Part<Game>("Game");
+		GameObject g = game.gameObject;
+		game.UIstoBeToggled = new GameObject[0];
+		game.sideUIs = Children("SideUI", 2);
+		game.tournamentInfoUIs = Children("TournamentInfo", 3);
+		game.boardContainers = Children("BoardContainer", 4);
+		game.arrowBtn = Child("Arrow");
+		game.houseSprite = Child("House");
+		game.pauseSprite = Child("Pause");
+		game.bingoHeaderBINGO = Child("HeaderBINGO");
+		game.bingoHeaderGIFTS = Child("HeaderGIFTS");
+		game.roomLabel = Child("RoomLabel").AddComponent<UILabel>();
+		game.tourneyPlayersNumLabel = Child("PlayersNum").AddComponent<UILabel>();
+		game.loteriaGameUI = Child("LoteriaUI").AddComponent<AvailableBingoGameUI>();
+		game.turkeyGameUI = Child("TurkeyUI").AddComponent<AvailableBingoGameUI>();
+		HostSetup.Serialize(game, "ballsCalledUI", Children("BallsCalledUI", 2));
+		HostSetup.Serialize(game, "calledTablePos", new Vector3[2]);
+		HostSetup.Serialize(game, "boardPrefabs", BoardPrefab());
+		HostSetup.Serialize(game, "boardTowerFallPrefabs", BoardPrefab());
+
+		MegaCardsGameUI megaCards = Part<MegaCardsGameUI>("MegaCardsGameUI");
+		HostSetup.Serialize(megaCards, "bingosLabel", megaCards.gameObject.AddComponent<UILabel>());
+		HostSetup.Serialize(megaCards, "megaCardsGameWheels", new MegaCardsGameWheel[0]);
+		game.megaCardsGameUI = megaCards;
+
+		Balls balls = Part<Balls>("Balls");
+		balls.bingoBallsObj = Child("BingoBalls");
+		balls.ballsLeftGroup = Child("BallsLeft");
+		balls.goodLuckLabel = Child("GoodLuck");
+		HostSetup.Serialize(balls, "sceneCalledTable", new Called[] { Child("Called").AddComponent<Called>() });
+		game.balls = balls;
+
+		CardSelector cardSelector = Part<CardSelector>("CardSelector");
+		cardSelector.gameController = game;
+		cardSelector.cardButtonsLandscape = new[] { Child("CardButton") };
+		cardSelector.cardButtonsLandscape[0].AddComponent<UICheckbox>();
+		cardSelector.cardPosFrom = new Vector3[4];
+		cardSelector.arrowTweenAlpha.gameObject.AddComponent<UISprite>();
+		Part<UISavedLayoutsManager>("Layouts");
+		Part<Powerup>("Powerup");
+		Part<TutorialHandler>("Tutorial");
+		Part<VFX_Manager>("VFX");
+		Part<SoundManagerLocal>("Sounds");
+		Part<BingoCardBackgroundController>("CardBackgrounds");
+		TournamentUI tournamentUI = Part<TournamentUI>("TournamentUI");
+		tournamentUI.tournamentPlayers = new[] { Part<TournamentPlayer>("Rank0"), Part<TournamentPlayer>("Rank1"), Part<TournamentPlayer>("Rank2") };
+		game.tournamentUI = tournamentUI;
+
+		foreach (Transform t in holder.transform)
+			t.gameObject.SetActive(true);
+		Engine.Step(); // the scene objects start
+	}
+
+	/// <summary>A board prefab: Board with its square prefab.</summary>
+	GameObject BoardPrefab()
+	{
+		Board board = Part<Board>("BoardPrefab", prefabs);
+		BoardBox box = Part<BoardBox>("BoardBoxPrefab", prefabs);
+		box.BG.AddComponent<UISprite>();
+		box.gameObject.SetActive(true);
+		board.bingoCardSquarePrefab = box.gameObject;
+		board.gameObject.SetActive(true);
+		return board.gameObject;
+	}
+
+	[Fact]
+	public void AOneCardRoundShowsOneBoard()
+	{
+		BuildGameScene(LocationsManager.Instance.getLocationDef("florida"));
+		App.Player.AddCredits(100 - App.Player.credits, false);
+		CardSelectAlternateNewGame cardSelect = Part<CardSelectAlternateNewGame>("CardSelectAlt");
+		cardSelect.titleLabel = cardSelect.gameObject.AddComponent<UILabel>();
+		cardSelect.gameObject.SetActive(true);
+
+		cardSelect.PlayOneCard();
+
+		Assert.Equal(99m, App.Player.credits);
+		Assert.Equal(1, game.getBoardCount());
+		Assert.True(game.boardContainers[0].activeSelf);
+		Assert.True(game.getBoardAtIndex(0).gameObject.activeSelf);
+		Assert.False(game.getBoardAtIndex(0).isLocked());
+		for (int i = 1; i < 4; i++)
+		{
+			Assert.False(game.getBoardAtIndex(i).gameObject.activeSelf);
+			Assert.True(game.getBoardAtIndex(i).isLocked());
+		}
+	}
+
+	[Fact]
+	public void AResumedRoundKeepsItsChests()
+	{
+		BuildGameScene(LocationsManager.Instance.getLocationDef("florida"));
+		App.Player.AddCredits(100 - App.Player.credits, false);
+		CardSelectAlternateNewGame cardSelect = Part<CardSelectAlternateNewGame>("CardSelectAlt");
+		cardSelect.gameObject.SetActive(true);
+		cardSelect.PlayTenCards();
+
+		// The balls for a hidden card's two treasure squares.
+		HiddenBoard card = game.getHiddenBoards()[0];
+		for (int i = 0; i < 25; i++)
+			if (card.getBonuses()[i] == BoardBox.Bonus.TREASURE)
+				game.ballCalled(card.getBoxes()[i]);
+		int chests = game.numChests;
+		Assert.True(chests >= 2);
+
+		game.ShowPause();
+		Assert.True(App.SavedGame.MustResume);
+
+		// The game scene again, later: the round resumes from the save.
+		UnityEngine.Object.DestroyImmediate(holder);
+		holder = new GameObject("RoundTestsScene");
+		BuildGameScene(LocationsManager.Instance.getLocationDef("florida"));
+
+		Assert.False(App.SavedGame.MustResume);
+		Assert.Equal(4, game.getBoardCount());
+		Assert.Equal(6, game.getNumberOfHiddenBoards());
+		Assert.Equal(card.getBoxes(), game.getHiddenBoards()[0].getBoxes());
+		Assert.Equal(chests, game.numChests);
+		Assert.Equal(chests, game.getBoardInfo()["chests"]);
+	}
+
+	[Fact]
+	public void TowerFallRivalsStartWithADaubOnEachCardAndThePlayerWithNone()
+	{
+		LocationDefinition towerFall = Resources.Load<LocationDefinition>("rooms/towerFall");
+		FieldInfo locations = typeof(LocationsManager).GetField("locations", BindingFlags.Instance | BindingFlags.NonPublic);
+		List<LocationDefinition> rooms = (List<LocationDefinition>)locations.GetValue(LocationsManager.Instance);
+		rooms.Add(towerFall);
+		LocationsManager.Instance.resetAndReinitIDs();
+		try
+		{
+			UnityEngine.Random.seed = 3;
+			BuildGameScene(towerFall);
+			App.Player.AddCredits(100 - App.Player.credits, false);
+			CardSelectAlternateNewGame cardSelect = Part<CardSelectAlternateNewGame>("CardSelectAlt");
+			cardSelect.gameObject.SetActive(true);
+			cardSelect.PlayFourCards();
+
+			Assert.Equal(60m, App.Player.credits);   // 4 cards at towerFall's 10
+			for (int i = 0; i < 4; i++)
+				Assert.Equal(0, GameRoom.getTourneyBoard(i).score());
+
+			// After the first ball every rival is ahead of the player, who has daubed nothing yet.
+			GameRoom.calledTournamentBall(game.getBoardAtIndex(0).aWinningLine()[0]);
+			GameRoom.finishTournament();
+			Assert.Equal(GameRoom.tournamentTotalPlayers, GameRoom.playerPlace);
+		}
+		finally
+		{
+			rooms.Remove(towerFall);
+			LocationsManager.Instance.resetAndReinitIDs();
+		}
+	}
+
+	[Fact]
+	public void BuyingTwoCardsAfterTwentyFiveDealsAndChargesTwoCardsWithNoHiddenOnes()
+	{
+		// The lobby's LocationsController with its data read, the scene transition, and a Game.
+		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
+		BingoApp.Data.GetCurrentGame().CardCost = 1;
+		LocationsController lobby = Part<LocationsController>("LocationsController");
+		SceneTransitionManager transitions = Part<SceneTransitionManager>("SceneTransitions");
+		HostSetup.Serialize(transitions, "TransitionScreenPrefab", Part<TransitionWindow>("TransitionWindow", prefabs).gameObject);
+		Part<Game>("Game");
+		foreach (Transform t in holder.transform)
+			t.gameObject.SetActive(true);
+		lobby.OnDataReady();
+		LocationDefinition location = LocationsController.currentLocation;
+		LocationsController.currentLocation = LocationsManager.Instance.getLocationDef("florida");
+		int lastPlayed = PlayerPrefs.GetInt("lastPlayedLocation", -1), lastSpent = PlayerPrefs.GetInt("last_spent_on_game", -1);
+		try
+		{
+			App.Player.AddCredits(100 - App.Player.credits, false);
+			LocationsController.Play(25);
+			Assert.Equal(4, BingoApp.Data.GetCurrentGame().PlayingCards);
+			Assert.Equal(21, BingoApp.Data.GetCurrentGame().HiddenCards);
+			Assert.Equal(75m, App.Player.credits);
+
+			LocationsController.Play(2);
+			Assert.Equal(2, BingoApp.Data.GetCurrentGame().PlayingCards);
+			Assert.Equal(0, BingoApp.Data.GetCurrentGame().HiddenCards);
+			Assert.Equal(73m, App.Player.credits);
+		}
+		finally
+		{
+			LocationsController.currentLocation = location;
+			foreach (string key in new[] { "lastPlayedLocation", "lastPlayedIndex", "last_spent_on_game" })
+			{
+				int value = key == "last_spent_on_game" ? lastSpent : lastPlayed;
+				if (value == -1) PlayerPrefs.DeleteKey(key); else PlayerPrefs.SetInt(key, value);
+			}
+		}
+	}
+
+	[Fact]
+	public void ACollectionItemCostsTheRoomsItemPriceAndIsRefusedWithoutTheCoins()
+	{
+		LocationDefinition florida = LocationsManager.Instance.getLocationDef("florida");
+		LocationsController lobby = Part<LocationsController>("LocationsController");
+		CollectionItemButton itemPrefab = Part<CollectionItemButton>("CollectionItem", prefabs);
+		itemPrefab.gameObject.SetActive(true);
+		lobby.collectionItemPrefab = itemPrefab.gameObject;
+		Part<StatisticsController>("Statistics");
+		foreach (Transform t in holder.transform)
+			t.gameObject.SetActive(true);
+		PlayerProperties props = App.Player.Properties;
+		decimal coins = props.coins;
+		Dictionary<string, int> floridaItems = props.GetItemsByLocation("florida");
+		Dictionary<string, int> floridaBefore = new Dictionary<string, int>(floridaItems);
+		LocationDefinition location = LocationsController.currentLocation;
+		try
+		{
+			floridaItems.Clear();
+			lobby.populateCollectionsTable(florida);   // the florida tile's collection button
+			CollectionItemButton item = lobby.collectionsTable.GetComponentsInChildren<CollectionItemButton>().First();
+			Assert.Equal("500", item.costLabel.text);
+
+			props.coins = 499;
+			item.SendMessage("OnClicked");
+			Assert.Equal(499m, props.coins);
+			Assert.Equal(0, props.HasCollectionItem(florida.collectionItems[0]));
+			Assert.True(item.toolTip.activeSelf);
+
+			props.coins = 1200;
+			item.SendMessage("OnClicked");
+			Assert.Equal(700m, props.coins);
+			Assert.Equal(1, props.HasCollectionItem(florida.collectionItems[0]));
+		}
+		finally
+		{
+			props.coins = coins;
+			floridaItems.Clear();
+			foreach (KeyValuePair<string, int> pair in floridaBefore)
+				floridaItems.Add(pair.Key, pair.Value);
+			LocationsController.currentLocation = location;
+		}
+	}
+}
