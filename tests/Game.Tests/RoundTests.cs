@@ -14,12 +14,18 @@ public class RoundTests : IDisposable
 	GameObject holder;
 	readonly GameObject prefabs;
 	readonly decimal credits;
+	readonly int numGames;
+	readonly int[] currentGame;
 	Game game;
+	GameObject layouts;
 
 	public RoundTests(BootedGame booted)
 	{
 		this.booted = booted;
 		credits = App.Player.credits;
+		numGames = PlayerPrefs.GetInt("NUM_GAMES", -1);
+		pririto.bingo.BingoGame current = BingoApp.Data.GetCurrentGame();
+		currentGame = new[] { current.LocationIndex, current.CardCost, current.PlayingCards, current.HiddenCards };
 		holder = new GameObject("RoundTestsScene");
 		// Prefabs the scene instantiates: kept under an inactive object, so they never wake themselves.
 		prefabs = new GameObject("RoundTestsPrefabs");
@@ -28,11 +34,24 @@ public class RoundTests : IDisposable
 
 	public void Dispose()
 	{
+		if (game != null)
+		{
+			// The windows the round opened: the card select and the queued pause popup.
+			NGUITools.SetActive(ConnectionlessPopupManager.GetWindow<CardSelectNewGame>().gameObject, false);
+			AbstractWindowsManager.Instance.RemoveWindowFromQueue(ConnectionlessPopupManager.GetWindow<PausePopup>().gameObject);
+		}
 		UnityEngine.Object.DestroyImmediate(holder);
 		UnityEngine.Object.DestroyImmediate(prefabs);
+		if (layouts != null) UnityEngine.Object.DestroyImmediate(layouts);
 		App.SavedGame.MustResume = false;
 		App.SavedGame.SaveState();
+		if (numGames == -1) PlayerPrefs.DeleteKey("NUM_GAMES"); else PlayerPrefs.SetInt("NUM_GAMES", numGames);
 		App.Player.AddCredits(credits - App.Player.credits, false);
+		pririto.bingo.BingoGame current = BingoApp.Data.GetCurrentGame();
+		current.LocationIndex = currentGame[0];
+		current.CardCost = currentGame[1];
+		current.PlayingCards = currentGame[2];
+		current.HiddenCards = currentGame[3];
 		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
 	}
 
@@ -113,7 +132,7 @@ public class RoundTests : IDisposable
 		cardSelector.cardButtonsLandscape[0].AddComponent<UICheckbox>();
 		cardSelector.cardPosFrom = new Vector3[4];
 		cardSelector.arrowTweenAlpha.gameObject.AddComponent<UISprite>();
-		Part<UISavedLayoutsManager>("Layouts");
+		layouts = Part<UISavedLayoutsManager>("Layouts").gameObject;   // it leaves the scene's holder on waking
 		Part<Powerup>("Powerup");
 		Part<TutorialHandler>("Tutorial");
 		Part<VFX_Manager>("VFX");
