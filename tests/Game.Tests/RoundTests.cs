@@ -14,8 +14,10 @@ public class RoundTests : IDisposable
 	GameObject holder;
 	readonly GameObject prefabs;
 	readonly decimal credits;
-	readonly int numGames;
 	readonly int[] currentGame;
+	readonly LocationDefinition location = LocationsController.currentLocation;
+	readonly Dictionary<string, int> prefs = new[] { "NUM_GAMES", "lastPlayedLocation", "lastPlayedIndex", "last_spent_on_game" }
+		.ToDictionary(key => key, key => PlayerPrefs.GetInt(key, -1));
 	Game game;
 	GameObject layouts;
 
@@ -23,7 +25,6 @@ public class RoundTests : IDisposable
 	{
 		this.booted = booted;
 		credits = App.Player.credits;
-		numGames = PlayerPrefs.GetInt("NUM_GAMES", -1);
 		pririto.bingo.BingoGame current = BingoApp.Data.GetCurrentGame();
 		currentGame = new[] { current.LocationIndex, current.CardCost, current.PlayingCards, current.HiddenCards };
 		holder = new GameObject("RoundTestsScene");
@@ -45,7 +46,9 @@ public class RoundTests : IDisposable
 		if (layouts != null) UnityEngine.Object.DestroyImmediate(layouts);
 		App.SavedGame.MustResume = false;
 		App.SavedGame.SaveState();
-		if (numGames == -1) PlayerPrefs.DeleteKey("NUM_GAMES"); else PlayerPrefs.SetInt("NUM_GAMES", numGames);
+		foreach (KeyValuePair<string, int> pref in prefs)
+			if (pref.Value == -1) PlayerPrefs.DeleteKey(pref.Key); else PlayerPrefs.SetInt(pref.Key, pref.Value);
+		LocationsController.currentLocation = location;
 		App.Player.AddCredits(credits - App.Player.credits, false);
 		pririto.bingo.BingoGame current = BingoApp.Data.GetCurrentGame();
 		current.LocationIndex = currentGame[0];
@@ -95,7 +98,6 @@ public class RoundTests : IDisposable
 		BingoApp.Data.GetCurrentGame().CardCost = room.cardCost;
 
 		game = Part<Game>("Game");
-		GameObject g = game.gameObject;
 		game.UIstoBeToggled = new GameObject[0];
 		game.sideUIs = Children("SideUI", 2);
 		game.tournamentInfoUIs = Children("TournamentInfo", 3);
@@ -145,6 +147,18 @@ public class RoundTests : IDisposable
 		foreach (Transform t in holder.transform)
 			t.gameObject.SetActive(true);
 		Engine.Step(); // the scene objects start
+	}
+
+	/// <summary>The lobby's LocationsController, with the scene transition it starts rounds through, on florida's tile.</summary>
+	LocationsController Lobby()
+	{
+		LocationsController lobby = Part<LocationsController>("LocationsController");
+		SceneTransitionManager transitions = Part<SceneTransitionManager>("SceneTransitions");
+		HostSetup.Serialize(transitions, "TransitionScreenPrefab", Part<TransitionWindow>("TransitionWindow", prefabs).gameObject);
+		lobby.gameObject.SetActive(true);
+		transitions.gameObject.SetActive(true);
+		LocationsController.currentLocation = LocationsManager.Instance.getLocationDef("florida");
+		return lobby;
 	}
 
 	/// <summary>A board prefab: Board with its square prefab.</summary>
@@ -202,7 +216,12 @@ public class RoundTests : IDisposable
 		game.ShowPause();
 		Assert.True(App.SavedGame.MustResume);
 
-		// The game scene again, later: the round resumes from the save.
+		// Back in the lobby, the resume window's button; then the game scene again, resuming the save.
+		UnityEngine.Object.DestroyImmediate(holder);
+		holder = new GameObject("RoundTestsLobby");
+		Lobby().resumeGame();
+		Assert.Equal(4, BingoApp.Data.GetCurrentGame().PlayingCards);
+		Assert.Equal(6, BingoApp.Data.GetCurrentGame().HiddenCards);
 		UnityEngine.Object.DestroyImmediate(holder);
 		holder = new GameObject("RoundTestsScene");
 		BuildGameScene(LocationsManager.Instance.getLocationDef("florida"));
@@ -251,59 +270,36 @@ public class RoundTests : IDisposable
 	[Fact]
 	public void BuyingTwoCardsAfterTwentyFiveDealsAndChargesTwoCardsWithNoHiddenOnes()
 	{
-		// The lobby's LocationsController with its data read, the scene transition, and a Game.
-		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
+		// The lobby with its data read (florida's card cost of 1), and a Game.
 		BingoApp.Data.GetCurrentGame().CardCost = 1;
-		LocationsController lobby = Part<LocationsController>("LocationsController");
-		SceneTransitionManager transitions = Part<SceneTransitionManager>("SceneTransitions");
-		HostSetup.Serialize(transitions, "TransitionScreenPrefab", Part<TransitionWindow>("TransitionWindow", prefabs).gameObject);
-		Part<Game>("Game");
-		foreach (Transform t in holder.transform)
-			t.gameObject.SetActive(true);
-		lobby.OnDataReady();
-		LocationDefinition location = LocationsController.currentLocation;
-		LocationsController.currentLocation = LocationsManager.Instance.getLocationDef("florida");
-		int lastPlayed = PlayerPrefs.GetInt("lastPlayedLocation", -1), lastSpent = PlayerPrefs.GetInt("last_spent_on_game", -1);
-		try
-		{
-			App.Player.AddCredits(100 - App.Player.credits, false);
-			LocationsController.Play(25);
-			Assert.Equal(4, BingoApp.Data.GetCurrentGame().PlayingCards);
-			Assert.Equal(21, BingoApp.Data.GetCurrentGame().HiddenCards);
-			Assert.Equal(75m, App.Player.credits);
+		Part<Game>("Game").gameObject.SetActive(true);
+		Lobby().OnDataReady();
+		App.Player.AddCredits(100 - App.Player.credits, false);
 
-			LocationsController.Play(2);
-			Assert.Equal(2, BingoApp.Data.GetCurrentGame().PlayingCards);
-			Assert.Equal(0, BingoApp.Data.GetCurrentGame().HiddenCards);
-			Assert.Equal(73m, App.Player.credits);
-		}
-		finally
-		{
-			LocationsController.currentLocation = location;
-			foreach (string key in new[] { "lastPlayedLocation", "lastPlayedIndex", "last_spent_on_game" })
-			{
-				int value = key == "last_spent_on_game" ? lastSpent : lastPlayed;
-				if (value == -1) PlayerPrefs.DeleteKey(key); else PlayerPrefs.SetInt(key, value);
-			}
-		}
+		LocationsController.Play(25);
+		Assert.Equal(4, BingoApp.Data.GetCurrentGame().PlayingCards);
+		Assert.Equal(21, BingoApp.Data.GetCurrentGame().HiddenCards);
+		Assert.Equal(75m, App.Player.credits);
+
+		LocationsController.Play(2);
+		Assert.Equal(2, BingoApp.Data.GetCurrentGame().PlayingCards);
+		Assert.Equal(0, BingoApp.Data.GetCurrentGame().HiddenCards);
+		Assert.Equal(73m, App.Player.credits);
 	}
 
 	[Fact]
 	public void ACollectionItemCostsTheRoomsItemPriceAndIsRefusedWithoutTheCoins()
 	{
 		LocationDefinition florida = LocationsManager.Instance.getLocationDef("florida");
-		LocationsController lobby = Part<LocationsController>("LocationsController");
+		LocationsController lobby = Lobby();
 		CollectionItemButton itemPrefab = Part<CollectionItemButton>("CollectionItem", prefabs);
 		itemPrefab.gameObject.SetActive(true);
 		lobby.collectionItemPrefab = itemPrefab.gameObject;
-		Part<StatisticsController>("Statistics");
-		foreach (Transform t in holder.transform)
-			t.gameObject.SetActive(true);
+		Part<StatisticsController>("Statistics").gameObject.SetActive(true);
 		PlayerProperties props = App.Player.Properties;
 		decimal coins = props.coins;
 		Dictionary<string, int> floridaItems = props.GetItemsByLocation("florida");
 		Dictionary<string, int> floridaBefore = new Dictionary<string, int>(floridaItems);
-		LocationDefinition location = LocationsController.currentLocation;
 		try
 		{
 			floridaItems.Clear();
@@ -328,7 +324,6 @@ public class RoundTests : IDisposable
 			floridaItems.Clear();
 			foreach (KeyValuePair<string, int> pair in floridaBefore)
 				floridaItems.Add(pair.Key, pair.Value);
-			LocationsController.currentLocation = location;
 		}
 	}
 }
