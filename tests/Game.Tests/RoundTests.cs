@@ -240,7 +240,8 @@ public class RoundTests : IDisposable
 		LocationDefinition towerFall = Resources.Load<LocationDefinition>("rooms/towerFall");
 		FieldInfo locations = typeof(LocationsManager).GetField("locations", BindingFlags.Instance | BindingFlags.NonPublic);
 		List<LocationDefinition> rooms = (List<LocationDefinition>)locations.GetValue(LocationsManager.Instance);
-		rooms.Add(towerFall);
+		bool added = !rooms.Contains(towerFall);
+		if (added) rooms.Add(towerFall);
 		LocationsManager.Instance.resetAndReinitIDs();
 		try
 		{
@@ -262,7 +263,7 @@ public class RoundTests : IDisposable
 		}
 		finally
 		{
-			rooms.Remove(towerFall);
+			if (added) rooms.Remove(towerFall);
 			LocationsManager.Instance.resetAndReinitIDs();
 		}
 	}
