@@ -70,6 +70,8 @@ public class CollectDailyBonus : MonoSingleton<CollectDailyBonus>
 
         NGUITools.SetActive(tapForCreditGroup, false);
 
+        // The tap count must parse as an integer, or Int32.Parse throws.
+        tapBonusCredit = (shownOnStartup) ? Int32.Parse(LoadingDialogPlugin.getTaps()) : 0;
         updateTimer();
 		updateWindowLabels();
         // Cleared after the labels are built, so the tap bonus is read only on the startup
@@ -272,10 +274,7 @@ public class CollectDailyBonus : MonoSingleton<CollectDailyBonus>
         string text = COLLECT_STATE;
         
 		creditsBonus = BingoApp.Data.getTotalCollectAmount(App.Player.bonuses_collected == 0);
-        var doTapForCredit = LoadingDialogPlugin.getTaps();
         
-        // The tap count must parse as an integer, or Int32.Parse throws.
-        tapBonusCredit = (shownOnStartup) ? Int32.Parse(doTapForCredit) : 0;
         if (currentState != COLLECT_STATE)
         {
             creditsBonus = 0;

@@ -181,12 +181,10 @@ public class CollectDailyBonusButton : MonoBehaviour {
             // The collection time is stored before crediting so the next updateTimer call already
             // counts down from now.
             lastCollected = App.Player.last_daily_credits = DateTime.UtcNow;
-            App.Player.AddCredits(creditsBonus);
-            App.Player.SaveState();
 
             updateTimer();
 
-            DailyGoalsManager.sendEvent(GoalType.Collect, 1);
+            DailyGoalsManager.sendEvent(GoalType.Collect, 1, 1);
             setLocaNotificationsForBonusCollect();
 
             if (StatisticsController.Instance) {
@@ -223,6 +221,9 @@ public class CollectDailyBonusButton : MonoBehaviour {
         if (MoreGamesBonusManager.CanCollect) {
             MoreGamesBonusManager.CanCollect = false;
         }
+
+        App.Player.AddCredits(creditsBonus);
+        App.Player.SaveState();
 
         //third collection free coins
         if (tapBonusCredit > 0) {

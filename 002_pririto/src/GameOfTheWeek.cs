@@ -62,7 +62,7 @@ public class GameOfTheWeek:MonoSingletonSelfGenerating<GameOfTheWeek> {
 		if(!include_purchasers && App.Player.TotalPurchase > 0) return;
 
 		string curGamePackageName = App.Config.Key("packageName");
-		if(name == curGamePackageName)  return; //don't allow promoting the same app
+		if(promoPackageName == curGamePackageName)  return; //don't allow promoting the same app
 
 		bool gameInstalled = InstalledAppsPlugin.IsInstalled(promoPackageName);
 		bool isPromoNotified = false;

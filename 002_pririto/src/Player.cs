@@ -611,7 +611,7 @@ public class Player : ScriptableObject
 	{
 		Dictionary<string, object> data = new Dictionary<string, object>();
 		data.Add("Lifetime Cards Played", App.Player.Properties.lifetime_cards_played);
-		App.Tracker.track(Events.OUT_OF_CREDITS);
+		App.Tracker.track(Events.OUT_OF_CREDITS, data);
 	}
 
 	/// <summary>

@@ -499,9 +499,7 @@ public class PlayerProperties
 		play_counts = new Dictionary<string, int>();
 		foreach(string key in dict.Keys)
 		{
-			// Values must already be boxed ints; a long or double from the JSON parser would fail
-			// this cast.
-			int val = (int)dict[key];
+			int val = int.Parse(dict[key].ToString());
 			play_counts.Add(key, val);
 		}
 	}
@@ -534,8 +532,7 @@ public class PlayerProperties
 		new_unlocked_rooms = new Dictionary<string, int>();
 		foreach(string key in dict.Keys)
 		{
-			// Same boxed int requirement as play counts.
-			int val = (int)dict[key];
+			int val = int.Parse(dict[key].ToString());
 			new_unlocked_rooms.Add(key, val);
 		}
 	}
@@ -1023,9 +1020,9 @@ public class PlayerProperties
 	
 	private void SetLastMoreGamesFromDiff(IDictionary diff)
 	{
-		// Only fills the timestamp while it still equals DateTime.MinValue; after that a later
+		// Only fills the timestamp while it still equals UnixTimeZero; after that a later
 		// diff never overwrites it.
-		if(last_more_games_bonus == DateTime.MinValue)
+		if(last_more_games_bonus == pririto.storage.JsonDictionary.UnixTimeZero)
 		{
 			if(diff.Contains(last_more_games_key))
 			{
@@ -1062,7 +1059,7 @@ public class PlayerProperties
 	{
 		List<string> items = MonoSingletonSelfGenerating<LocationsManager>.Instance.GetItemsByLocation(location);
 		
-		if(location == "florida" || location == "california" || location == "mexico" || location == "hawaii" || location == "costa_rica" || location == "greece" || location == "australia" || location == "brazil" || location == "eygpt" || location == "france" || location == "indonesia" || location == "jamaica" || location == "london")
+		if(location == "florida" || location == "california" || location == "mexico" || location == "hawaii" || location == "costa_rica" || location == "greece" || location == "australia" || location == "brazil" || location == "egypt" || location == "france" || location == "indonesia" || location == "jamaica" || location == "london")
 		{
 			int index = 0;
 			// Maps by position: the old id found at index n in this location's "collection" data

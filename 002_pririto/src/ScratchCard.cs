@@ -82,6 +82,7 @@ public class ScratchCard : MonoBehaviour
 						cardBG.mainTexture = GameColorTheme.currentGameColorTheme.ScratchCardTexture;
 						scratchAreaGO = uiTexture.gameObject;
 						UIEventListener.Get(instantUpsellButton).onClick += OnClickInstantUpsell;
+						UIEventListener.Get(scratchAreaGO).onPress += OnTouchDown;
 
 						// The layer is cloned so writing pixels never changes the shared theme
 						// texture asset.

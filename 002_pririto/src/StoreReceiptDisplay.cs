@@ -31,7 +31,7 @@ public class StoreReceiptDisplay : MonoBehaviour
 		itemDisplay.SetSprite(consumable, scale);
 		itemDisplay.SetValue(amount.ToString(App.StoreConfig.CurrencyTheme.GetNumberFormat()));
 
-		this.receiptTitle.text = Localization.Localize(TranslateReceiptTypeToTitle(receiptType), string.Empty);
+		this.receiptTitle.text = TranslateReceiptTypeToTitle(receiptType);
 
 		// Ensure the coin counter is showing while the receipts are.
 		MonoSingleton<StatViewDisplay>.Instance.UpdateCurrency(consumable);
