@@ -101,6 +101,34 @@ public class RelaunchTests : IDisposable
 	}
 
 	[Fact]
+	public void RestoringAnAccountTakesTheServersLastMoreGamesCollect()
+	{
+		string[] names = { "OnServerImportResponded", "OnServerResponded" };
+		NoteCounter counter = NoteCounter.Observe(names);
+		PlayerProperties properties = App.Player.Properties;
+		DateTime moreGames = properties.last_more_games_bonus, collected = DateTime.UtcNow.AddHours(-3);
+		try
+		{
+			// The server keeps the account with its last more-games collect; this device has none.
+			properties.last_more_games_bonus = collected;
+			ServerHandler.Instance.RequestDataFlush(true);
+			Assert.True(BootedGame.RunUntil(() => counter.Received.Contains("OnServerResponded"), 300));
+			properties.ResetLastMoreGames();
+
+			ServerHandler.Instance.importProgress(App.Player.support, App.Player.linkCode);
+			Assert.True(BootedGame.RunUntil(() => counter.Received.Contains("OnServerImportResponded"), 300));
+
+			Assert.Equal(collected, properties.last_more_games_bonus, TimeSpan.FromSeconds(1));
+		}
+		finally
+		{
+			NoteCounter.Forget(counter, names);
+			properties.last_more_games_bonus = moreGames;
+			App.Player.SaveState();
+		}
+	}
+
+	[Fact]
 	public void ALobbyCollectOfOnlyTheMoreGamesBonusPaysIt()
 	{
 		Player player = App.Player;
@@ -212,6 +240,30 @@ public class RelaunchTests : IDisposable
 			CollectDailyBonus.shownOnStartup = startup;
 			player.last_daily_credits = daily;
 			player.Properties.last_more_games_bonus = moreGames;
+			player.SaveState();
+		}
+	}
+
+	[Fact]
+	public void TheGameOfTheWeekNeverPromotesThisGame()
+	{
+		Player player = App.Player;
+		int level = player.level;
+		string package = App.Config.Key("packageName");
+		List<object> promos = new List<object> { new Dictionary<string, object> { { "package_name", package }, { "name", App.Config.gameName }, { "asset", "" }, { "message", "" }, { "include_purchasers", true } } };
+		try
+		{
+			player.level = Math.Max(level, 4);
+
+			GameOfTheWeek.Instance.init(promos);   // as the installed-apps answer starts it
+
+			Assert.False(player.networkPromo.ContainsKey(package));
+		}
+		finally
+		{
+			player.networkPromo.Remove(package);
+			player.level = level;
+			Economy.setLevel(level);
 			player.SaveState();
 		}
 	}
