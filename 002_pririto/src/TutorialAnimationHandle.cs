@@ -37,12 +37,12 @@ public class TutorialAnimationHandle : MonoBehaviour
 
 	void OnDisable()
 	{
-		gameObject.RemoveEventListener("OnLayoutChangedEvent", UISavedLayoutsManager.Instance.gameObject, new System.Action<Com.EpixCode.Util.Events.EpixEvents.EventObject>(HandleOnLayoutChanged));
+		gameObject.RemoveEventListener(UISavedLayoutsManager.OnLayoutChangedEvent, UISavedLayoutsManager.Instance.gameObject, new System.Action<Com.EpixCode.Util.Events.EpixEvents.EventObject>(HandleOnLayoutChanged));
 	}
 
 	void OnEnable()
 	{
-		gameObject.AddEventListener("OnLayoutChangedEvent", UISavedLayoutsManager.Instance.gameObject, new System.Action<IEventObject>(HandleOnLayoutChanged), 1);
+		gameObject.AddEventListener(UISavedLayoutsManager.OnLayoutChangedEvent, UISavedLayoutsManager.Instance.gameObject, new System.Action<IEventObject>(HandleOnLayoutChanged), 1);
 		// Runs once at enable so the star starts from pointA before any layout event arrives.
 		HandleOnLayoutChanged(null);
 	}

@@ -104,9 +104,9 @@ public class TutorialHandler : MonoBehaviour {
 	//Show description of the powers
 	public void ShowPowerupTutor()
 	{        
-            // If the powerup key is already set, the full overlay opens and ball calling pauses.
-            // Otherwise only the click-to-use prompt is shown.
-            if (PlayerPrefs.GetInt(POWERTUTOR_KEY, 0) > 0 )
+            // Until the powerup key is set, the full overlay opens and ball calling pauses.
+            // Afterwards only the click-to-use prompt is shown.
+            if (PlayerPrefs.GetInt(POWERTUTOR_KEY, 0) == 0 )
             {
             isShowingPowerUp = true;
             OnLayoutChange();

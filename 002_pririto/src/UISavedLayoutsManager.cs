@@ -155,6 +155,8 @@ public class UISavedLayoutsManager : MonoBehaviour{
 	void RaiseOnLayoutChanged()
 	{
 		this.gameObject.DispatchEvent(UISavedLayoutsManager.OnLayoutChangedEvent);
+		if (OnLayoutChanged != null)
+			OnLayoutChanged(this, EventArgs.Empty);
 	}
 	
 	/// <summary>

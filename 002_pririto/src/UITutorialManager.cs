@@ -135,6 +135,10 @@ public class UITutorialManager : MonoSingleton<UITutorialManager>
 			FocusStoreButton();
 			break;
 
+			case E_TYPE.MAXBET:
+			Focus(maxBetButton, maxBetTutorial);
+			break;
+
 			default:
 			break;
 		}
