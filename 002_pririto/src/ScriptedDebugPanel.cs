@@ -12,6 +12,7 @@ public class ScriptedDebugPanel : MonoBehaviour
 	public Transform draggableRoot;
 	public GameObject panelCamera;
 	public UISprite background;
+	public ScriptedDebugPanelContent content;
 	public Color whiteListedColor = new Color(0.2f, 0.6f, 0.2f, 1f);
 	public Color notWhiteListedColor = new Color(0.6f, 0.2f, 0.2f, 1f);
 
@@ -33,6 +34,10 @@ public class ScriptedDebugPanel : MonoBehaviour
 		if (draggableRoot != null)
 			restingPosition = draggableRoot.localPosition;
 		SetWhiteListedColor();
+		// The content's labels and buttons exist only once generated, and it reads them when it
+		// first wakes (as the panel is first shown), so it is generated here, once.
+		if (content != null)
+			content.generate();
 	}
 
 	public void ShowDebugTweakPanel(bool show)

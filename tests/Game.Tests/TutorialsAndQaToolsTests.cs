@@ -124,4 +124,41 @@ public class TutorialsAndQaToolsTests
 			foreach (GameObject o in new[] { bingo, layouts, slots }) if (o != null) UnityEngine.Object.DestroyImmediate(o);
 		}
 	}
+
+	[Fact]
+	public void DebugPanelShowsThePlayersStatsAndItsButtonsChangeThem()
+	{
+		// The panel as the scene holds it: its content under the draggable root, which rests hidden.
+		GameObject root = new GameObject("ScriptedDebugPanel");
+		root.SetActive(false);
+		bool engineCreated = UnityEngine.Object.FindObjectOfType<SlotsEngine>() == null;
+		decimal credits = App.Player.credits;
+		try
+		{
+			ScriptedDebugPanel panel = root.AddComponent<ScriptedDebugPanel>();
+			panel.draggableRoot = Child(root, "DraggableRoot", false).transform;
+			panel.content = panel.draggableRoot.gameObject.AddComponent<ScriptedDebugPanelContent>();
+			panel.panelCamera = Child(root, "PanelCamera", false);
+			root.SetActive(true);
+
+			panel.ShowDebugTweakPanel(true);
+			Assert.True(panel.draggableRoot.gameObject.activeInHierarchy);
+			Transform player = panel.draggableRoot.Find("Sections/Player");
+			Func<string[]> labels = () => Array.ConvertAll(player.GetComponentsInChildren<UILabel>(true), l => l.text);
+			Assert.Contains(credits.ToString(), labels());
+			Assert.Contains(App.Player.Properties.coins.ToString(), labels());
+			Assert.Contains(App.Player.level.ToString(), labels());
+
+			// "+1" under Credits adds a credit and the labels follow.
+			Array.Find(player.GetComponentsInChildren<UIEventListener>(true), l => l.name == "+1").SendMessage("OnClick");
+			Assert.Equal(credits + 1, App.Player.credits);
+			Assert.Contains((credits + 1).ToString(), labels());
+		}
+		finally
+		{
+			App.Player.AddCredits(credits - App.Player.credits, true);
+			UnityEngine.Object.DestroyImmediate(root);
+			if (engineCreated && UnityEngine.Object.FindObjectOfType<SlotsEngine>() != null) UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<SlotsEngine>().gameObject);
+		}
+	}
 }
