@@ -215,8 +215,8 @@ public class AutoPilot : MonoBehaviour {
 			// as a hit.
 			if(sentTo.name.Contains(lookForThisNameStatic))
 			{
-				isOnStatic = false;
-                takeScreenStatic = true;
+				Instance.isOn = false;
+                Instance.takeScreen = true;
 			}
         }   
 	}

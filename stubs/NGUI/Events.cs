@@ -37,7 +37,8 @@ public class UIEventListener : MonoBehaviour
 	}
 }
 
-/// <summary>Event source: touches given to it (AddFakeTouch) hit the top collider under the point, which then gets OnPress(true), OnSelect, OnPress(false) and OnClick.</summary>
+/// <summary>Event source: touches given to it (AddFakeTouch) hit the top collider under the point, which then gets OnPress(true), OnSelect, OnPress(false) and OnClick;
+/// the pressed object is reported to AutoPilot.didSendOnPress.</summary>
 public class UICamera : MonoBehaviour
 {
 	public static List<UICamera> mList = new List<UICamera>();
@@ -93,6 +94,8 @@ public class UICamera : MonoBehaviour
 		GameObject go = Raycast(pos);
 		if (go == null) return;
 		Notify(go, "OnPress", true);
+		// The studio's NGUI told AutoPilot (game code, so found by name here) what a fake touch pressed.
+		Engine.FindType("AutoPilot", typeof(MonoBehaviour)).GetMethod("didSendOnPress").Invoke(null, new object[] { go });
 		selectedObject = go;
 		Notify(go, "OnPress", false);
 		Notify(go, "OnClick", null);

@@ -1,5 +1,7 @@
 // Covers the tutorials (the bingo powerup tutor, the slots max-bet bubble and its layout following) and the QA tools (the scripted debug panel and the AutoPilot bot).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -159,6 +161,52 @@ public class TutorialsAndQaToolsTests
 			App.Player.AddCredits(credits - App.Player.credits, true);
 			UnityEngine.Object.DestroyImmediate(root);
 			if (engineCreated && UnityEngine.Object.FindObjectOfType<SlotsEngine>() != null) UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<SlotsEngine>().gameObject);
+		}
+	}
+
+	[Fact]
+	public void AutoPilotTapsTheLobbyUntilItPressesTheObjectItLooksForThenStopsAndTakesAScreenshot()
+	{
+		// The lobby under a UI camera (placed away from other scene objects): the room button in
+		// the middle and the two arrows at the sides, where the bingo bot taps.
+		GameObject lobby = new GameObject("AutoPilotLobby");
+		lobby.transform.position = new Vector3(1000f, 1000f, 0f);
+		GameObject pilot = new GameObject("AutoPilot");
+		pilot.SetActive(false);
+		List<string> pressed = new List<string>();
+		try
+		{
+			GameObject uiCamera = Child(lobby, "UICamera");
+			uiCamera.transform.localPosition = Vector3.zero;
+			uiCamera.AddComponent<Camera>();
+			uiCamera.AddComponent<UICamera>();
+			foreach (var button in new[] { ("RoomButton", -0.18f, 0f, 1f, 0.2f), ("LeftArrow", -1.6f, -0.1f, 0.36f, 0.6f), ("RightArrow", 1.6f, -0.1f, 0.36f, 0.6f) })
+			{
+				GameObject go = Child(lobby, button.Item1);
+				go.transform.localPosition = new Vector3(button.Item2, button.Item3, 0f);
+				go.AddComponent<BoxCollider>().size = new Vector3(button.Item4, button.Item5, 1f);
+				UIEventListener.Get(go).onClick += g => pressed.Add(g.name);
+			}
+			UnityEngine.Random.seed = 3;
+			AutoPilot autoPilot = pilot.AddComponent<AutoPilot>();
+			autoPilot.lookForThisName = "RoomButton";
+			autoPilot.IsOn = true;
+			BingoBot.InitAutoPilot();
+			pilot.SetActive(true);
+
+			Assert.True(BootedGame.RunUntil(() => pressed.Contains("RoomButton"), 3000));
+			BootedGame.RunUntil(() => false, 60);
+			Assert.Equal("RoomButton", pressed[pressed.Count - 1]);
+			Assert.Equal(1, pressed.Count(n => n == "RoomButton"));
+			Assert.False(autoPilot.IsOn);
+			Assert.Contains(Engine.DeviceCalls, c => c.StartsWith("Application.CaptureScreenshot(Autopilot_RoomButton_"));
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(pilot);
+			UnityEngine.Object.DestroyImmediate(lobby);
+			AutoPilot.lookForThisNameStatic = null;
+			AutoPilot.isOnStatic = AutoPilot.takeScreenStatic = false;
 		}
 	}
 }
