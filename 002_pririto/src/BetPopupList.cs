@@ -60,9 +60,8 @@ public class BetPopupList : MonoBehaviour
 
     public void OnItemPressed(string item)
     {
-        // Only values below -1 return early; -1 still reaches getBet.
         int betIndex = betPopupList.GetSelectedIndex();
-        if (betIndex < -1)
+        if (betIndex < 0)
             return;
 
         decimal betLevel = SlotsLiteConstants.getBet(betIndex);

@@ -742,6 +742,11 @@ else
     }
     #endregion
     #region button press methods
+    public void OnSpinPress()
+    {
+        slotsEngine.PlayerPressSpinButton();
+    }
+
     public void OnDoubleBetPress()
     {
         slotsEngine.DoubleBetLevel();
@@ -883,7 +888,7 @@ else
 
         // Low credits are checked only when the next spin costs credits; free or bonus spins
         // coming up skip the prompt.
-        if (slotsEngine.machine.NextToken() == SlotMachine.SpinType.NORMAL)
+        if (slotsEngine.machine.NextToken() == SlotMachine.SpinType.NOTHING)
         {
             CheckLowCredits();
         }
@@ -1037,7 +1042,7 @@ else
     #region ui methods
     void CheckLowCredits()
     {
-        if (App.Player.credits <= lowCreditsThreshold)
+        if (App.Player.Properties.coins <= lowCreditsThreshold)
         {
             if (null != OOCFlow.Instance)
             {

@@ -232,7 +232,7 @@ public class PlayerScore : MonoBehaviour
 
         // The low-credits prompt closes, after 2 seconds, only once credits rise above the
         // threshold.
-        if (App.Player.credits > MonoSingleton<GameControlUI>.Instance.lowCreditsThreshold)
+        if (App.Player.Properties.coins > MonoSingleton<GameControlUI>.Instance.lowCreditsThreshold)
         {
         	
             MonoSingleton<GameControlUI>.Instance.InvokeCloseCreditsPrompt(2f);
