@@ -1220,6 +1220,7 @@ else
     void OnPowerUpCharge()
     {
         SlotsSounds.Instance.PlaySound(SlotsSounds.Instance.rewards.powerupChargeEarned, "UI");
+        UpdatePowerUp();
     }
 
     #region errorwindow

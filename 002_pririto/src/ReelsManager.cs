@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The reels view: a strip of numberOfRows ReelSymbols per reel, laid out symbolSpacing apart. When
 /// SlotsEngine starts a spin it stops the reels one after another on the machine's symbols and
-/// reports SlotsEngine.ReelsStopped; after the post-spin it shows the winning lines and boxes and
-/// hands back with SlotsEngine.PostspinFinished.
+/// reports SlotsEngine.ReelsStopped; after the post-spin it shows the winning lines and boxes,
+/// hands back with SlotsEngine.PostspinFinished and opens what the spin triggered.
 /// </summary>
 public class ReelsManager : MonoSingleton<ReelsManager>
 {
@@ -51,6 +51,8 @@ public class ReelsManager : MonoSingleton<ReelsManager>
 	public Reel[] reels;
 	public float spinTime = 0.8f;
 	public float winShowTime = 1.2f;
+	public UIBattleArena battleArena;
+	public ChooseABonus chooseABonus;
 
 	private SlotMachine machine
 	{
@@ -193,6 +195,10 @@ public class ReelsManager : MonoSingleton<ReelsManager>
 
 	public void OnSlotsEngine_Postspin(Notification notification)
 	{
+		if (SlotsEngine.Instance.power_up_charge_hit)
+		{
+			NotificationCenter.DefaultCenter.PostNotification(this, "OnPowerUpCharge");
+		}
 		// The hand-back is scheduled first, so the spin ends even if showing the wins fails.
 		bool won = System.Array.Exists(machine.lineWinCounts, count => count > 0);
 		CancelInvoke("FinishPostspin");
@@ -222,5 +228,21 @@ public class ReelsManager : MonoSingleton<ReelsManager>
 	void FinishPostspin()
 	{
 		SlotsEngine.Instance.PostspinFinished();
+		if (machine.finalCreditPayout > 0 && GameControlUI.Instance.lastWinLabel)
+		{
+			GameControlUI.Instance.UpdateLastWin(machine.finalCreditPayout);
+		}
+		if (machine.minigameFeatureTriggered)
+		{
+			GameControlUI.Instance.OnMiniGameWasTriggered();
+		}
+		if (battleArena && machine.featureCreditValue > 0)
+		{
+			NGUITools.SetActive(battleArena.gameObject, true);
+		}
+		if (chooseABonus && machine.type == SlotMachine.MachineType.FiveStar && machine.spinType == SlotMachine.SpinType.FREESPIN && machine.NextToken() != SlotMachine.SpinType.FREESPIN)
+		{
+			NGUITools.SetActive(chooseABonus.gameObject, true);
+		}
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The win boxes over the reels: one WinBoxHighlighter per cell, made on first use at the cell's
+/// The win boxes over the reels: one WinBoxHighlighter per cell, made with the reels at the cell's
 /// position, lit for each winning line through it; also darkens the reels behind them.
 /// </summary>
 public class WinBoxes : MonoSingleton<WinBoxes>
@@ -14,6 +14,24 @@ public class WinBoxes : MonoSingleton<WinBoxes>
 	public float darkenAlpha = 0.6f;
 
 	private WinBoxHighlighter[,] boxes;
+
+	void Awake()
+	{
+		NotificationCenter.DefaultCenter.AddObserver(this, "OnReelsInitialized");
+	}
+
+	/// <summary>Makes every cell's box with the reels, so each box has started before its first win.</summary>
+	public void OnReelsInitialized(Notification notification)
+	{
+		SlotMachine machine = SlotsEngine.Instance.machine;
+		for (int reel = 0; reel < machine.numberOfReels; reel++)
+		{
+			for (int row = 0; row < machine.numberOfRows; row++)
+			{
+				GetBox(reel, row);
+			}
+		}
+	}
 
 	WinBoxHighlighter GetBox(int reel, int row)
 	{
