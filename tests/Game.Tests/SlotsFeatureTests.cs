@@ -1,5 +1,5 @@
 // Covers the SlotsLite controls around a spin: the spin button, the reels' post-spin (last win, win boxes, the
-// battle arena, the power-spin meter) and the low-coins prompt.
+// battle arena, the power-spin meter), the low-coins prompt and the bet list.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -202,5 +202,15 @@ public class SlotsFeatureTests : IDisposable
 
 		PlayerScore.Instance.SetCredits(controls.lowCreditsThreshold + 1);
 		Assert.True(BootedGame.RunUntil(() => !lowCoinsPrompt.activeSelf, 90));
+	}
+
+	[Fact]
+	public void BetListPickWithNoEntrySelectedKeepsTheBet()
+	{
+		GameObject bets = Child("bets");
+		UIPopupList popup = bets.AddComponent<UIPopupList>();
+		bets.AddComponent<BetPopupList>();
+		popup.selection = "not a listed bet";
+		Assert.Equal(2, engine.betLevelSelection);
 	}
 }
