@@ -39,6 +39,9 @@ public class EndOfRoundTests : IDisposable
 	public void OpeningTheChestsSpendsAKeyEachAndTheSummaryShowsTheirPrizes()
 	{
 		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
+		int locationIndex = BingoApp.Data.GetCurrentGame().LocationIndex;
+		// As florida's lobby tile does.
+		BingoApp.Data.GetCurrentGame().LocationIndex = LocationsManager.Instance.GetIndexByLocation("florida");
 		PlayerProperties props = App.Player.Properties;
 		decimal coins = props.coins, credits = App.Player.credits;
 		int keys = props.keys, powerups = props.powerups_count;
@@ -122,6 +125,7 @@ public class EndOfRoundTests : IDisposable
 		}
 		finally
 		{
+			BingoApp.Data.GetCurrentGame().LocationIndex = locationIndex;
 			summary.gameObject.SetActive(false);
 			summary.earnedCoins = earnedBefore[0];
 			summary.earnedCredits = earnedBefore[1];
