@@ -261,6 +261,7 @@ public class BoardBox : MonoBehaviour
 			refreshBoardBox(true);
 			MonoSingleton<SoundManagerLocal>.Instance.PlaySound(SoundType.DAUB_SUCCESS);
 			collectBonus();
+			Powerup.getInstance().charge();
 			parent.boxMarked(number, index, false);
 			parent.checkAnyOtherValidBox();
 			NotificationCenter.DefaultCenter.PostNotification(this, clickEventName());

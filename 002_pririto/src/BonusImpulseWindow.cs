@@ -58,6 +58,7 @@ public class BonusImpulseWindow : MonoBehaviour
 		// Levels become zero-based indexes, so level 1 reads bonus index 0; level 0 gives -1 and
 		// shows a zero bonus.
 		setCurrPercentLabel(vipLevel - 1);
+		setLudicriousLabel((vipLevel < vipConfigs.Count ? vipConfigs[vipLevel]["amount"] : maxAmount) - moneySpent, Math.Min(vipLevel, vipConfigs.Count - 1));
 	}
 
     private void setLudicriousLabel(int remaining, int currentCardLevel)

@@ -72,6 +72,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 			DontDestroyOnLoad(gameObject);
 			transform.parent = null;
 			Init();
+			created = true;
 		}
 		else{
 			Destroy(gameObject);

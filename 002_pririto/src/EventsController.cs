@@ -100,9 +100,8 @@ public class EventsController : MonoBehaviour
 	
 	void CheckUnshownEventsLogicAndShow()
 	{
-		// Requires eventsShownCount > 0, so nothing is shown while the count is still 0. Each call
-		// shows one event and advances the count.
-		if (MonoSingleton<GameEventsManager>.Instance.getActiveEvents().Count > 0 && eventsShownCount < MonoSingleton<GameEventsManager>.Instance.getActiveEvents().Count && eventsShownCount > 0)
+		// Each call shows the next event not yet shown and advances the count.
+		if (MonoSingleton<GameEventsManager>.Instance.getActiveEvents().Count > 0 && eventsShownCount < MonoSingleton<GameEventsManager>.Instance.getActiveEvents().Count && eventsShownCount >= 0)
 		{
 			ConnectionlessPopupManager.GetWindow<EventsStartPopup>( ).ShowPopup( MonoSingleton<GameEventsManager>.Instance.getActiveEvents()[ eventsShownCount ], 128 );			
 			eventsShownCount++;

@@ -413,8 +413,7 @@ public class EventsNewGame : MonoBehaviour
 		})
 			.onComplete(delegate
 			{
-				// Credits and powerups each call this once they finish, so completed-reward
-				// closing and the stat refresh run twice for each collect.
+				// Only the credits tween completes the collect; the powerups tween runs beside it.
 				OnCompleteCollectEffect();
 			});
 		Go.to(this, 1f, config);
@@ -427,11 +426,7 @@ public class EventsNewGame : MonoBehaviour
 		GoTweenConfig config = new GoTweenConfig().intProp("powerupAnimValue", 0).setDelay(1.5f).onUpdate(delegate
 		{
 			EmitParticles(powerupSystem, powerupAnimValue, label);
-		})
-			.onComplete(delegate
-			{
-				OnCompleteCollectEffect();
-			});
+		});
 		Go.to(this, 1f, config);
 	}
 

@@ -14,10 +14,6 @@ public class TimedSalesHandler : DefaultHandler
 	private List<TimedSale> activeTimedSales;
 	//	Counter for how much per each time sale type has been purchased
 	private Dictionary<string, int> counterTimedSales;
-	/// <summary>
-	/// Static, so after the first Awake a second instance skips LoadPresentState and relies on the
-	/// lazy null checks instead.
-	/// </summary>
 	private static bool _initialized = false;
 	private static TimedSalesHandler _instance;
 	/// <summary>
@@ -596,6 +592,7 @@ public class TimedSalesHandler : DefaultHandler
 	/// </summary>
 	private void Awake()
 	{
+		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 		if (TimedSalesHandler._initialized)
 		{
 			return;

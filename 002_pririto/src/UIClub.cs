@@ -382,7 +382,7 @@ public class UIClub : MonoBehaviour
             for (int i = 0; i < ClubManager.commendables.Count; i++)
             {
                 points += ClubManager.commendables[i].contribution;
-                if (names.BinarySearch(ClubManager.commendables[i].playerName) < 0)
+                if (!names.Contains(ClubManager.commendables[i].playerName))
                 {
                     names.Add(ClubManager.commendables[i].playerName);
                 }
@@ -406,13 +406,13 @@ public class UIClub : MonoBehaviour
             // decides the amount.
             for (int i = 0; i < ClubManager.commendations.Count; i++)
             {
-                if (nums.BinarySearch(ClubManager.commendations[i].groupNum) < 0)
+                if (!nums.Contains(ClubManager.commendations[i].groupNum))
                 {
                     points += ClubManager.commendations[i].contribution;
                     nums.Add(ClubManager.commendations[i].groupNum);
                 }
 
-                if (names.BinarySearch(ClubManager.commendations[i].playerName) < 0)
+                if (!names.Contains(ClubManager.commendations[i].playerName))
                 {
                     names.Add(ClubManager.commendations[i].playerName);
                 }

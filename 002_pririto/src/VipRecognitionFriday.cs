@@ -241,7 +241,7 @@ public class VipRecognitionFriday : MonoBehaviour {
 				GrantFridayAward ();
 			}
 			return ScheduleFutureGiftAndNotification();
-		} else if (this.GiftStillApplies (savedGift)) {
+		} else if (DateTime.Parse((string) savedGift ["target_date"]) > DateTime.Now && this.GiftStillApplies (savedGift)) {
 			return false;
 		} else {			
 			return ScheduleFutureGiftAndNotification ();
