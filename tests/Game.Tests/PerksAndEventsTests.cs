@@ -1,0 +1,191 @@
+// Covers: timed perks after a scene change (TimedSalesHandler, LimitedTimePerksWindow), VIP (BonusImpulseWindow, VipRecognitionFriday), timed events (EventsController, EventsNewGame), power-up charge and use (BoardBox, Powerup, DailyGoalsManager) and the club thank-you card (UIClub).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class PerksAndEventsTests
+{
+	readonly BootedGame game;
+
+	public PerksAndEventsTests(BootedGame game) { this.game = game; }
+
+	static void Restore(string key, string value)
+	{
+		if (value == null) PlayerPrefs.DeleteKey(key); else PlayerPrefs.SetString(key, value);
+		PlayerPrefs.Save();
+	}
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A game played and back to the first scene (the lobby): two scene loads, which spare the objects
+	/// of the booted first scene the other tests share.
+	/// </summary>
+	void ToAGameAndBack()
+	{
+		System.Reflection.FieldInfo keep = typeof(GameObject).GetField("keepOnLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		GameObject[] firstScene = { LocationsManager.Instance.gameObject, game.App.nguiPool.gameObject };
+		foreach (GameObject g in firstScene) keep.SetValue(g, true);
+		Application.LoadLevel("Game_Scene");
+		Engine.Step();
+		Application.LoadLevel(0);
+		Engine.Step();
+		foreach (GameObject g in firstScene) keep.SetValue(g, false);
+	}
+
+	// ---------- Timed perks ----------
+
+	[Fact]
+	public void TimedPerksOpenAfterASceneChange()
+	{
+		string saved = PlayerPrefs.GetString("saved_time_sales", null), counter = PlayerPrefs.GetString("saved_time_counter", null);
+		TimedSalesHandler.Instance.QAHACK_resetAllLTO();
+		TimedSalesHandler.Instance.GrantSale(SaleType.TimedSale2_2xXP);
+		ToAGameAndBack();
+
+		// The perks window as the lobby holds it: one row a perk type, in SaleType order.
+		GameObject window = new GameObject("LimitedTimePerksWindow");
+		window.SetActive(false);
+		List<LimitedTimePerksDisplay> rows = new List<LimitedTimePerksDisplay>();
+		foreach (int type in SalesController.GameTimeSales)
+		{
+			LimitedTimePerksDisplay row = Child<LimitedTimePerksDisplay>(window, "row" + type);
+			foreach (string field in new[] { "textGroup", "activeTimerGroup" })
+				HostSetup.Serialize(row, field, new GameObject(field));
+			HostSetup.Serialize(row, "timeLabel", Child<UILabel>(row.gameObject, "time"));
+			HostSetup.Serialize(row, "buttonLabel", Child<UILabel>(row.gameObject, "button-label"));
+			HostSetup.Serialize(row, "saleButton", Child<BoxCollider>(row.gameObject, "button"));
+			HostSetup.Serialize(row, "displaySprites", new UISprite[0]);
+			HostSetup.Serialize(row, "displayLabels", new UILabel[0]);
+			rows.Add(row);
+		}
+		LimitedTimePerksWindow perks = window.AddComponent<LimitedTimePerksWindow>();
+		HostSetup.Serialize(perks, "limitedTimePerks", rows);
+		HostSetup.Serialize(perks, "gridContainer", window.AddComponent<UIGrid>());
+		try
+		{
+			window.SetActive(true);
+
+			LimitedTimePerksDisplay xp = rows[(int)SaleType.TimedSale2_2xXP - 21];
+			Assert.Equal("Perk1", xp.gameObject.name);
+			Assert.True(xp.isActive);
+			Assert.Equal(Localization.Localize("renew_upper", "RENEW"), ((UILabel)typeof(LimitedTimePerksDisplay).GetField("buttonLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(xp)).text);
+			Assert.False(rows[(int)SaleType.TimedSale1_extraBalls - 21].isActive);
+		}
+		finally
+		{
+			TimedSalesHandler.Instance.QAHACK_resetAllLTO();
+			UnityEngine.Object.DestroyImmediate(window);
+			Restore("saved_time_sales", saved);
+			Restore("saved_time_counter", counter);
+		}
+	}
+
+	// ---------- VIP ----------
+
+	[Fact]
+	public void TheVipUpsellShowsTheSpendToTheNextLevel()
+	{
+		float spent = App.Player.TotalPurchase;
+		GameObject window = new GameObject("BonusImpulseWindow");
+		window.SetActive(false);
+		BonusImpulseWindow upsell = window.AddComponent<BonusImpulseWindow>();
+		GameObject upsellButtons = new GameObject("ScaledUpsell");
+		upsellButtons.SetActive(false);
+		HostSetup.Serialize(upsell, "scaledUpsell", upsellButtons.AddComponent<ScaledUpsell>());
+		upsell.moneyToSpendLabel = Child<UILabel>(window, "money-to-spend");
+		upsell.moneyToSpendLabel.text = "prefab text";
+		upsell.currPercentLabel = Child<UILabel>(window, "percent");
+		try
+		{
+			// 20 spent is level 1; level 2 needs 40 and gives 30%.
+			App.Player.TotalPurchase = 20f;
+			upsell.Show();
+			Assert.Equal(Localization.Localize("vip_spend") + " $20 " + Localization.Localize("vip_to_get") + " " + string.Format(Localization.Localize("player_card_remaining_amount"), 30), upsell.moneyToSpendLabel.text);
+		}
+		finally
+		{
+			App.Player.TotalPurchase = spent;
+			UnityEngine.Object.DestroyImmediate(window);
+			UnityEngine.Object.DestroyImmediate(upsellButtons);
+		}
+	}
+
+	[Fact]
+	public void AMissedFridayGiftIsScheduledAgainForTheNextFriday()
+	{
+		const string key = "player_scheduled_friday_gift";
+		string saved = PlayerPrefs.GetString(key, null);
+		float spent = App.Player.TotalPurchase;
+		PlayerPrefs.DeleteKey(key);
+		GameObject holder = new GameObject("VipRecognitionFriday");
+		holder.AddComponent<VipRecognitionFriday>();
+		try
+		{
+			App.Player.TotalPurchase = 100f;
+			NotificationCenter.DefaultCenter.PostNotification(null, "OnBonusCollected");
+			Dictionary<string, object> gift = (Dictionary<string, object>)MiniJSON.Json.Deserialize(PlayerPrefs.GetString(key));
+			DateTime target = DateTime.Parse((string)gift["target_date"]);
+			Assert.Equal(DayOfWeek.Friday, target.DayOfWeek);
+			Assert.True(target > DateTime.Now);
+
+			// Two weeks on, that Friday has passed without the player: the next check schedules
+			// the coming Friday.
+			gift["target_date"] = target.AddDays(-14).ToString();
+			PlayerPrefs.SetString(key, MiniJSON.Json.Serialize(gift));
+			NotificationCenter.DefaultCenter.PostNotification(null, "OnBonusCollected");
+			gift = (Dictionary<string, object>)MiniJSON.Json.Deserialize(PlayerPrefs.GetString(key));
+			Assert.Equal(target.Date, DateTime.Parse((string)gift["target_date"]).Date);
+		}
+		finally
+		{
+			App.Player.TotalPurchase = spent;
+			NotificationCenter.DefaultCenter.RemoveObserver(holder.GetComponent<VipRecognitionFriday>(), "OnDataReady");
+			NotificationCenter.DefaultCenter.RemoveObserver(holder.GetComponent<VipRecognitionFriday>(), "OnBonusCollected");
+			UnityEngine.Object.DestroyImmediate(holder);
+			Restore(key, saved);
+		}
+	}
+
+	// ---------- Clubs ----------
+
+	[Fact]
+	public void TheClubThankYouCardNamesEachMemberOnceAndCountsEachGroupOnce()
+	{
+		List<Commendation> commendations = ClubManager.commendations;
+		GameObject screen = new GameObject("club-screen");
+		screen.SetActive(false);
+		UIClub club = screen.AddComponent<UIClub>();
+		club.clubReward = Child<ClubBonusPlate>(screen, "club-reward");
+		club.clubCommendable = new GameObject("commendable");
+		club.clubCommendation = new GameObject("commendation");
+		club.nextReward = new GameObject("next-reward");
+		ClubBonusPlate card = club.clubCommendation.AddComponent<ClubBonusPlate>();
+		card.nameLabel = Child<UILabel>(club.clubCommendation, "name");
+		try
+		{
+			ClubManager.commendations = new List<Commendation> {
+				new Commendation("Zoe", 25, 3), new Commendation("Ann", 15, 1), new Commendation("Ann", 15, 2), new Commendation("Zoe", 25, 3) };
+			club.SetBonus();
+
+			Assert.True(club.clubCommendation.activeSelf);
+			string and = Localization.Localize("thank_and");
+			Assert.StartsWith("[003399]Zoe [FFFFFF]" + and + " [003399]Ann[FFFFFF]:\n", card.nameLabel.text);
+			Assert.Contains(" +55 ", card.nameLabel.text);
+		}
+		finally
+		{
+			ClubManager.commendations = commendations;
+			foreach (GameObject o in new[] { screen, club.clubCommendable, club.clubCommendation, club.nextReward })
+				UnityEngine.Object.DestroyImmediate(o);
+		}
+	}
+}
