@@ -148,10 +148,66 @@ public class PerksAndEventsTests
 		finally
 		{
 			App.Player.TotalPurchase = spent;
-			NotificationCenter.DefaultCenter.RemoveObserver(holder.GetComponent<VipRecognitionFriday>(), "OnDataReady");
-			NotificationCenter.DefaultCenter.RemoveObserver(holder.GetComponent<VipRecognitionFriday>(), "OnBonusCollected");
 			UnityEngine.Object.DestroyImmediate(holder);
 			Restore(key, saved);
+		}
+	}
+
+	// ---------- Timed events ----------
+
+	/// <summary>
+	/// The lobby's GameEventsManager, reading the player's saved events: a MultiBingo event running
+	/// for a day, its medals at 5, 10, 15 and 20 bingos paying 1000 + 2, 2000 + 3, 3000 + 4 and
+	/// 4000 + 5 power-ups; the player has won the bingos given.
+	/// </summary>
+	static GameObject SavedMultiBingoEvent(int bingos)
+	{
+		List<object> rewards = new List<object>();
+		for (int i = 1; i <= 4; i++)
+			rewards.Add(new Dictionary<string, object> { { "softCurrencyName", "Bingos" }, { "softCurrencyTarget", 5 * i }, { "amount", 1000 * i }, { "extraParam", i + 1 }, { "bet", 10 } });
+		GameEvent running = new GameEvent(new Dictionary<string, object> {
+			{ "type", (int)GameEvent.Type.MultiBingo }, { "timeEnd", DateTime.Now.AddDays(1).Ticks }, { "hardCurrencyAmount", 100 },
+			{ "softCurrencies", new Dictionary<string, object> { { "Bingos", bingos } } }, { "rewards", rewards } });
+		PlayerPrefs.SetString("game_events", MiniJSON.Json.Serialize(new Dictionary<string, object> { { "events", new List<object> { running.Encode() } } }));
+		GameObject holder = new GameObject("GameEventsManager");
+		holder.AddComponent<GameEventsManager>();
+		return holder;
+	}
+
+	[Fact]
+	public void ARunningEventIsAnnouncedByTheEventStartPopup()
+	{
+		string saved = PlayerPrefs.GetString("game_events", null);
+		int newRoom = App.Player.Properties.GetNewRoom("multiBingoEvent");
+		GameObject controller = new GameObject("EventsController");
+		controller.AddComponent<EventsController>();
+		GameObject manager = SavedMultiBingoEvent(0);
+		// The popup's panels, one an event type.
+		EventsStartPopup popup = ConnectionlessPopupManager.GetWindow<EventsStartPopup>();
+		(GameObject[], GameObject[], UILabel[]) prefab = (popup.eventsPopups, popup.playButtons, popup.timerLabels);
+		GameObject panels = new GameObject("event-panels");
+		popup.eventsPopups = Enumerable.Range(1, 4).Select(i => Child<Transform>(panels, "popup" + i).gameObject).ToArray();
+		popup.playButtons = Enumerable.Range(1, 4).Select(i => Child<Transform>(panels, "play" + i).gameObject).ToArray();
+		popup.timerLabels = Enumerable.Range(1, 4).Select(i => Child<UILabel>(panels, "timer" + i)).ToArray();
+		try
+		{
+			// As the last popup closed posts it.
+			NotificationCenter.DefaultCenter.PostNotification(null, "CheckUnshownEventsLogicAndShow");
+
+			Assert.Equal(new[] { true, false, false, false }, popup.eventsPopups.Select(p => p.activeSelf).ToArray());
+			Assert.True(popup.playButtons[0].activeSelf);
+			Assert.Equal(1, App.Player.Properties.GetNewRoom("multiBingoEvent"));
+		}
+		finally
+		{
+			AbstractWindowsManager.Instance.RemoveFromQueue(popup.gameObject);
+			popup.gameObject.SetActive(false);
+			(popup.eventsPopups, popup.playButtons, popup.timerLabels) = prefab;
+			typeof(EventsController).GetField("created", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+			foreach (GameObject o in new[] { controller, manager, panels })
+				UnityEngine.Object.DestroyImmediate(o);
+			App.Player.Properties.SetNewRoom("multiBingoEvent", newRoom);
+			Restore("game_events", saved);
 		}
 	}
 
