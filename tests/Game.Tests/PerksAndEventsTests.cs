@@ -211,6 +211,73 @@ public class PerksAndEventsTests
 		}
 	}
 
+	[Fact]
+	public void CollectingAnEventMedalPaysThatMedalOnce()
+	{
+		string saved = PlayerPrefs.GetString("game_events", null);
+		GameRoom.Room room = GameRoom.room;
+		string location = LocationsManager.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
+		int newRoom = App.Player.Properties.GetNewRoom(location);
+		GameObject manager = SavedMultiBingoEvent(12);
+		GameRoom.room = GameRoom.Room.MultiBingoEvent;
+		// The game scene's Game (asleep: no round is played) and its event lobby with four medals.
+		GameObject scene = new GameObject("Game_Scene");
+		Game core = scene.AddComponent<Game>();
+		scene.SetActive(false);
+		core.UIstoBeToggled = new GameObject[0];
+		core.eventSoftCurrencyLabel = Child<UILabel>(scene, "event-currency");
+		core.eventSoftCurrencyTitleLabel = Child<UILabel>(scene, "event-currency-title");
+		GameObject lobbyObject = new GameObject("EventsNewGame");
+		lobbyObject.SetActive(false);
+		EventsNewGame lobby = lobbyObject.AddComponent<EventsNewGame>();
+		foreach (string label in new[] { "titleLabel", "roomLabel", "timerLabel", "hardCurrencyLabel", "softCurrencyLabel", "softCurrencyTitleLabel" })
+			HostSetup.Serialize(lobby, label, Child<UILabel>(lobbyObject, label));
+		HostSetup.Serialize(lobby, "softCurrencySprite", Child<UISprite>(lobbyObject, "currency-sprite"));
+		HostSetup.Serialize(lobby, "powerupsLabel", Child<TickUpLabel>(lobbyObject, "powerups"));
+		TweenPosition statView = Child<TweenPosition>(lobbyObject, "stat-view");
+		statView.gameObject.AddComponent<BoxCollider>();
+		HostSetup.Serialize(lobby, "statViewTweenCreditPos", statView);
+		HostSetup.Serialize(lobby, "creditSystem", Child<ParticleSystem>(lobbyObject, "credits-particles"));
+		HostSetup.Serialize(lobby, "powerupSystem", Child<ParticleSystem>(lobbyObject, "powerups-particles"));
+		HostSetup.Serialize(lobby, "particleSystemGroup", Child<Transform>(lobbyObject, "particles").gameObject);
+		HostSetup.Serialize(lobby, "BuyCards", new List<buyCard>());
+		HostSetup.Serialize(lobby, "roomLabelOutlineColor", new Color[2]);
+		Type schemeType = typeof(EventsNewGame).GetNestedType("EventColorScheme", System.Reflection.BindingFlags.NonPublic);
+		Array schemes = Array.CreateInstance(schemeType, 3);
+		for (int i = 0; i < 3; i++) schemes.SetValue(Activator.CreateInstance(schemeType), i);
+		HostSetup.Serialize(lobby, "colorSchemes", schemes);
+		EventsMedal[] medals = Enumerable.Range(0, 4).Select(i => UnityEngine.Object.Instantiate(Resources.Load<EventsMedal>("EventsMedal"))).ToArray();
+		foreach (EventsMedal medal in medals) medal.transform.parent = lobbyObject.transform;
+		HostSetup.Serialize(lobby, "eventMedals", medals);
+		UIButtonMessage collect = Child<UIButtonMessage>(medals[0].collectButtonGroup, "collect");
+		collect.target = lobbyObject;
+		collect.functionName = "collectReward";
+		try
+		{
+			lobbyObject.SetActive(true);
+			Assert.True(medals[0].collectButtonGroup.activeSelf);
+			decimal credits = App.Player.credits;
+			decimal powerups = App.Player.Properties.powerups_count;
+
+			collect.SendMessage("OnClick");
+			BootedGame.RunUntil(() => false, 150);
+
+			// The bronze medal's 1000 credits and 2 power-ups; silver, also reached, waits for its own collect.
+			Assert.Equal((credits + 1000, powerups + 2), (App.Player.credits, (decimal)App.Player.Properties.powerups_count));
+			GameEvent running = MonoSingleton<GameEventsManager>.Instance.getEvent(GameEvent.Type.MultiBingo);
+			Assert.Equal(1, running.getCompletedRewards());
+			Assert.True(medals[1].collectButtonGroup.activeSelf);
+		}
+		finally
+		{
+			GameRoom.room = room;
+			foreach (GameObject o in new[] { lobbyObject, scene, manager })
+				UnityEngine.Object.DestroyImmediate(o);
+			App.Player.Properties.SetNewRoom(location, newRoom);
+			Restore("game_events", saved);
+		}
+	}
+
 	// ---------- Clubs ----------
 
 	[Fact]
