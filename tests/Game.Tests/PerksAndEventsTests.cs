@@ -278,6 +278,64 @@ public class PerksAndEventsTests
 		}
 	}
 
+	// ---------- Power-ups and daily goals ----------
+
+	[Fact]
+	public void DaubingChargesThePowerUpInThreeSteps()
+	{
+		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
+		// The game scene's parts a daub reaches: Game, Balls (1, 2, 3 and 4 called), the card selector,
+		// the sound manager, the power-up button and a card of 25 squares numbered 1 to 25.
+		GameObject scene = new GameObject("Game_Scene");
+		Game core = scene.AddComponent<Game>();
+		Balls balls = Child<Balls>(scene, "Balls");
+		balls.bingoBallsObj = Child<Transform>(scene, "BingoBalls").gameObject;
+		balls.ballsLeftGroup = Child<Transform>(scene, "BallsLeft").gameObject;
+		balls.goodLuckLabel = Child<Transform>(scene, "GoodLuck").gameObject;
+		HostSetup.Serialize(balls, "sceneCalledTable", new Called[] { Child<Called>(scene, "Called") });
+		core.balls = balls;
+		List<int> order = Enumerable.Range(1, 75).ToList();
+		balls.resumeGame(new pririto.storage.JsonDictionary(new Dictionary<string, object> {
+			{ "counter", 4 }, { "totalBalls", 30 }, { "totalBallsCalled", 4 }, { "delay", 5000 }, { "generatedNumbers", order },
+			{ "jackpotBalls", order.Select(n => false).ToList() }, { "freeJackpotBall", false }, { "ballsPackageAvailable", true }, { "gameEnded", false } }));
+		GameObject selectorObject = new GameObject("CardSelector");
+		selectorObject.transform.parent = scene.transform;
+		selectorObject.SetActive(false);
+		CardSelector selector = selectorObject.AddComponent<CardSelector>();
+		selector.gameController = core;
+		selector.arrowTweenAlpha = Child<TweenAlpha>(selectorObject, "arrow");
+		selector.arrowTweenAlpha.gameObject.AddComponent<UISprite>();
+		selectorObject.SetActive(true);
+		Child<SoundManagerLocal>(scene, "SoundManager");
+		Powerup powerup = UnityEngine.Object.Instantiate(Resources.Load<Powerup>("Powerup"));
+		powerup.transform.parent = scene.transform;
+		Board card = Child<Board>(scene, "Board");
+		card.boxes = Enumerable.Range(0, 25).Select(i => Child<BoardBox>(card.gameObject, "BoardBox" + i)).ToArray();
+		for (int i = 0; i < 25; i++)
+		{
+			card.boxes[i].setParent(card);
+			card.boxes[i].init(i + 1, i, string.Empty);
+		}
+		card.startPlaying();
+		try
+		{
+			// A tap on a number not called yet charges nothing; each daub charges one step of three.
+			card.boxes[20].SendMessage("OnClick");
+			Assert.Equal(0, powerup.getState());
+			for (int i = 0; i < 3; i++)
+			{
+				card.boxes[i].SendMessage("OnClick");
+				Assert.Equal(i + 1, powerup.getState());
+			}
+			Assert.Equal(Powerup.CHARGED, powerup.getState());
+			Assert.Equal(3, core.daubs);
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(scene);
+		}
+	}
+
 	// ---------- Clubs ----------
 
 	[Fact]
