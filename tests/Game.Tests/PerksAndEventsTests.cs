@@ -281,8 +281,15 @@ public class PerksAndEventsTests
 	// ---------- Power-ups and daily goals ----------
 
 	[Fact]
-	public void DaubingChargesThePowerUpInThreeSteps()
+	public void DaubingChargesThePowerUpInThreeStepsAndTheDailyGoalsAreKeptOnce()
 	{
+		// The daily goals kept across scenes; a copy a scene brings destroys itself.
+		DailyGoalsManager goals = DailyGoalsManager.Instance;
+		DailyGoalsManager copy = new GameObject("DailyGoalsManager").AddComponent<DailyGoalsManager>();
+		Engine.Step();
+		Assert.True(copy == null);
+		Assert.Same(goals, DailyGoalsManager.Instance);
+
 		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
 		// The game scene's parts a daub reaches: Game, Balls (1, 2, 3 and 4 called), the card selector,
 		// the sound manager, the power-up button and a card of 25 squares numbered 1 to 25.
