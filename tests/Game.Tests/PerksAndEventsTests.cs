@@ -1,4 +1,4 @@
-// Covers: timed perks after a scene change (TimedSalesHandler, LimitedTimePerksWindow), VIP (BonusImpulseWindow, VipRecognitionFriday), timed events (EventsController, EventsNewGame), power-up charge and use (BoardBox, Powerup, DailyGoalsManager) and the club thank-you card (UIClub).
+// Covers: timed perks after a scene change (TimedSalesHandler, LimitedTimePerksWindow), VIP (BonusImpulseWindow, VipRecognitionFriday), timed events (EventsController, EventsNewGame), power-up charge on a daub (BoardBox, Powerup), the one DailyGoalsManager and the club thank-you cards (UIClub).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,7 +59,7 @@ public class PerksAndEventsTests
 		{
 			LimitedTimePerksDisplay row = Child<LimitedTimePerksDisplay>(window, "row" + type);
 			foreach (string field in new[] { "textGroup", "activeTimerGroup" })
-				HostSetup.Serialize(row, field, new GameObject(field));
+				HostSetup.Serialize(row, field, Child<Transform>(row.gameObject, field).gameObject);
 			HostSetup.Serialize(row, "timeLabel", Child<UILabel>(row.gameObject, "time"));
 			HostSetup.Serialize(row, "buttonLabel", Child<UILabel>(row.gameObject, "button-label"));
 			HostSetup.Serialize(row, "saleButton", Child<BoxCollider>(row.gameObject, "button"));
@@ -346,8 +346,9 @@ public class PerksAndEventsTests
 	// ---------- Clubs ----------
 
 	[Fact]
-	public void TheClubThankYouCardNamesEachMemberOnceAndCountsEachGroupOnce()
+	public void TheClubThankYouCardsNameEachMemberOnceAndCountEachGroupOnce()
 	{
+		List<Commendable> commendables = ClubManager.commendables;
 		List<Commendation> commendations = ClubManager.commendations;
 		GameObject screen = new GameObject("club-screen");
 		screen.SetActive(false);
@@ -356,23 +357,37 @@ public class PerksAndEventsTests
 		club.clubCommendable = new GameObject("commendable");
 		club.clubCommendation = new GameObject("commendation");
 		club.nextReward = new GameObject("next-reward");
+		ClubBonusPlate thanks = club.clubCommendable.AddComponent<ClubBonusPlate>();
+		thanks.nameLabel = Child<UILabel>(club.clubCommendable, "name");
+		thanks.avatarSprite = Child<UISprite>(club.clubCommendable, "avatar");
 		ClubBonusPlate card = club.clubCommendation.AddComponent<ClubBonusPlate>();
 		card.nameLabel = Child<UILabel>(club.clubCommendation, "name");
+		AvatarManager avatars = UnityEngine.Object.Instantiate(Resources.Load<AvatarManager>("AvatarManager"));
+		string and = Localization.Localize("thank_and");
 		try
 		{
+			// Members to thank: each named once, all their points counted.
+			ClubManager.commendables = new List<Commendable> { new Commendable("5", "Zoe", 25, 1), new Commendable("9", "Ann", 15, 3), new Commendable("9", "Ann", 15, 3) };
+			club.SetBonus();
+			Assert.True(club.clubCommendable.activeSelf);
+			Assert.StartsWith("[003399]Zoe [FFFFFF]" + and + " [003399]Ann[FFFFFF] ", thanks.nameLabel.text);
+			Assert.Contains("+55 ", thanks.nameLabel.text);
+
+			// Members who thanked the player: each named once, each group's points once.
+			ClubManager.commendables = new List<Commendable>();
 			ClubManager.commendations = new List<Commendation> {
 				new Commendation("Zoe", 25, 3), new Commendation("Ann", 15, 1), new Commendation("Ann", 15, 2), new Commendation("Zoe", 25, 3) };
 			club.SetBonus();
 
 			Assert.True(club.clubCommendation.activeSelf);
-			string and = Localization.Localize("thank_and");
 			Assert.StartsWith("[003399]Zoe [FFFFFF]" + and + " [003399]Ann[FFFFFF]:\n", card.nameLabel.text);
 			Assert.Contains(" +55 ", card.nameLabel.text);
 		}
 		finally
 		{
+			ClubManager.commendables = commendables;
 			ClubManager.commendations = commendations;
-			foreach (GameObject o in new[] { screen, club.clubCommendable, club.clubCommendation, club.nextReward })
+			foreach (GameObject o in new[] { screen, club.clubCommendable, club.clubCommendation, club.nextReward, avatars.gameObject })
 				UnityEngine.Object.DestroyImmediate(o);
 		}
 	}
