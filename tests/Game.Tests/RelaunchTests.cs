@@ -206,6 +206,7 @@ public class RelaunchTests : IDisposable
 	static void ForgetDailyGoals()
 	{
 		UnityEngine.Object.DestroyImmediate(DailyGoalsManager.Instance.gameObject);
+		DailyGoalsManager.created = false;
 		PlayerPrefs.DeleteKey("dg_dailyGoals_data");
 	}
 

@@ -39,7 +39,9 @@ public class RoundTests : IDisposable
 		{
 			// The windows the round opened: the card select and the queued pause popup.
 			NGUITools.SetActive(ConnectionlessPopupManager.GetWindow<CardSelectNewGame>().gameObject, false);
-			AbstractWindowsManager.Instance.RemoveWindowFromQueue(ConnectionlessPopupManager.GetWindow<PausePopup>().gameObject);
+			GameObject pause = ConnectionlessPopupManager.GetWindow<PausePopup>().gameObject;
+			AbstractWindowsManager.Instance.RemoveWindowFromQueue(pause);
+			NGUITools.SetActive(pause, false);
 		}
 		UnityEngine.Object.DestroyImmediate(holder);
 		UnityEngine.Object.DestroyImmediate(prefabs);
