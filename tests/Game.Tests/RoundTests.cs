@@ -239,35 +239,22 @@ public class RoundTests : IDisposable
 	[Fact]
 	public void TowerFallRivalsStartWithADaubOnEachCardAndThePlayerWithNone()
 	{
-		LocationDefinition towerFall = Resources.Load<LocationDefinition>("rooms/towerFall");
-		FieldInfo locations = typeof(LocationsManager).GetField("locations", BindingFlags.Instance | BindingFlags.NonPublic);
-		List<LocationDefinition> rooms = (List<LocationDefinition>)locations.GetValue(LocationsManager.Instance);
-		bool added = !rooms.Contains(towerFall);
-		if (added) rooms.Add(towerFall);
-		LocationsManager.Instance.resetAndReinitIDs();
-		try
-		{
-			UnityEngine.Random.seed = 3;
-			BuildGameScene(towerFall);
-			App.Player.AddCredits(100 - App.Player.credits, false);
-			CardSelectAlternateNewGame cardSelect = Part<CardSelectAlternateNewGame>("CardSelectAlt");
-			cardSelect.gameObject.SetActive(true);
-			cardSelect.PlayFourCards();
+		LocationDefinition towerFall = LocationsManager.Instance.getLocationDef("towerFall");
+		UnityEngine.Random.seed = 3;
+		BuildGameScene(towerFall);
+		App.Player.AddCredits(100 - App.Player.credits, false);
+		CardSelectAlternateNewGame cardSelect = Part<CardSelectAlternateNewGame>("CardSelectAlt");
+		cardSelect.gameObject.SetActive(true);
+		cardSelect.PlayFourCards();
 
-			Assert.Equal(60m, App.Player.credits);   // 4 cards at towerFall's 10
-			for (int i = 0; i < 4; i++)
-				Assert.Equal(0, GameRoom.getTourneyBoard(i).score());
+		Assert.Equal(60m, App.Player.credits);   // 4 cards at towerFall's 10
+		for (int i = 0; i < 4; i++)
+			Assert.Equal(0, GameRoom.getTourneyBoard(i).score());
 
-			// After the first ball every rival is ahead of the player, who has daubed nothing yet.
-			GameRoom.calledTournamentBall(game.getBoardAtIndex(0).aWinningLine()[0]);
-			GameRoom.finishTournament();
-			Assert.Equal(GameRoom.tournamentTotalPlayers, GameRoom.playerPlace);
-		}
-		finally
-		{
-			if (added) rooms.Remove(towerFall);
-			LocationsManager.Instance.resetAndReinitIDs();
-		}
+		// After the first ball every rival is ahead of the player, who has daubed nothing yet.
+		GameRoom.calledTournamentBall(game.getBoardAtIndex(0).aWinningLine()[0]);
+		GameRoom.finishTournament();
+		Assert.Equal(GameRoom.tournamentTotalPlayers, GameRoom.playerPlace);
 	}
 
 	[Fact]
