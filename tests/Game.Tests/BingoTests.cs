@@ -259,6 +259,36 @@ public class BingoTestsCard : IDisposable
 }
 
 /// <summary>The player's purchases, chest prizes and level values, on the booted game's player.</summary>
+/// <summary>The balances a chest pays into (coins, credits, keys, power-ups and florida's items), put back by Restore.</summary>
+public class ChestBalances
+{
+	readonly PlayerProperties props = App.Player.Properties;
+	public readonly decimal Coins, Credits;
+	public readonly int Keys, Powerups;
+	public readonly Dictionary<string, int> Florida;
+
+	public ChestBalances()
+	{
+		Coins = props.coins;
+		Credits = App.Player.credits;
+		Keys = props.keys;
+		Powerups = props.powerups_count;
+		Florida = new Dictionary<string, int>(props.GetItemsByLocation("florida"));
+	}
+
+	public void Restore()
+	{
+		props.coins = Coins;
+		App.Player.AddCredits(Credits - App.Player.credits, false);
+		props.keys = Keys;
+		props.powerups_count = Powerups;
+		Dictionary<string, int> floridaItems = props.GetItemsByLocation("florida");
+		floridaItems.Clear();
+		foreach (KeyValuePair<string, int> item in Florida)
+			floridaItems.Add(item.Key, item.Value);
+	}
+}
+
 [Collection("game")]
 public class BingoTestsPlayer
 {
@@ -325,11 +355,9 @@ public class BingoTestsPlayer
 		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
 		PlayerProperties props = App.Player.Properties;
 		int numGames = PlayerPrefs.GetInt("NUM_GAMES", -1);
-		decimal coins = props.coins, credits = App.Player.credits;
-		int keys = props.keys, powerups = props.powerups_count;
+		ChestBalances before = new ChestBalances();
 		List<string> florida = LocationsManager.Instance.GetItemsByLocation("florida");
 		Dictionary<string, int> itemsBefore = florida.ToDictionary(i => i, i => props.HasCollectionItem(i));
-		Dictionary<string, int> floridaBefore = new Dictionary<string, int>(props.GetItemsByLocation("florida"));
 		GameObject holder = new GameObject("BingoTestsChest");
 		try
 		{
@@ -352,10 +380,10 @@ public class BingoTestsPlayer
 			chest.SetupRoll();
 			Roll(60);
 			Assert.Equal(new[] { "coin_fx", "credit_fx", "key_fx", "powerup_fx" }, won.Keys.OrderBy(k => k));
-			Assert.Equal(coins + won["coin_fx"], props.coins);
-			Assert.Equal(credits + won["credit_fx"], App.Player.credits);
-			Assert.Equal(keys + won["key_fx"], props.keys);
-			Assert.Equal(powerups + won["powerup_fx"], props.powerups_count);
+			Assert.Equal(before.Coins + won["coin_fx"], props.coins);
+			Assert.Equal(before.Credits + won["credit_fx"], App.Player.credits);
+			Assert.Equal(before.Keys + won["key_fx"], props.keys);
+			Assert.Equal(before.Powerups + won["powerup_fx"], props.powerups_count);
 
 			// Later games add florida's collection items to the draw, and a won item is collected.
 			won.Clear();
@@ -371,14 +399,7 @@ public class BingoTestsPlayer
 		{
 			UnityEngine.Object.DestroyImmediate(holder);
 			if (numGames == -1) PlayerPrefs.DeleteKey("NUM_GAMES"); else PlayerPrefs.SetInt("NUM_GAMES", numGames);
-			props.coins = coins;
-			App.Player.AddCredits(credits - App.Player.credits, false);
-			props.keys = keys;
-			props.powerups_count = powerups;
-			Dictionary<string, int> floridaItems = props.GetItemsByLocation("florida");
-			floridaItems.Clear();
-			foreach (KeyValuePair<string, int> item in floridaBefore)
-				floridaItems.Add(item.Key, item.Value);
+			before.Restore();
 		}
 	}
 

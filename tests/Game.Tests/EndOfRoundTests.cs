@@ -43,9 +43,7 @@ public class EndOfRoundTests : IDisposable
 		// As florida's lobby tile does.
 		BingoApp.Data.GetCurrentGame().LocationIndex = LocationsManager.Instance.GetIndexByLocation("florida");
 		PlayerProperties props = App.Player.Properties;
-		decimal coins = props.coins, credits = App.Player.credits;
-		int keys = props.keys, powerups = props.powerups_count;
-		Dictionary<string, int> floridaBefore = new Dictionary<string, int>(props.GetItemsByLocation("florida"));
+		ChestBalances before = new ChestBalances();
 		GameSummaryPopup summary = ConnectionlessPopupManager.GetWindow<GameSummaryPopup>();
 		int[] earnedBefore = { summary.earnedCoins, summary.earnedCredits, summary.earnedKeys, summary.earnedPowerUps, summary.earnedCollections };
 		// As on a fresh start: no chest roll has been set up yet.
@@ -110,8 +108,8 @@ public class EndOfRoundTests : IDisposable
 			Assert.Equal(6 - 5 + keysWon, props.keys);
 			Assert.Equal(coinsAtStart + coinsWon, props.coins);
 			Assert.Equal(1000m + creditsWon, App.Player.credits);
-			Assert.Equal(powerups + powerupsWon, props.powerups_count);
-			Assert.Equal(itemsWon, props.GetItemsByLocation("florida").Sum(i => i.Value) - floridaBefore.Sum(i => i.Value));
+			Assert.Equal(before.Powerups + powerupsWon, props.powerups_count);
+			Assert.Equal(itemsWon, props.GetItemsByLocation("florida").Sum(i => i.Value) - before.Florida.Sum(i => i.Value));
 			Assert.Equal(itemsWon.ToString(), chests.collectionItemLabel.text);
 			Assert.Equal("x0", chests.chestLabel.text);
 
@@ -132,14 +130,7 @@ public class EndOfRoundTests : IDisposable
 			summary.earnedKeys = earnedBefore[2];
 			summary.earnedPowerUps = earnedBefore[3];
 			summary.earnedCollections = earnedBefore[4];
-			props.coins = coins;
-			App.Player.AddCredits(credits - App.Player.credits, false);
-			props.keys = keys;
-			props.powerups_count = powerups;
-			Dictionary<string, int> floridaItems = props.GetItemsByLocation("florida");
-			floridaItems.Clear();
-			foreach (KeyValuePair<string, int> item in floridaBefore)
-				floridaItems.Add(item.Key, item.Value);
+			before.Restore();
 		}
 	}
 
