@@ -7,12 +7,14 @@ using UnityEngine;
 public static class HostSetup
 {
 	/// <summary>
-	/// Starts the game server stand-in on this machine and points the game's server URL setting at it.
+	/// Starts the game server stand-in on this machine and points the game's server URL setting and
+	/// content server setting (the bundles' CDN) at it.
 	/// </summary>
 	public static GameServer StartServer(string dataFile)
 	{
 		GameServer server = GameServer.Start(dataFile);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		Environment.SetEnvironmentVariable("GAME_CONTENT_URL", server.Url);
 		return server;
 	}
 

@@ -91,9 +91,11 @@ public class EventsController : MonoBehaviour
 	void tryShowEvents( )
 	{
 		// Shows events only in the menu scene, after the data and every active event's asset
-		// bundle are ready, and while check is false.
+		// bundle are ready, and once: check is set as they start, so the next shows only when a
+		// popup closes.
 		if ( CurrentEventsAreLoaded( ) && dataLoaded && !check && SceneTransitionManager.transitTo != SceneTransitionManager.Scene.NONE && Application.loadedLevelName == "Menu_Scene" )
 		{
+			check = true;
 			CheckUnshownEventsLogicAndShow();
 		}
 	}

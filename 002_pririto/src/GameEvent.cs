@@ -122,7 +122,7 @@ public class GameEvent
 		startNextReward();
 	}
 
-	/// <summary>Pays the current reward, marks it collected and starts the next one.</summary>
+	/// <summary>Pays the current reward, marks it collected, starts the next one and stores the events.</summary>
 	public void closeCompletedReward()
 	{
 		GameEventReward reward = getCurrentReward();
@@ -133,6 +133,7 @@ public class GameEvent
 		App.Player.AddPowerups(reward.extraParam, true);
 		App.Player.SaveState();
 		startNextReward();
+		MonoSingleton<GameEventsManager>.Instance.storeData();
 	}
 
 	/// <summary>Starts the event over for restartCost tickets: currencies and rewards are reset.</summary>

@@ -54,7 +54,7 @@ public class LoadRemoteAsset : MonoBehaviour {
 					theUrl = "http://cdn.slots-studio.example/bingo/reels_packages/";					
 				}
 
-				instance.urlToLoad = theUrl;
+				instance.urlToLoad = contentServerUrl(theUrl);
 			}
 			
 			return instance;
@@ -209,12 +209,18 @@ public class LoadRemoteAsset : MonoBehaviour {
 	private string getDownloadUrlForGame(DownloadStyle style) {
 		switch (style) {
 		case DownloadStyle.SLOTSLITE:
-			return "http://cdn.slots-studio.example/bingo/reels_packages/";
+			return contentServerUrl("http://cdn.slots-studio.example/bingo/reels_packages/");
 		case DownloadStyle.BINGO:
-			return "http://cdn.slots-studio.example/bingo/location_packages/v3/";
+			return contentServerUrl("http://cdn.slots-studio.example/bingo/location_packages/v3/");
 		default:
 			return "default_url_not_slotslite_or_bingo";
 		}
+	}
+	
+	// The content server: the environment variable GAME_CONTENT_URL, when set, stands for the CDN host of the download URLs.
+	public static string contentServerUrl(string url) {
+		string server = Environment.GetEnvironmentVariable("GAME_CONTENT_URL");
+		return string.IsNullOrEmpty(server) ? url : server.TrimEnd('/') + new Uri(url).AbsolutePath;
 	}
 	
 	private void Cleanup() {

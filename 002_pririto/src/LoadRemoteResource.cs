@@ -28,7 +28,7 @@ public class LoadRemoteResource : MonoBehaviour
         get {
 			if (instance == null) {
 				instance = new GameObject("LoadRemoteResources GameObject").AddComponent<LoadRemoteResource> ();
-				instance.serverURL = "http://cdn.example/bingo/backgrounds/";
+				instance.serverURL = LoadRemoteAsset.contentServerUrl("http://cdn.example/bingo/backgrounds/");
             }
 
             return instance;

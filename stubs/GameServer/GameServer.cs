@@ -1,6 +1,7 @@
 // Stand-in for the game's server: an HTTP listener on 127.0.0.1 that answers the game's JSON requests.
 // It keeps the accounts the game flushes and gives them back; server-side data (awards, data updates,
 // answers for other paths such as the clubs') comes from a JSON file the run names, empty by default.
+// It also stands in for the content server: a bundle request (<name>.unity3d) gets an empty bundle.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,6 +71,13 @@ public sealed class GameServer : IDisposable
 		{
 			requests.Add(path + " " + body);
 			answer = Answer(path, body.Length == 0 ? new JsonObject() : JsonNode.Parse(body) as JsonObject);
+		}
+		if (path.EndsWith(".unity3d"))
+		{
+			// An empty bundle: the art it would carry is content, not shipped.
+			context.Response.ContentType = "application/octet-stream";
+			context.Response.Close();
+			return;
 		}
 		context.Response.StatusCode = answer == null ? 404 : 200;
 		byte[] bytes = Encoding.UTF8.GetBytes(answer == null ? "{\"error\":\"no data for " + path + "\"}" : answer.ToJsonString());

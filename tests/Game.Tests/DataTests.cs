@@ -99,7 +99,7 @@ public class DataTests
 	}
 
 	/// <summary>A scene object made from the stand-in prefab of the component, under the given parent.</summary>
-	static T Instance<T>(GameObject parent) where T : Component
+	internal static T Instance<T>(GameObject parent) where T : Component
 	{
 		GameObject go = UnityEngine.Object.Instantiate((GameObject)Resources.Load(typeof(T).Name, typeof(GameObject)));
 		go.transform.parent = parent.transform;

@@ -18,7 +18,7 @@ public class PerksAndEventsTests
 		PlayerPrefs.Save();
 	}
 
-	static T Child<T>(GameObject parent, string name) where T : Component
+	internal static T Child<T>(GameObject parent, string name) where T : Component
 	{
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent.transform;
@@ -267,6 +267,11 @@ public class PerksAndEventsTests
 			GameEvent running = MonoSingleton<GameEventsManager>.Instance.getEvent(GameEvent.Type.MultiBingo);
 			Assert.Equal(1, running.getCompletedRewards());
 			Assert.True(medals[1].collectButtonGroup.activeSelf);
+
+			// After a scene change, the next scene's events (read from the saved ones) hold bronze collected.
+			UnityEngine.Object.DestroyImmediate(manager);
+			manager = new GameObject("GameEventsManager");
+			Assert.Equal(1, manager.AddComponent<GameEventsManager>().getEvent(GameEvent.Type.MultiBingo).getCompletedRewards());
 		}
 		finally
 		{
