@@ -1670,6 +1670,7 @@ public class Board : MonoBehaviour
 			{
 				MonoSingleton<SoundManagerLocal>.Instance.PlaySound(SoundType.WATERWELL_DROP);
 			}
+			endBoardBoxesWaterFill();
 		}
 	}
 
@@ -1726,6 +1727,7 @@ public class Board : MonoBehaviour
 				boxes[position].updateAfterTile(true, -1, false, "fence_3", false);
 			}
 		}
+		endBoardBoxesMakeGate();
 	}
 
 	public void endBoardBoxesMakeGate()

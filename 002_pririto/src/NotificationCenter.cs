@@ -7,8 +7,8 @@ using UnityEngine;
 /// <summary>
 /// Name-based observer hub. Observers register a component for a notification name; a post calls
 /// the method of that name on each one, like SendMessage: a method taking a Notification gets the
-/// posted one, a method with no parameters is just called. Inactive objects still receive posts;
-/// destroyed observers are dropped.
+/// posted one, a method with no parameters is just called. As with SendMessage, only observers whose
+/// object is active in the hierarchy receive posts; destroyed observers are dropped.
 /// </summary>
 public class NotificationCenter
 {
@@ -81,7 +81,7 @@ public class NotificationCenter
 		list.RemoveAll(o => o == null);
 		foreach (Component observer in list.ToArray())
 		{
-			if (observer == null)
+			if (observer == null || !observer.gameObject.activeInHierarchy)
 			{
 				continue;
 			}

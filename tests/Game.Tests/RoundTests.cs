@@ -11,14 +11,14 @@ using Xunit;
 public class RoundTests : IDisposable
 {
 	readonly BootedGame booted;
-	GameObject holder;
+	internal GameObject holder;
 	readonly GameObject prefabs;
 	readonly decimal credits;
 	readonly int[] currentGame;
 	readonly LocationDefinition location = LocationsController.currentLocation;
 	readonly Dictionary<string, int> prefs = new[] { "NUM_GAMES", "lastPlayedLocation", "lastPlayedIndex", "last_spent_on_game" }
 		.ToDictionary(key => key, key => PlayerPrefs.GetInt(key, -1));
-	Game game;
+	internal Game game;
 	GameObject layouts;
 
 	public RoundTests(BootedGame booted)
@@ -60,7 +60,7 @@ public class RoundTests : IDisposable
 		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
 	}
 
-	GameObject Child(string name, GameObject parent = null)
+	internal GameObject Child(string name, GameObject parent = null)
 	{
 		GameObject child = new GameObject(name);
 		child.transform.parent = (parent ?? holder).transform;
@@ -74,7 +74,7 @@ public class RoundTests : IDisposable
 
 	/// <summary>An inactive object carrying T in its plainest form (as a prefab without content: empty arrays and
 	/// lists, a plain object for each engine or NGUI reference), so its fields can be set before it wakes.</summary>
-	T Part<T>(string name, GameObject parent = null) where T : Component
+	internal T Part<T>(string name, GameObject parent = null) where T : Component
 	{
 		GameObject go = Child(name, parent);
 		go.SetActive(false);
@@ -93,7 +93,7 @@ public class RoundTests : IDisposable
 	}
 
 	/// <summary>The game scene for the room: Game with its boards' containers and prefab, panels and Balls; started as the scene starts.</summary>
-	void BuildGameScene(LocationDefinition room)
+	internal void BuildGameScene(LocationDefinition room)
 	{
 		GameRoom.SetCurrentGame(room);
 		BingoApp.Data.GetCurrentGame().LocationIndex = LocationsManager.Instance.GetIndexByLocation(room.roomId);
@@ -112,11 +112,13 @@ public class RoundTests : IDisposable
 		game.roomLabel = Child("RoomLabel").AddComponent<UILabel>();
 		game.tourneyPlayersNumLabel = Child("PlayersNum").AddComponent<UILabel>();
 		game.loteriaGameUI = Child("LoteriaUI").AddComponent<AvailableBingoGameUI>();
-		game.turkeyGameUI = Child("TurkeyUI").AddComponent<AvailableBingoGameUI>();
+		game.turkeyGameUI = Part<AvailableBingoGameUI>("TurkeyUI");
 		HostSetup.Serialize(game, "ballsCalledUI", Children("BallsCalledUI", 2));
 		HostSetup.Serialize(game, "calledTablePos", new Vector3[2]);
 		HostSetup.Serialize(game, "boardPrefabs", BoardPrefab());
 		HostSetup.Serialize(game, "boardTowerFallPrefabs", BoardPrefab());
+		HostSetup.Serialize(game, "boardWaterWellPrefabs", BoardPrefab());
+		HostSetup.Serialize(game, "boardTurkeyPrefabs", BoardPrefab());
 
 		MegaCardsGameUI megaCards = Part<MegaCardsGameUI>("MegaCardsGameUI");
 		HostSetup.Serialize(megaCards, "bingosLabel", megaCards.gameObject.AddComponent<UILabel>());

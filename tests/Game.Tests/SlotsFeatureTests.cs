@@ -14,11 +14,11 @@ public class SlotsFeatureTests : IDisposable
 	readonly decimal previousCoins;
 	readonly decimal previousCredits;
 	readonly int previousLevelNumber;
-	readonly SlotsEngine engine;
+	internal readonly SlotsEngine engine;
 	readonly GameObject scene = new GameObject("SlotsFeatureScene");
 	readonly GameObject prefabs = new GameObject("SlotsFeaturePrefabs");
-	readonly GameControlUI controls;
-	readonly GameObject powerUpChoice;
+	internal readonly GameControlUI controls;
+	internal readonly GameObject powerUpChoice;
 	readonly GameObject lowCoinsPrompt;
 	readonly UILabel lastWin;
 	readonly WinBoxes winBoxes;
@@ -97,7 +97,7 @@ public class SlotsFeatureTests : IDisposable
 	}
 
 	/// <summary>Presses the scene's spin button and runs until the post-spin has handed back.</summary>
-	void Spin()
+	internal void Spin()
 	{
 		controls.OnSpinPress();
 		Assert.True(engine.HasState(SlotsEngine.State.SPINNING));

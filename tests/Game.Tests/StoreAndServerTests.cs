@@ -196,7 +196,6 @@ public class StoreAndServerTests
 	public void PostsReachObserversByMethodNameWithOrWithoutTheNotification()
 	{
 		NoteCounter counter = NoteCounter.Observe("NoArgs", "Both");
-		counter.gameObject.SetActive(false);
 		try
 		{
 			Hashtable data = new Hashtable { { "k", 1 } };
@@ -204,7 +203,7 @@ public class StoreAndServerTests
 			NotificationCenter.DefaultCenter.PostNotification(this, "Both", data);
 			NotificationCenter.DefaultCenter.PostNotification(this, "Nobody");
 
-			// Inactive observers still receive; the Notification overload wins.
+			// The Notification overload wins.
 			Assert.Equal(new[] { "NoArgs", "Both(n)" }, counter.Received);
 			Assert.Same(this, counter.Last.sender);
 			Assert.Same(data, counter.Last.data);
