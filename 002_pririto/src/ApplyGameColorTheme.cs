@@ -85,9 +85,8 @@ public class ApplyGameColorTheme : MonoBehaviour
 				else
 					tempColor = new Color(tempColor.r * colorMultiply, tempColor.g * colorMultiply, tempColor.b * colorMultiply, tempColor.a);
 				
-				// The RGB was already multiplied above, so here it is scaled by colorMultiply
-				// twice and alpha once; at 2, red 0.5 becomes 2.0.
-				label.color = tempColor * colorMultiply;
+				// The RGB was already multiplied above, so the color is applied as is.
+				label.color = tempColor;
 				label.effectColor = setting.effectColor * colorMultiply;
 				label.effectDistance = setting.effectDistance;
 				label.effectStyle = setting.effect;
