@@ -317,6 +317,7 @@ public class Balls : MonoBehaviour
 		counter = suspendedObject.getInt("counter", 0);
 		delay = suspendedObject.getInt("delay", 5000);
 		generatedNumbers.Clear();
+		jackpotBalls.Clear();
 		gameEnded = suspendedObject.getBool("gameEnded");
 		ballsPackageAvailable = suspendedObject.getBool("ballsPackageAvailable");
 		foreach (object item3 in suspendedObject.getList("generatedNumbers"))
