@@ -135,9 +135,15 @@ public class BingoCardBackgroundController : MonoBehaviour
 		{
 			if (k < suspendedObject.getInt("BG_Count", 0))
 			{
-				// Unlike initBoards, a resume neither adds the TowerFall "_card" suffix nor
-				// activates the sprites.
-				boardBackgrounds[k].spriteName = backGroundNames[k];
+				// Unlike initBoards, a resume does not activate the sprites.
+				if (GameRoom.room == GameRoom.Room.TowerFall)
+				{
+					boardBackgrounds[k].spriteName = backGroundNames[k] + "_card";
+				}
+				else
+				{
+					boardBackgrounds[k].spriteName = backGroundNames[k];
+				}
 			}
 		}
 	}
