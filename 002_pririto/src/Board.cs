@@ -434,7 +434,7 @@ public class Board : MonoBehaviour
 	public void callBingoLOM()
 	{
 		int num = BoardPatterns.numPatternsMatched(aggregate());
-		if(instantBingo || (num > 0 && !locked))
+		if(!gotWin && (instantBingo || (num > 0 && !locked)))
 		{
 			numberCalledTileLandscape.SetActive(false);
 			CardSelector.Instance.FlashDaubIndicator();
