@@ -394,7 +394,7 @@ public class ButtonLevelLoader : MonoBehaviour
 
 	public void LevelDownloaded(Notification note = null)
 	{
-		if(note.data["level"] == (object)this.levelDef.levelName)
+		if((note.data["level"] as string) == this.levelDef.levelName)
 		{
 			DebugLog("Download Complete.", false);
 			HandleLock();
@@ -1211,8 +1211,11 @@ public class ButtonLevelLoader : MonoBehaviour
 		}
 
 		// Spend credits on machine
-		PlayerScore.Instance.RemoveCredits(price);
-		App.Tracker.track(Events.TOURNAMENT_SPEND + " " + Math.Truncate(price), "Amount", price);
+		if(!isFree)
+		{
+			PlayerScore.Instance.RemoveCredits(price);
+			App.Tracker.track(Events.TOURNAMENT_SPEND + " " + Math.Truncate(price), "Amount", price);
+		}
 
 		// Enable any BG camera's
 		CameraManager.Instance.EnableCamerasExcept(CameraManager.Instance.CurrentlyActiveCamera, 0.3f, CameraManager.Instance.CurrentlyActiveGameObject);
