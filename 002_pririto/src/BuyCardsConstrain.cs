@@ -8,16 +8,19 @@ public class BuyCardsConstrain : MonoBehaviour {
 
 	public string locationToConstrain;
 	public GameObject[] buyCardsNotShown;
+	private bool hidden;
 
 	void OnEnable ()
 	{
-		// Only hides the buttons here. Nothing turns them back on for other rooms.
-		if (LocationsManager.Instance.GetLocationIdByIndex (BingoApp.Data.GetCurrentGame ().LocationIndex) == locationToConstrain)
+		// Hides the buttons here; in other rooms it shows again only the buttons it hid itself.
+		bool constrained = LocationsManager.Instance.GetLocationIdByIndex (BingoApp.Data.GetCurrentGame ().LocationIndex) == locationToConstrain;
+		if (constrained || hidden)
 		{
 			for (int i = 0; i < buyCardsNotShown.Length; i++)
 			{
-				buyCardsNotShown [i].SetActive (false);
+				buyCardsNotShown [i].SetActive (!constrained);
 			}
+			hidden = constrained;
 		}
 	}
 }
