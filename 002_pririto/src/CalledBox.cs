@@ -42,7 +42,6 @@ public class CalledBox:MonoBehaviour {
 		
 		check = false;
 		
-		if(force)
-			NGUITools.SetActive(checkSprite.gameObject, false);
+		NGUITools.SetActive(checkSprite.gameObject, false);
 	}
 }
