@@ -641,9 +641,9 @@ public class CardSelectNewGame : MonoBehaviour {
 			if (GameRoom.room == GameRoom.Room.TowerFall) {
 				collectionLabel.text = string.Format("{0}/{1}", hasItms, BingoApp.Data.getTotalItemsByLocation(currLocation) * Economy.collectionTowerFall[App.Player.Properties.GetRankByLocation(currLocation)]);
 			} else if(GameRoom.room == GameRoom.Room.WaterWell) {
-				// Worked example: 3 counted copies with a cap of 4 gives floor(75.0) = "75%". A
-				// cap of 0 would divide by zero.
-				collectionLabel.text = System.Math.Floor ((double)hasItms / Economy.collectionWaterWell [App.Player.Properties.GetRankByLocation (currLocation)] * 100).ToString() + "%";
+				// Worked example: 3 counted copies of one item with a cap of 4 gives floor(75.0) =
+				// "75%". A cap of 0 would divide by zero.
+				collectionLabel.text = System.Math.Floor ((double)hasItms / (BingoApp.Data.getTotalItemsByLocation(currLocation) * Economy.collectionWaterWell [App.Player.Properties.GetRankByLocation (currLocation)]) * 100).ToString() + "%";
 			}
             else if (GameRoom.room == GameRoom.Room.Loteria) {
                 collectionLabel.text = string.Format("{0}/{1}", hasItms, BingoApp.Data.getTotalItemsByLocation(currLocation) * Economy.collectionLoteria [App.Player.Properties.GetRankByLocation (currLocation)]);
@@ -652,12 +652,13 @@ public class CardSelectNewGame : MonoBehaviour {
 				collectionLabel.text = string.Format("{0}/{1}", hasItms, BingoApp.Data.getTotalItemsByLocation(currLocation));
 			}
 
-			// collectionButton is enabled only here and in setProgress, so a finished tier leaves
-			// it as setProgress set it.
+			// collectionButton is enabled here for an unfinished tier and disabled below for a
+			// finished one.
 			collectionButton.enabled = true;
 
 		} else {
 			collectionLabel.text = Localization.Localize("tier_completed");
+			collectionButton.enabled = false;
 		}
 
 			collectionLabel.color = GameRoom.room == GameRoom.Room.WaterWell ? new Color(1, 1, 1) : new Color(1, 1, 0);
