@@ -153,7 +153,7 @@ public class CardSelector : MonoBehaviour
 	public void hideCalledSprite( Board parent )
 	{
 		for (int i = 0; i < gameController.boardContainers.Length; i++) {
-			if ( parent == gameController.boardContainers[i] ) {
+			if ( parent.transform.parent.gameObject == gameController.boardContainers[i] ) {
 				NGUITools.SetActive ( calledSprite[i], false );
 				return;
 			}
