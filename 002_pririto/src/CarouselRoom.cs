@@ -64,7 +64,10 @@ public class CarouselRoom : MonoSingleton<CarouselRoom>
         // by default, carousels are disabled.  Run startup always for chorizo room
         specialCarousel.carouselMain.SetActive(false);
         if (_currentRoom == E_CAROUSEL_ROOM.SPECIAL)
+        {
             specialCarousel.carouselMain.SetActive(true);
+            SceneTransitionManager.roomType = (int)E_CAROUSEL_ROOM.SPECIAL;
+        }
 
         specialCarouselHasBeenInit = true;
 
