@@ -141,6 +141,10 @@ public class CollectDailyBonusButton : MonoBehaviour {
     }
 
     public void Collect() {
+        if (IsInvoking("afterCollect")) {
+            return;
+        }
+
         //Begin the tween for the reward animations
 
         for (int i = 0; i < collectBonusTweenEffects.Length; i++) {
