@@ -412,9 +412,8 @@ public class CouponsHandler : DefaultHandler
 
 		Debug.LogWarning("nextCouponIndex:" + index);
 
-		// Without force, index 0 means the FTB offers are used up and no coupon is given. With
-		// force, an id is built even for index 0.
-		if(index > 0 || force)
+		// Index 0 means the FTB offers are used up and no coupon is given, forced or not.
+		if(index > 0)
 		{
 			string id = EnumToString(couponType) + "_coupon" + index;
 			// Each FTB grant is recorded so GetNextIndexOfCoupon moves to the next FTB tier, and
