@@ -211,6 +211,8 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 		}
 		
 		string serializedGoals = PlayerPrefs.GetString(dg_dailyGoals_data_key);
+		try
+		{
 		var baseDict = MiniJSON.Json.Deserialize(serializedGoals) as Dictionary<string, object>;
 		List<object> goalsDilist = null;
 		if(baseDict.ContainsKey(dg_timecreated_key))
@@ -230,8 +232,6 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 		
 		// Any failure while restoring, such as fewer than three saved entries, falls back to
 		// drawing a new set.
-		try
-		{
 			if(goalsDilist == null){
 				setUpTasks();
 				return;
@@ -532,7 +532,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 
 	public void collectReward(){
 		// Pays only when all three goals are completed.
-		if(completedGoals != NUM_OF_TIERS)
+		if(completedGoals != NUM_OF_TIERS || _rewardCollected)
 			return;
 		// Once set, firstGoal entries are never drawn again.
 		if(currentGoals[0].firstGoal)
