@@ -122,7 +122,7 @@ public class DataStoring
 			return 0;
 		}
 		
-		string path = Application.dataPath + resourcesPath + fileName + dataExtension;
+		string path = Application.dataPath + resourcesPath + "/" + fileName + dataExtension;
 		return writeDataToFile(stringify(data),path);
 	}
 
