@@ -55,8 +55,8 @@ public class FadeOutWhenTriggered : MonoBehaviour
 		
 		if(widg != null)
 		{
-			// Snaps the widget to alpha 0 before the tween starts.
-			widg.alpha = 0f;	
+			// Starts the widget from full alpha before the tween starts.
+			widg.alpha = 1f;	
 		}
 		
 		TweenAlpha tween = TweenAlpha.Begin(gameObject, fadeTime, fadeToAlpha);
