@@ -164,6 +164,7 @@ public class GeneralCoinStack : MonoBehaviour {
 		}
 		
 		coins = new FlyingCoin[numberOfCoins];
+		ready = false;
 	}
 	
 	public void PlayEffect(){
