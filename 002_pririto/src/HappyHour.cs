@@ -12,9 +12,9 @@ public class HappyHour
 
 	public HappyHour(string happyHourId, int startTimestamp, int endTimestamp) {
 		_id = happyHourId;
-		// Times are kept as UTC DateTimes, but the getters compare them with DateTime.Now.
-		_start = FromUnixTime(startTimestamp);
-		_end = FromUnixTime(endTimestamp);
+		// Times are kept as local DateTimes, so the getters can compare them with DateTime.Now.
+		_start = FromUnixTime(startTimestamp).ToLocalTime();
+		_end = FromUnixTime(endTimestamp).ToLocalTime();
 	}
 	
 	public string id { get { return _id; } }
