@@ -177,8 +177,8 @@ public static class HappyHourLogic
 				}
 			}
 
-			// Hides the time label when the current block has no active event.
-			if (!activeDayEvent && null != _currTime) {
+			// Hides the time label when the first block has no active event.
+			if (first && !activeDayEvent && null != _currTime) {
 				NGUITools.SetActive(_currTime.gameObject, false);
 			}
 
