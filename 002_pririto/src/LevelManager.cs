@@ -667,14 +667,22 @@ public class LevelManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// An unknown name resolves to index 0 and overwrites the first level.
+	/// An unknown name is added at the end of the list.
 	/// </summary>
 	public void SetLevelDefinition(LevelDefinition levelDefinition)
 	{
 		if(levelDefinition != null)
 		{
 			int newLevelIndex = GetLevelIndex(levelDefinition.levelName);
-			levels[newLevelIndex] = levelDefinition;
+			if(levels.Length > 0 && levels[newLevelIndex].levelName == levelDefinition.levelName)
+			{
+				levels[newLevelIndex] = levelDefinition;
+			}
+			else
+			{
+				System.Array.Resize(ref levels, levels.Length + 1);
+				levels[levels.Length - 1] = levelDefinition;
+			}
 		}
 	}	
 	
