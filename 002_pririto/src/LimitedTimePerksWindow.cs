@@ -46,8 +46,9 @@ public class LimitedTimePerksWindow : MonoBehaviour
 	private LimitedTimePerksDisplay enableLimitedTimePerk(SaleType type)
 	{
 		NGUITools.SetActive(limitedTimePerks[(int)(type) - 21].gameObject,true);
-		// A click handler is added each time the window is enabled and never removed, so the same
-		// row can collect several handlers.
+		// The click handler is removed before being added, so each row holds it only once
+		// however many times the window is enabled.
+		UIEventListener.Get(limitedTimePerks[(int)type - 21].saleButton.gameObject).onClick -= OnExtendLTOClick;
 		UIEventListener.Get(limitedTimePerks[(int)type - 21].saleButton.gameObject).onClick += OnExtendLTOClick;
 		
 		return limitedTimePerks[(int)(type) - 21];
