@@ -191,7 +191,7 @@ public class LocationAssetManager : MonoBehaviour
 	public static bool IsDownloaded(string locationName)
 	{
 		LocationAsset assetInfo = GetLocationAsset(locationName);
-		return IsDownloaded(assetInfo);
+		return null != assetInfo && IsDownloaded(assetInfo);
 	}
 	
 	/// <summary>
@@ -200,16 +200,25 @@ public class LocationAssetManager : MonoBehaviour
 	public static bool IsDownloaded(LocationAsset asset)
 	{
 		
-		// Bundled locations count as downloaded at once; download-only ones count once notified or
-		// already loaded by LoadRemoteAsset.
+		if(asset.IsDownloadOnly)
+		{
+			for(int i=0; i<asset.Dependencies.Length; i++)
+			{
+				if(!IsDownloaded(asset.Dependencies[i]))
+					return false;
+			}
+		}
+		
+		// Bundled locations count as downloaded at once; download-only ones count once their
+		// dependencies are downloaded and they are notified or already loaded by LoadRemoteAsset.
 		return !asset.IsDownloadOnly || DownloadedAssets.Contains(asset.LocationName) || 
 			LoadRemoteAsset.Instance.AssetLoaded(asset.BundleName, asset.BundleVersion, LoadRemoteAsset.DownloadStyle.BINGO);
 	}
 	
 	public static void Download(string locationName)
 	{
-		// Known locations that are already downloaded are skipped; an unknown name throws inside
-		// IsDownloaded before the null check below.
+		// Known locations that are already downloaded are skipped; an unknown name is stopped by
+		// the null check below.
 		if(IsDownloaded(locationName))
 			return;
 		
@@ -237,7 +246,7 @@ public class LocationAssetManager : MonoBehaviour
 		
 		// Exit if asset is not downloaded
 		LocationAsset loc = GetLocationAsset(locationName);
-		if(!IsDownloaded(loc))
+		if(null == loc || !IsDownloaded(loc))
 			return;
 		
 		if(null != LocationsController.Instance)
