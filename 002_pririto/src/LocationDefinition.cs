@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 [Serializable]
@@ -39,8 +40,8 @@ public class LocationDefinition : ScriptableObject
 	public int carouselPos = 1;
 	// Cost per Card
 	public int cardCost = 1;
-	// To Show deffered Special rooms with Countdown - Format is in DD/MM/YYYY
-	[Tooltip("Format is in DD/MM/YYYY")]
+	// To Show deffered Special rooms with Countdown - Format is in MM/DD/YYYY
+	[Tooltip("Format is in MM/DD/YYYY")]
 	public string unlockDate = string.Empty;
 	public GameEvent.Type gameEventType = GameEvent.Type.MultiBingo;
 	#endregion	
@@ -85,7 +86,7 @@ public class LocationDefinition : ScriptableObject
 			if (unlockDate != string.Empty) 
 			{
 				// Get the unlock date for this room
-				DateTime unlockWindow = DateTime.Parse (unlockDate);
+				DateTime unlockWindow = DateTime.Parse (unlockDate, CultureInfo.InvariantCulture);
 				// Check the unlock date for the window time allowed to access the room
 				if (DateTimeCheat.Now < unlockWindow.AddDays (-21)) 
 				{
@@ -114,7 +115,7 @@ public class LocationDefinition : ScriptableObject
 			if (unlockDate != string.Empty) 
 			{
 				// Get the unlock date for this room
-				DateTime unlockWindow = DateTime.Parse (unlockDate);
+				DateTime unlockWindow = DateTime.Parse (unlockDate, CultureInfo.InvariantCulture);
 				// Check the unlock date for the window time allowed to access the room
 				if (DateTimeCheat.Now < unlockWindow) 
 				{
