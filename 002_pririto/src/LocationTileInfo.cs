@@ -311,9 +311,9 @@ public class LocationTileInfo : MonoBehaviour
 				}
 				else if (text == "waterWell")
 				{
-					// Shown as a floored percentage of the per-rank requirement, so 7 items
-					// against a requirement of 3 reads 233%.
-					collectionSpecialLabel.text = Math.Floor((double)num5 / (double)Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation("waterWell")] * 100.0).ToString() + "%";
+					// Shown as a floored percentage of item count times the per-rank requirement,
+					// so it tops out at 100%.
+					collectionSpecialLabel.text = Math.Floor((double)num5 / ((double)BingoApp.Data.getTotalItemsByLocation("waterWell") * (double)Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation("waterWell")]) * 100.0).ToString() + "%";
 				}
 				else if (text == "loteria")
 				{
@@ -590,7 +590,7 @@ public class LocationTileInfo : MonoBehaviour
 		}
 		// An empty unlockDate means no date lock; otherwise the stored string is parsed and
 		// compared with DateTimeCheat.Now.
-		lockedByDate = ((_locationDetails.unlockDate != string.Empty && DateTime.Parse(_locationDetails.unlockDate) > DateTimeCheat.Now) ? true : false);
+		lockedByDate = ((_locationDetails.unlockDate != string.Empty && DateTime.Parse(_locationDetails.unlockDate, System.Globalization.CultureInfo.InvariantCulture) > DateTimeCheat.Now) ? true : false);
 		levelToUnlocked = _locationDetails.unlockLevel;
 		// Temporary unlock scenes override both date and level locks but not the download lock.
 		if (ShowSceneManager.IsTemporaryUnlockScene(_locationDetails.roomId))
@@ -611,7 +611,7 @@ public class LocationTileInfo : MonoBehaviour
 		{
 			NGUITools.SetActive(playButton, false);
 			NGUITools.SetActive(levelLock, true);
-			levelLockLabel.text = string.Format(Localization.Localize("location_coming_soon"), DateTime.Parse(_locationDetails.unlockDate).ToShortDateString());
+			levelLockLabel.text = string.Format(Localization.Localize("location_coming_soon"), DateTime.Parse(_locationDetails.unlockDate, System.Globalization.CultureInfo.InvariantCulture).ToShortDateString());
 			FixLockLabel(center: true);
 			NGUITools.SetActive(blackOverlay, true);
 		}
