@@ -105,7 +105,7 @@ public class MenuCarousel : MonoBehaviour
 	{
 		if (hinge && created)
 		{
-			if (isDragging == true)
+			if (isDragging == true || spinning == true)
 			{
 				RefreshItems();
 			}
@@ -300,6 +300,7 @@ public class MenuCarousel : MonoBehaviour
 	public void SpinFinished()
 	{
 		spinning = false;
+		RefreshItems();
 	}
 
 
