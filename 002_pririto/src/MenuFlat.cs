@@ -201,7 +201,7 @@ public class MenuFlat : MonoBehaviour
 			}
 			
 			// Calls SpinFinished on this object when the tween ends, which clears spinning.
-			iTween.MoveAdd(hinge.gameObject, iTween.Hash("x", .5f, "isLocal", true,"time",spinTime,"delay", 0, "easeType",spinTweenType,"onComplete", "SpinFinished", "onCompleteTarget", gameObject));
+			iTween.RotateAdd(hinge.gameObject, iTween.Hash("y", rotationAmount, "isLocal", true,"time",spinTime,"delay", 0, "easeType",spinTweenType,"onComplete", "SpinFinished", "onCompleteTarget", gameObject));
 
 			spinning = true;
 		}
