@@ -86,10 +86,13 @@ public class MenuGrid : MonoBehaviour
 		menuItems[index] = newGameObject.GetComponent(typeof(ButtonLevelLoader)) as ButtonLevelLoader;
 		
 		menuItems[index].Setup(level, levelManager.levels.Length);
-		menuItems[index].logoTransformTweenTo = logoTweenTo.gameObject;
-		
-		// The logo tween target and its panel are needed by each item when a machine is picked.
-		menuItems[index].logoTransformPanel = NGUITools.FindInParents<UIPanel>(logoTweenTo.gameObject);
+		if (logoTweenTo)
+		{
+			menuItems[index].logoTransformTweenTo = logoTweenTo.gameObject;
+			
+			// The logo tween target and its panel are needed by each item when a machine is picked.
+			menuItems[index].logoTransformPanel = NGUITools.FindInParents<UIPanel>(logoTweenTo.gameObject);
+		}
 		menuItems[index].unlockLocationDialog = unlockLocationDialog;
 	}
 	
