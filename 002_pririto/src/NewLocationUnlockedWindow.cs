@@ -122,6 +122,7 @@ public class NewLocationUnlockedWindow : MonoBehaviour
 			if(oldPlayerLevel == locationLevels[i])
 			{
 				newLocationSetup(i);
+				break;
 			}
 		}
 	}		
@@ -188,7 +189,7 @@ public class NewLocationUnlockedWindow : MonoBehaviour
 			if (locationDef.unlockDate != string.Empty)
 			{
 				NGUITools.SetActive(dateLockedGroup, true);
-				dateLockedLabel.text = string.Format(Localization.Localize("location_coming_soon", string.Empty), System.DateTime.Parse(locationDef.unlockDate).ToShortDateString());
+				dateLockedLabel.text = string.Format(Localization.Localize("location_coming_soon", string.Empty), System.DateTime.Parse(locationDef.unlockDate, System.Globalization.CultureInfo.InvariantCulture).ToShortDateString());
 			}
 		}
 		else
