@@ -341,7 +341,7 @@ public class OrganizedCollectionItems : MonoBehaviour
 			App.Tracker.track(BingoEvents.KEYS_BOUGHT_WITH_COINS, "Amount", chests); 
 			Player.SaveState();
 			
-			if(chests > 0)
+			if(chests > 0 && !isEffectRunning)
 			{
 				EnableChestButton(true);
 				ToggleChestButton(true);
