@@ -47,6 +47,6 @@ public class particleAnimation : MonoBehaviour {
         _index = ++_index % locations.Length;
         _nextPosition = locations[_index];
         driver.transform.localRotation = Quaternion.Euler(0, 0, driverRotations[_index]);
-        iTween.MoveTo(driver, iTween.Hash("position", _nextPosition, "easetype", easeType, "time", time, "isLocal", isLocal, "ignoretimescale", ignoreTimeScale, "oncomplete", "nextPoint"));
+        iTween.MoveTo(driver, iTween.Hash("position", _nextPosition, "easetype", easeType, "time", time, "isLocal", isLocal, "ignoretimescale", ignoreTimeScale, "oncomplete", "nextPoint", "oncompletetarget", gameObject));
     }
 }
