@@ -359,6 +359,6 @@ public class PlayerProgressPopup : MonoBehaviour
 	private void ResetTweenPos(){
 		statViewTweenPos.enabled = false;
 		// Resets the stat view to its start position without playing it.
-		statViewTweenPos.gameObject.transform.position = statViewTweenPos.from;
+		statViewTweenPos.gameObject.transform.localPosition = statViewTweenPos.from;
 	}
 }
