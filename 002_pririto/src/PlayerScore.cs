@@ -184,9 +184,7 @@ public class PlayerScore : MonoBehaviour
 
 	private void UpdatePlayerWithCredits(decimal num, bool postNotification)
 	{
-        // num must be a whole value inside int range; a string such as "12.5" makes int.Parse
-        // throw.
-        App.Player.AddCoins(int.Parse(num.ToString()), true);
+        App.Player.AddCoins(num, true);
         
 		if (postNotification)
 		{
@@ -198,9 +196,8 @@ public class PlayerScore : MonoBehaviour
 
 	public void RemoveCredits(decimal num)
 	{
-		// Same whole-number rule as UpdatePlayerWithCredits. Coins are deducted before tracking
-		// runs.
-		App.Player.Properties.coins -= int.Parse(num.ToString());
+		// Coins are deducted before tracking runs.
+		App.Player.Properties.coins -= num;
 
 		UpdateCreditsDisplays(false);
 
