@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using pririto.plugins;
 using UnityEngine;
 
@@ -73,9 +74,14 @@ public class ScheduleNotificationManager
 		{
 			return;
 		}
-		// Parsed with the device's culture; the default is the epoch, so the first call always
-		// schedules.
-		DateTime d = DateTime.Parse(PlayerPrefs.GetString("notifications_lastschedule", "01/01/1970 00:00:00"));
+		// Parsed with the device's culture, as written below, then the invariant culture; the
+		// default is the epoch, so the first call always schedules.
+		string lastSchedule = PlayerPrefs.GetString("notifications_lastschedule", "01/01/1970 00:00:00");
+		DateTime d;
+		if (!DateTime.TryParse(lastSchedule, out d) && !DateTime.TryParse(lastSchedule, CultureInfo.InvariantCulture, DateTimeStyles.None, out d))
+		{
+			d = DateTime.Parse(ScheduleNotificationManager.UnixTimeString, CultureInfo.InvariantCulture);
+		}
 		// Reschedules at most once per full day since the last run.
 		if ((DateTime.UtcNow - d).Days < 1)
 		{
