@@ -128,6 +128,7 @@ public class ScriptedDebugPanelContent : ScriptedUI {
 	/// notification, so any handler that posts it refreshes these labels.
 	/// </summary>
 	public void UpdatePlayerStats() {
+		if (playerCredits == null) return;
 		playerCredits.Label.text = App.Player.credits.ToString();
 		playerCoins.Label.text = App.Player.Properties.coins.ToString();
 		playerKeys.Label.text = App.Player.Properties.keys.ToString();
@@ -547,6 +548,7 @@ public class ScriptedDebugPanelContent : ScriptedUI {
 			UIEventListener.Get(table2.GenerateButton("Apploving", button_lightYellow)).onClick += ForceApplovinAdsToShow;
 		}
 		// ================================= ADS END
+		UpdatePlayerStats();
 	}
 
 	public void ShowLevelSelector(GameObject sender) {
