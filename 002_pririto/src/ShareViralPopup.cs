@@ -112,6 +112,7 @@ public class ShareViralPopup:MonoBehaviour
 		}
 		
 		_downloadTexture = t;
+		texture.mainTexture = (Texture)_downloadTexture;
 		imageSuccess = true;
 
 		
