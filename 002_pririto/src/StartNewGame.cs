@@ -522,7 +522,7 @@ public class StartNewGame : MonoBehaviour {
 
         // The bingo tooltip shows once: a positive flag triggers it, then -2 stops it showing
         // again.
-        if (PlayerPrefs.GetInt("TOOLTIP_BINGO", -1) > 0) {
+        if (PlayerPrefs.GetInt("TOOLTIP_BINGO", -1) > 0 && currentReward != null) {
             toolTipBingosNumLabel.text = currentReward.progress.ToString() + "/" + currentReward.targetSteps.ToString();
             toolTipBingosLabel.text = string.Format(Localization.Localize("player_progress_tooltip", string.Empty), (currentReward.targetSteps - currentReward.progress));
 
