@@ -26,7 +26,7 @@ public class StoreTabs : MonoBehaviour
 		{ 
 			foreach(StoreTabButton button in tabButtons)
 			{
-				if(button.IsSelectedTab)
+				if(button != null && button.IsSelectedTab)
 				{
 					return button.tabCurrency;
 				}
@@ -111,7 +111,7 @@ public class StoreTabs : MonoBehaviour
 		}
 
 		foreach(StoreTabButton button in tabButtons) {
-			if(button.tabCurrency == selection) {
+			if(button != null && button.tabCurrency == selection) {
 				MonoSingleton<StatViewDisplay>.Instance.UpdateCurrency(button.tabCurrency);
 				onTabButtonClicked(button.gameObject);
 			}
@@ -131,7 +131,7 @@ public class StoreTabs : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		for(int i = 0; i < tabButtons.Length; ++i)
 		{
-			tabButtons[i].ActivateTab((sender == tabButtons[i].gameObject) ? true : false);
+			if(tabButtons[i] != null) tabButtons[i].ActivateTab((sender == tabButtons[i].gameObject) ? true : false);
 		}
 		
 		MonoSingleton<StatViewDisplay>.Instance.UpdateCurrency(this.CurrentTab);
