@@ -106,6 +106,7 @@ public class TickUpLabel : MonoBehaviour
 					StartCoroutine (CountUp (_targetValue, format));
 					break;
 			case TickOptions.Instant:
+					StopAllCoroutines ();
 					SetText (_targetValue, format);
 					break;
 			default:
