@@ -114,11 +114,17 @@ public class UIBattleArena : MonoBehaviour
 	void CreateChests(int count, GameObject group, List<UIArenaChest> list)
 	{
 		// Chests are added only when the count differs; if a list already has some but not the
-		// right number, new chests are appended, not replaced.
+		// right number, extra chests are removed or missing ones appended.
 		if(list.Count == count)
 			return;
 		
-		for(int i=0; i< count; i++)
+		while(list.Count > count)
+		{
+			NGUITools.Destroy(list[list.Count-1].gameObject);
+			list.RemoveAt(list.Count-1);
+		}
+		
+		for(int i=list.Count; i< count; i++)
 		{
 			GameObject go = NGUITools.AddChild(group, arenaChestPrefab, false);
 			UIArenaChest chest = go.GetComponent<UIArenaChest>();
