@@ -57,7 +57,7 @@ public class UICenterOnTarget : MonoBehaviour
         Vector3 panelCenter = t.localPosition;
         panelCenter.x += clip.x;
         panelCenter.y += clip.y;
-        panelCenter = t.parent.TransformPoint(panelCenter) / 2.0f;
+        panelCenter = t.parent.TransformPoint(panelCenter);
         
         // Stop the motion
         mDrag.currentMomentum = Vector3.zero;
