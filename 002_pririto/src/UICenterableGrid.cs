@@ -136,10 +136,10 @@ public class UICenterableGrid : MonoBehaviour
 	
 	void GrabObjects()
 	{
-		// With no children the old list is kept, so the last laid-out objects are placed again.
+		// With no children the list is left empty, so nothing is placed.
+		children.Clear();
 		if (transform.childCount > 0)
 		{
-			children.Clear();
 			for (int i = 0; i < transform.childCount; i++)
 			{
 				Transform t = transform.GetChild(i);
