@@ -80,6 +80,12 @@ public class UIMoreGamesBonus : MonoBehaviour
 	
 	void CloseObject()
 	{
+		// A payout still waiting for its animation is granted now rather than dropped.
+		if (IsInvoking("ManagerAwardPlayer"))
+		{
+			ManagerAwardPlayer();
+		}
+
 		CancelInvoke();
 
 		//Play disappear animation
