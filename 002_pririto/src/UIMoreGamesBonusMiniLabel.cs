@@ -40,7 +40,7 @@ public class UIMoreGamesBonusMiniLabel : MonoBehaviour {
 		}
 
 		// Once every game is installed, the per-game hint has nothing left to offer.
-		if (MoreGamesBonusManager.AllInstalled)
+		if (infoLabel && MoreGamesBonusManager.AllInstalled)
 		{
 			NGUITools.SetActive(infoLabel.gameObject, false);
 		}
