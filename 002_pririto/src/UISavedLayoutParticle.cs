@@ -38,6 +38,16 @@ public class UISavedLayoutParticle : UISavedLayout
 		{
 			currentParticles = landscapeParticles;
 		}
+		
+		transform.localPosition = currentParticles.position;
+		transform.localRotation = Quaternion.Euler(currentParticles.rotation);
+		transform.localScale = currentParticles.scale;
+		
+		if(resetParticlesOnChange && particles != null && particles.isPlaying)
+		{
+			particles.Clear();
+			particles.Play();
+		}
 	}
 	
 	/// <summary>
