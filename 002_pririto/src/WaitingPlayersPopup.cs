@@ -60,7 +60,8 @@ public class WaitingPlayersPopup : MonoBehaviour {
     }
 
     private void findNextPlayer(){
-        numOfPlayers ++;
+        if(numOfPlayers < GameRoom.PLAYERS_COUNT)
+            numOfPlayers ++;
         displayPlayers();
 
         // The startCountdown check keeps extra arrivals from starting a second countdown.
