@@ -175,7 +175,7 @@ public class WinBoxHighlighter : MonoBehaviour
 		specialParticles = particleObj.GetComponent(typeof(ParticleSystem)) as ParticleSystem;
 
 		Transform burstParticleObj = topSymbolSprite.transform.FindChild("Particle Burst");
-		specialParticlesBurst = burstParticleObj.GetComponent(typeof(ParticleSystem)) as ParticleSystem;
+		specialParticlesBurst = burstParticleObj != null ? burstParticleObj.GetComponent(typeof(ParticleSystem)) as ParticleSystem : null;
 
 		swapReelSymbol = topSymbolSprite.GetComponent<AnimatedSwapReelSymbol>();
 		if (swapReelSymbol)
@@ -205,7 +205,8 @@ public class WinBoxHighlighter : MonoBehaviour
 					color = LinesManager.Instance.GetLineColor(LinesManager.Instance.GetCurrentFlashingLine());
                 // BlazingSevens machines skip the tint.
                 if (LevelManager.CurrentLevel.machineType != SlotMachine.MachineType.BlazingSevens) TweenColor.Begin(this.gameObject, 0.25f, color);
-					winBoxParticleEffect.gameObject.SetActive(true);
+					if (winBoxParticleEffect != null)
+						winBoxParticleEffect.gameObject.SetActive(true);
 					ActivateTopSymbol(lastItem, false, reelPosX, reelPosY, false);
 
 				}
@@ -218,7 +219,8 @@ public class WinBoxHighlighter : MonoBehaviour
 				color.a = unlitAlpha;
                 if (LevelManager.CurrentLevel.machineType != SlotMachine.MachineType.BlazingSevens) TweenColor.Begin(this.gameObject, 0, new Color(color.r, color.g, color.b, unlitAlpha));
 
-				winBoxParticleEffect.gameObject.SetActive(false);
+				if (winBoxParticleEffect != null)
+					winBoxParticleEffect.gameObject.SetActive(false);
 				DisableTopSymbol();
 
 			}
