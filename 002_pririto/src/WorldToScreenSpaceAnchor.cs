@@ -93,8 +93,8 @@ public class WorldToScreenSpaceAnchor : UnityEngine.MonoBehaviour
 
     private UnityEngine.Camera FindCameraInHierarchy(UnityEngine.Transform t)
     {
-        // Ignores t and always searches upward from this object.
-        UnityEngine.Camera camera = base.transform.GetComponentInParent<UnityEngine.Camera>();
+        // Searches upward from t for a camera.
+        UnityEngine.Camera camera = t.GetComponentInParent<UnityEngine.Camera>();
         return camera;
     }
 
