@@ -2,6 +2,7 @@ using pririto.storage;
 using System.Collections.Generic;
 using System;
 using System.Linq;
+using System.Globalization;
 
 namespace pririto.bingo
 {
@@ -125,7 +126,7 @@ namespace pririto.bingo
 			else {
 				double firstSeenClientVersion = 0;
 				// Check if we can convert the value to double
-				if (!double.TryParse(App.Player.firstClientVersion, out firstSeenClientVersion))
+				if (!double.TryParse(App.Player.firstClientVersion, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out firstSeenClientVersion))
 				{
 					return true;
 				}
