@@ -20,10 +20,10 @@ public class sway : MonoBehaviour {
 		if(randomizeSeedAndDirection)
 		{
 			int temp = Random.Range(0,2);
-			// A coin flip negates left and right in opposite directions, so the swing can start
+			// A coin flip negates left and right together, so the swing can start
 			// either way.
 			left = new Vector3(left.x * (temp<1?-1:1), left.y * (temp<1?-1:1), left.z * (temp<1?-1:1));
-			right = new Vector3(right.x * (temp<1?1:-1), right.y * (temp<1?1:-1), right.z * (temp<1?1:-1));
+			right = new Vector3(right.x * (temp<1?-1:1), right.y * (temp<1?-1:1), right.z * (temp<1?-1:1));
 
 			// Picks a speed between randomSpeed.x and randomSpeed.y, 0.5 to 2 by default.
 			speed = Random.Range(randomSpeed.x, randomSpeed.y);
