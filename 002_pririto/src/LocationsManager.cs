@@ -186,7 +186,7 @@ public class LocationsManager : MonoSingletonSelfGenerating<LocationsManager>
         List<LocationDefinition> availableRooms = new List<LocationDefinition>();
         for (int i = 0; i < locations.Count; i++)
         {
-			if(locations[i].unlockLevel < App.Player.level || (locations[i].unlockDate != string.Empty && DateTime.Parse(locations[i].unlockDate.ToString()) > DateTimeCheat.Now && !locations[i].isGameEvent && !locations[i].isSpecialRoom))
+			if(locations[i].unlockLevel < App.Player.level || (locations[i].unlockDate != string.Empty && DateTime.Parse(locations[i].unlockDate.ToString(), System.Globalization.CultureInfo.InvariantCulture) > DateTimeCheat.Now && !locations[i].isGameEvent && !locations[i].isSpecialRoom))
 			{
 				availableRooms.Add(locations[i]);
 			}
