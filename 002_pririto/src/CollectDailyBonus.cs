@@ -85,6 +85,11 @@ public class CollectDailyBonus : MonoSingleton<CollectDailyBonus>
 	// NOTE: Hackish way to animate out this MonoSingleton (using delays, to simulate existing Pop-up dismissing)
     public void Collect()
     {
+        if (IsInvoking("afterCollect"))
+        {
+            return;
+        }
+
         for (int i = 0; i < collectBonusTweenEffects.Length; i++)
         {
             collectBonusTweenEffects[i].enabled = true;
