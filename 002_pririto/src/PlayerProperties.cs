@@ -809,7 +809,7 @@ public class PlayerProperties
 		}
 		
 		// Keeps the larger of the stored and incoming version; both must parse as decimal.
-		if(decimal.Parse(ver) > decimal.Parse(App.Player.firstClientVersion))
+		if(decimal.Parse(ver, System.Globalization.CultureInfo.InvariantCulture) > decimal.Parse(App.Player.firstClientVersion, System.Globalization.CultureInfo.InvariantCulture))
 		{
 			App.Player.firstClientVersion = ver;
 		}
