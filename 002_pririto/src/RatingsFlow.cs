@@ -176,9 +176,10 @@ public class RatingsFlow : MonoBehaviour
 			// A missing timestamp counts as 15 days ago, so the first check is not held back by
 			// the spacing.
 			if( string.IsNullOrEmpty( lastTime ) ) return DateTime.UtcNow.AddDays( -15 );
-			// Parsed with the same current culture that ToString used to save it, so changing that
-			// culture between save and load can make this parse throw.
-			DateTime returnTime = DateTime.Parse( lastTime );
+			// Parsed with the same current culture that ToString used to save it; one that culture
+			// can't read, after a change of culture, counts as missing.
+			DateTime returnTime;
+			if( !DateTime.TryParse( lastTime, out returnTime ) ) return DateTime.UtcNow.AddDays( -15 );
 			return returnTime;
 		}
 		set { PlayerPrefs.SetString( "ratings_last_prompted", value.ToString() ); }
@@ -190,7 +191,8 @@ public class RatingsFlow : MonoBehaviour
 		{
 			string lastTime = PlayerPrefs.GetString( "inviter_last_prompted", string.Empty );
 			if( string.IsNullOrEmpty( lastTime ) ) return DateTime.UtcNow.AddDays( -15 );
-			DateTime returnTime = DateTime.Parse( lastTime );
+			DateTime returnTime;
+			if( !DateTime.TryParse( lastTime, out returnTime ) ) return DateTime.UtcNow.AddDays( -15 );
 			return returnTime;
 		}
 		set { PlayerPrefs.SetString( "inviter_last_prompted", value.ToString() ); }
@@ -202,7 +204,8 @@ public class RatingsFlow : MonoBehaviour
 		{
 			string lastTime = PlayerPrefs.GetString( "plusOne_last_prompted", string.Empty );
 			if( string.IsNullOrEmpty( lastTime ) ) return DateTime.UtcNow.AddDays( -15 );
-			DateTime returnTime = DateTime.Parse( lastTime );
+			DateTime returnTime;
+			if( !DateTime.TryParse( lastTime, out returnTime ) ) return DateTime.UtcNow.AddDays( -15 );
 			return returnTime;
 		}
 		set { PlayerPrefs.SetString( "plusOne_last_prompted", value.ToString() ); }
