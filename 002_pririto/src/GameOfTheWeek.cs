@@ -97,9 +97,10 @@ public class GameOfTheWeek:MonoSingletonSelfGenerating<GameOfTheWeek> {
 					App.Player.networkPromo[promoPackageName] = INSTALLED;
 					addInsatalledReward(installedReward);
 				} else {
-					// The stored time comes from DateTime.ToString, so parsing relies on the same
-					// culture reading it back.
-					DateTime lastTime = DateTime.Parse(val);
+					// The stored time comes from DateTime.ToString; one the same culture can't read
+					// back counts as long ago.
+					DateTime lastTime;
+					DateTime.TryParse(val, out lastTime);
 					TimeSpan span = DateTime.UtcNow - lastTime;
 
 					// Shows the promo again at most once a day until the game is installed.
