@@ -76,9 +76,10 @@ public class VipRecognitionFriday : MonoBehaviour {
 				return DateTime.UtcNow.AddDays(-15);
 			}
 
-			// Stored with the current culture's ToString and read back with Parse, so a change of
-			// device locale can break the read.
-			DateTime grantDate = DateTime.Parse(storedGrantDate);
+			// Stored with the current culture's ToString and read back with it; one a change of
+			// device locale leaves unreadable counts as missing.
+			DateTime grantDate;
+			if (!DateTime.TryParse(storedGrantDate, out grantDate)) return DateTime.UtcNow.AddDays(-15);
 			return grantDate;
 		}
 		set {
