@@ -1115,10 +1115,10 @@ public class Player : ScriptableObject
 		support = PlayerPrefs.GetString("player_support", "00-00-00");
 		_credits = ParseCredits();
 		experience = ParseExperience();
-		created_at = DateTime.Parse(PlayerPrefs.GetString("player_created_at"));
+		DateTime.TryParse(PlayerPrefs.GetString("player_created_at"), out created_at);
 		// If no bucket was stored, a new random one is drawn with the same 50/50 split.
 		playerBucket = PlayerPrefs.GetString("player_bucket", UnityEngine.Random.Range(1, 11) < 6 ? "A" : "B");
-		last_daily_credits = DateTime.Parse(PlayerPrefs.GetString("player_last_daily_credits"));
+		DateTime.TryParse(PlayerPrefs.GetString("player_last_daily_credits"), out last_daily_credits);
 		clientCreated = PlayerPrefs.GetInt("player_client_created");
 		level = PlayerPrefs.GetInt("player_level");
 		no_ads = PlayerPrefs.GetInt("player_no_ads", 1);
@@ -1126,7 +1126,7 @@ public class Player : ScriptableObject
 		bonuses_collected = PlayerPrefs.GetInt("player_bonuses_collected", 0);
 		linkCode = PlayerPrefs.GetString("player_link_code", "000000");
 		email = PlayerPrefs.GetString("player_email", string.Empty);
-		last_purchase = DateTime.Parse(PlayerPrefs.GetString("player_last_purchase"));
+		DateTime.TryParse(PlayerPrefs.GetString("player_last_purchase"), out last_purchase);
 		max_item_purchased = PlayerPrefs.GetString("player_max_item_purchased");
 		total_purchased = PlayerPrefs.GetFloat("player_total_purchased", 0);
 		transactionsAverageAmount = PlayerPrefs.GetFloat("player_transactions_average_amount", 0);
