@@ -1045,7 +1045,7 @@ public class PlayerProperties
 	private void LoadLastMoreGamesFromLocal()
 	{
 		if(PlayerPrefs.HasKey(last_more_games_key))
-			last_more_games_bonus = DateTime.Parse( PlayerPrefs.GetString(last_more_games_key) );				
+			DateTime.TryParse( PlayerPrefs.GetString(last_more_games_key), out last_more_games_bonus );				
 	}
 	
 	public void ResetLastMoreGames()
