@@ -541,9 +541,9 @@ public class CollectionsNewNormalPopup : MonoBehaviour
 		else if (GameRoom.room == GameRoom.Room.WaterWell)
 		{
 			collectionItemTotalLabel.text = Localization.Localize("collection_claim_rewards",string.Empty);
-			// WaterWell shows a percent instead of a fraction. For example, floor(7 / 20 × 100) =
-			// 35%.
-			double progressPercent = Math.Floor(((double)count/Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation(thisLocation)])*100);
+			// WaterWell shows a percent of item count times the per-rank requirement instead of a
+			// fraction. For example, floor(7 / 20 × 100) = 35%.
+			double progressPercent = Math.Floor(((double)count/(itemsNames.Count * Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation(thisLocation)]))*100);
 			waterWellPercentLabel.text = progressPercent.ToString() + "%";
 			waterWellProgressBar.adjustProgress((float)progressPercent);
 		}
@@ -637,7 +637,7 @@ public class CollectionsNewNormalPopup : MonoBehaviour
 	void ResetTweenPos()
 	{
 		statViewTweenPos.enabled = false;
-		statViewTweenPos.gameObject.transform.position = statViewTweenPos.from;
+		statViewTweenPos.gameObject.transform.localPosition = statViewTweenPos.from;
 	}
 
 	void pageLeft()
