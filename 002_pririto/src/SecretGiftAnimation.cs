@@ -191,9 +191,9 @@ public class SecretGiftAnimation : MonoBehaviour
 	{
 		statViewTweenCreditPos.enabled = false;
 		// Places each stat view back at its tween start position.
-		statViewTweenCreditPos.gameObject.transform.position = statViewTweenCreditPos.from;
+		statViewTweenCreditPos.gameObject.transform.localPosition = statViewTweenCreditPos.from;
 		
 		statViewTweenPowerupPos.enabled = false;
-		statViewTweenPowerupPos.gameObject.transform.position = statViewTweenPowerupPos.from;
+		statViewTweenPowerupPos.gameObject.transform.localPosition = statViewTweenPowerupPos.from;
 	}
 }
