@@ -132,6 +132,6 @@ public class CollectionsLevelUpPopup : MonoBehaviour
 		// Resets the stat view to its start position so the next collect tween plays from the same
 		// place.
 		statViewTweenPos.enabled = false;
-		statViewTweenPos.gameObject.transform.position = statViewTweenPos.from;
+		statViewTweenPos.gameObject.transform.localPosition = statViewTweenPos.from;
 	}
 }
