@@ -127,9 +127,9 @@ public class LevelUpWindow : MonoBehaviour
 	void ResetTweenPos()
     {
 		statViewTweenCreditPos.enabled = false;
-		statViewTweenCreditPos.gameObject.transform.position = statViewTweenCreditPos.from;
+		statViewTweenCreditPos.gameObject.transform.localPosition = statViewTweenCreditPos.from;
 		
 		statViewTweencoinPos.enabled = false;
-		statViewTweencoinPos.gameObject.transform.position = statViewTweencoinPos.from;
+		statViewTweencoinPos.gameObject.transform.localPosition = statViewTweencoinPos.from;
     }
 }
