@@ -1,5 +1,6 @@
 // Covers the data the game loads by name: the rooms (lobby tiles and a special room's rules) and the colour theme behind a paid purchase's scratch card.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,24 +14,10 @@ public class DataTests
 	[Fact]
 	public void TheLobbyHasATileForEachShippedRoomAndPetsRockDealsItsOwnCard()
 	{
-		// The lobby scene: the events manager, the locations controller with both carousels, the tile
-		// prefab, and the scene transition.
-		GameObject lobby = new GameObject("DataTestsLobby");
-		lobby.AddComponent<GameEventsManager>();
-		LocationsController controller = Instance<LocationsController>(lobby);
-		GameObject tile = Instance<LocationTileInfo>(lobby).gameObject;
-		tile.SetActive(false);
-		HostSetup.Serialize(tile.GetComponent<LocationTileInfo>(), "detectDragAreas", new[] { tile.AddComponent<LocationTileDetectDrag>() });
-		SceneTransitionManager transition = Instance<SceneTransitionManager>(lobby);
-		HostSetup.Serialize(transition, "TransitionScreenPrefab", Resources.Load("TransitionWindow", typeof(GameObject)));
+		GameObject lobby = BuildLobby();
 		string savedGame = PlayerPrefs.GetString("current_bingo_game", null);
 		try
 		{
-			foreach (MenuCarousel carousel in new[] { controller.carousel, controller.specialRoomCarousel })
-			{
-				carousel.menuItemPrefab = tile;
-				carousel.menuItemRoot = carousel.hingeRoot = carousel.transform;
-			}
 			LocationsManager.Instance.resetAndReinitIDs();
 			NotificationCenter.DefaultCenter.PostNotification(null, "OnDataReady");
 
@@ -44,14 +31,66 @@ public class DataTests
 		}
 		finally
 		{
-			UnityEngine.Object.DestroyImmediate(lobby);
-			LocationsManager.Instance.resetAndReinitIDs();
-			GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
-			LocationsController.currentLocation = null;
-			foreach (string key in new[] { "lastPlayedLocation", "lastPlayedIndex" }) PlayerPrefs.DeleteKey(key);
-			if (savedGame == null) PlayerPrefs.DeleteKey("current_bingo_game"); else PlayerPrefs.SetString("current_bingo_game", savedGame);
-			HostSetup.Serialize(BingoApp.Data, "currentGame", new pririto.bingo.BingoGame());
+			CloseLobby(lobby, savedGame);
 		}
+	}
+
+	[Fact]
+	public void OnADayFirstDeviceTheLobbyStillHasTheDateLockedRoomsTiles()
+	{
+		// The player opens the lobby on a device set to a day-first region; tokyo, canada, shanghai and germany ship month-first unlock dates.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		GameObject lobby = BuildLobby();
+		string savedGame = PlayerPrefs.GetString("current_bingo_game", null);
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+			LocationsManager.Instance.resetAndReinitIDs();
+			NotificationCenter.DefaultCenter.PostNotification(null, "OnDataReady");
+
+			LocationTileInfo[] tiles = lobby.GetComponentsInChildren<LocationTileInfo>(true).Where(t => t.LocationDef != null).ToArray();
+			Assert.Equal(BingoData.LocationData.Keys.OrderBy(k => k), tiles.Select(t => t.LocationName).OrderBy(k => k));
+			string[] dated = { "tokyo", "canada", "shanghai", "germany" };
+			Assert.Subset(LocationsManager.Instance.StandardRoomLocations.Concat(LocationsManager.Instance.SpecialRoomLocations).ToHashSet(), dated.ToHashSet());
+			Assert.Subset(tiles.Select(t => t.LocationName).ToHashSet(), dated.ToHashSet());
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+			CloseLobby(lobby, savedGame);
+		}
+	}
+
+	/// <summary>The lobby scene: the events manager, the locations controller with both carousels, the tile
+	/// prefab, and the scene transition.</summary>
+	static GameObject BuildLobby()
+	{
+		GameObject lobby = new GameObject("DataTestsLobby");
+		lobby.AddComponent<GameEventsManager>();
+		LocationsController controller = Instance<LocationsController>(lobby);
+		GameObject tile = Instance<LocationTileInfo>(lobby).gameObject;
+		tile.SetActive(false);
+		HostSetup.Serialize(tile.GetComponent<LocationTileInfo>(), "detectDragAreas", new[] { tile.AddComponent<LocationTileDetectDrag>() });
+		SceneTransitionManager transition = Instance<SceneTransitionManager>(lobby);
+		HostSetup.Serialize(transition, "TransitionScreenPrefab", Resources.Load("TransitionWindow", typeof(GameObject)));
+		foreach (MenuCarousel carousel in new[] { controller.carousel, controller.specialRoomCarousel })
+		{
+			carousel.menuItemPrefab = tile;
+			carousel.menuItemRoot = carousel.hingeRoot = carousel.transform;
+		}
+		return lobby;
+	}
+
+	/// <summary>Leaves the lobby: the room lists rebuilt, florida the current game, the saved game and last room put back.</summary>
+	static void CloseLobby(GameObject lobby, string savedGame)
+	{
+		UnityEngine.Object.DestroyImmediate(lobby);
+		LocationsManager.Instance.resetAndReinitIDs();
+		GameRoom.SetCurrentGame(LocationsManager.Instance.getLocationDef("florida"));
+		LocationsController.currentLocation = null;
+		foreach (string key in new[] { "lastPlayedLocation", "lastPlayedIndex" }) PlayerPrefs.DeleteKey(key);
+		if (savedGame == null) PlayerPrefs.DeleteKey("current_bingo_game"); else PlayerPrefs.SetString("current_bingo_game", savedGame);
+		HostSetup.Serialize(BingoApp.Data, "currentGame", new pririto.bingo.BingoGame());
 	}
 
 	[Fact]

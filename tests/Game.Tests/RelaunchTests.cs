@@ -1,6 +1,7 @@
 // Covers: the next launch after a played round, the lobby and window daily bonus collects, receipt titles, scratching by touch, out-of-credits tracking.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using pririto.plugins;
@@ -97,6 +98,36 @@ public class RelaunchTests : IDisposable
 		finally
 		{
 			App.Player.SaveState();
+		}
+	}
+
+	[Fact]
+	public void APlayerSavedOnAMonthFirstDeviceLoadsAfterTheRegionTurnsDayFirst()
+	{
+		// A launch on a month-first (en-US) device saves the player; the next launch is after the region changed to day-first (en-GB).
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Player launch = ScriptableObject.CreateInstance<Player>();
+			launch.Initialize();
+			launch.level += 1;
+			launch.SetCredits(launch.credits + 1234);
+			launch.created_at = launch.last_daily_credits = launch.last_purchase = new DateTime(2026, 12, 14, 9, 30, 0);
+			launch.SaveState();
+
+			CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+			Player next = ScriptableObject.CreateInstance<Player>();
+			next.Initialize();
+
+			Assert.Equal(launch.level, next.level);
+			Assert.Equal(launch.credits, next.credits);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+			App.Player.SaveState();
+			Economy.setLevel(App.Player.level);
 		}
 	}
 
