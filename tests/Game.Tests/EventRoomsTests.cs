@@ -1,4 +1,4 @@
-// Covers the timed events' rooms in the lobby: downloaded from the content server, announced one by one, entered from their tile.
+// Covers the timed events' rooms in the lobby: downloaded from the content server, announced one by one, entered from their tile; the lobby carousel's scroll arrows.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -117,5 +117,32 @@ public class EventRoomsTests : IDisposable
 			Assert.Equal(Enumerable.Range(0, 4).Select(i => i == shown), popup.eventsPopups.Select(p => p.activeSelf));
 			popup.closePopup();
 		}
+	}
+
+	[Fact]
+	public void ScrollingTheLobbyCarouselLeavesTheFrontTilesShownAndTheBackTilesHidden()
+	{
+		Lobby();
+		MenuCarousel carousel = LocationsController.Instance.carousel;
+		// The lobby camera faces the wheel: its hinge, pushed back for the many rooms, centred at z 0.
+		carousel.transform.parent.localPosition = -carousel.hingeRoot.localPosition;
+		// The room switcher, holding the lobby's carousels, and its scroll-right arrow.
+		GameObject switcher = new GameObject("CarouselRoom");
+		switcher.SetActive(false);
+		CarouselRoom room = switcher.AddComponent<CarouselRoom>();
+		HostSetup.Serialize(room, "menuCarousel", carousel);
+		HostSetup.Serialize(room, "specialCarousel", LocationsController.Instance.specialRoomCarousel);
+		switcher.SetActive(true);
+		GameObject arrow = new GameObject("ScrollRightArrow");
+		arrow.AddComponent<CarouselArrowButtons>().scrollDirection = CarouselArrowButtons.ScrollDirection.RIGHT;
+
+		// The player taps the scroll-right arrow and the wheel spins on.
+		arrow.SendMessage("OnClick");
+		Assert.True(BootedGame.RunUntil(() => !carousel.spinning, 60));
+
+		LocationTileInfo[] tiles = carousel.GetComponentsInChildren<LocationTileInfo>(true);
+		Assert.Contains(tiles, t => t.transform.position.z < carousel.hideAtZ);
+		Assert.Contains(tiles, t => t.transform.position.z >= carousel.hideAtZ);
+		Assert.Equal(tiles.Select(t => t.transform.position.z < carousel.hideAtZ), tiles.Select(t => t.gameObject.activeSelf));
 	}
 }

@@ -1,4 +1,4 @@
-// Covers: the next launch after a played round, the lobby and window daily bonus collects, receipt titles, scratching by touch, out-of-credits tracking.
+// Covers: the next launch after a played round, the lobby and window daily bonus collects, the more-games bonus window, receipt titles, scratching by touch, out-of-credits tracking.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -198,6 +198,42 @@ public class RelaunchTests : IDisposable
 	}
 
 	[Fact]
+	public void TheMoreGamesBonusIsPaidWhenIncreaseBonusIsTappedRightAfterCollect()
+	{
+		Player player = App.Player;
+		int level = player.level;
+		DateTime moreGames = player.Properties.last_more_games_bonus;
+		BuildLobby();
+		UIMoreGamesBonus window = Build<UIMoreGamesBonus>();
+		try
+		{
+			// The more-games bonus is due, for two of three sister games installed.
+			player.level = Math.Max(level, MonetizationPopup.MoreGames);
+			player.Properties.last_more_games_bonus = DateTime.UtcNow.AddDays(-2);
+			InstalledAppsPlugin.PackagesToCheck = new[] { new InstalledAppsPlugin.GameApp { isInstalled = true }, new InstalledAppsPlugin.GameApp { isInstalled = true }, new InstalledAppsPlugin.GameApp() };
+			window.gameObject.SetActive(true);
+			decimal credits = player.credits;
+
+			// The player taps collect, then increase bonus before the coins have flown.
+			window.collectButton.SendMessage("OnClick");
+			BootedGame.RunUntil(() => false, 30);
+			Assert.True(window.increaseButton.activeSelf);
+			window.increaseButton.SendMessage("OnClick");
+			Assert.True(BootedGame.RunUntil(() => !window.gameObject.activeSelf, 120));
+
+			Assert.Equal(credits + 2, player.credits);
+		}
+		finally
+		{
+			InstalledAppsPlugin.PackagesToCheck = new InstalledAppsPlugin.GameApp[0];
+			player.level = level;
+			Economy.setLevel(level);
+			player.Properties.last_more_games_bonus = moreGames;
+			player.SaveState();
+		}
+	}
+
+	[Fact]
 	public void ALobbyCollectOfTheDailyBonusAdvancesTheDailyCollectGoal()
 	{
 		Player player = App.Player;
@@ -230,6 +266,44 @@ public class RelaunchTests : IDisposable
 			player.bonuses_collected = collected;
 			player.SaveState();
 			ForgetDailyGoals();
+		}
+	}
+
+	[Fact]
+	public void TappingTheLobbyDailyBonusCollectTwiceQuicklyPaysItOnce()
+	{
+		Player player = App.Player;
+		int collected = player.bonuses_collected;
+		DateTime daily = player.last_daily_credits, moreGames = player.Properties.last_more_games_bonus;
+		BuildLobby();
+		CollectDailyBonusButton button = Build<CollectDailyBonusButton>();
+		try
+		{
+			// Only the daily bonus is due.
+			player.last_daily_credits = DateTime.UtcNow.AddDays(-2);
+			player.Properties.last_more_games_bonus = DateTime.UtcNow;
+			button.gameObject.SetActive(true);
+			decimal credits = player.credits;
+
+			button.SendMessage("OnDataReady");   // the data is ready: the button takes the last collect times
+			button.SendMessage("OnClick");
+			decimal bonus = decimal.Parse(button.totalCreditsLabel.text.TrimStart('+'));
+			Assert.True(bonus > 0);
+			// The player taps Collect, and again before the reward animation ends.
+			button.Collect();
+			BootedGame.RunUntil(() => false, 10);
+			button.Collect();
+			BootedGame.RunUntil(() => false, 90);
+
+			Assert.False(button.bonusCollectWindow.activeSelf);
+			Assert.Equal(credits + bonus, player.credits);
+		}
+		finally
+		{
+			player.last_daily_credits = daily;
+			player.Properties.last_more_games_bonus = moreGames;
+			player.bonuses_collected = collected;
+			player.SaveState();
 		}
 	}
 
