@@ -809,7 +809,7 @@ public class PlayerProperties
 		}
 		
 		// Keeps the larger of the stored and incoming version; both must parse as decimal.
-		if(decimal.Parse(ver) > decimal.Parse(App.Player.firstClientVersion))
+		if(decimal.Parse(ver, System.Globalization.CultureInfo.InvariantCulture) > decimal.Parse(App.Player.firstClientVersion, System.Globalization.CultureInfo.InvariantCulture))
 		{
 			App.Player.firstClientVersion = ver;
 		}
@@ -1045,7 +1045,7 @@ public class PlayerProperties
 	private void LoadLastMoreGamesFromLocal()
 	{
 		if(PlayerPrefs.HasKey(last_more_games_key))
-			last_more_games_bonus = DateTime.Parse( PlayerPrefs.GetString(last_more_games_key) );				
+			DateTime.TryParse( PlayerPrefs.GetString(last_more_games_key), out last_more_games_bonus );				
 	}
 	
 	public void ResetLastMoreGames()
