@@ -134,7 +134,7 @@ public class Balls : MonoBehaviour
 		// A ball is called once more than delay milliseconds have passed since timestamp.
 		// startCalling backdates timestamp by lastTimeDiff so that a paused wait resumes where it
 		// stopped.
-		if (running && DateTime.Now.Subtract(timestamp).TotalMilliseconds > (double)delay && !callGameEnded)
+		if (running && DateTime.Now.Subtract(timestamp).TotalMilliseconds > delay && !callGameEnded)
 		{
 			timestamp = DateTime.Now;
 			timerElapsed();
@@ -230,7 +230,7 @@ public class Balls : MonoBehaviour
 			else if (GameRoom.room == GameRoom.Room.PetsRock)
 			{
 				// For example, a 1000 ms base with 500 ms per card and 3 cards gives 2500 ms.
-				int num = delay = Economy.delayPerBall + Economy.delayExtraPerCard * BingoApp.Data.GetCurrentGame().PlayingCards;
+				int petsRockDelay = delay = Economy.delayPerBall + Economy.delayExtraPerCard * BingoApp.Data.GetCurrentGame().PlayingCards;
 			}
 			else if (GameRoom.room == GameRoom.Room.Tournament || GameRoom.room == GameRoom.Room.TowerFall || GameRoom.room == GameRoom.Room.WaterWell || GameRoom.room == GameRoom.Room.Loteria)
 			{
@@ -277,35 +277,35 @@ public class Balls : MonoBehaviour
 
 	public bool played(int num)
 	{
-		int num2 = generatedNumbers.IndexOf(num);
+		int drawIndex = generatedNumbers.IndexOf(num);
 		// The number must be among the drawn balls. A jackpot ball that is showing but has not
 		// been revealed does not count as played yet.
-		return num2 >= 0 && num2 < counter && (counter - 1 >= 0 && counter - 1 < generatedNumbers.Count && !(num == generatedNumbers[counter - 1] && jackpotBallShowing));
+		return drawIndex >= 0 && drawIndex < counter && (counter - 1 >= 0 && counter - 1 < generatedNumbers.Count && !(num == generatedNumbers[counter - 1] && jackpotBallShowing));
 	}
 
 	public bool generated(int num)
 	{
-		int num2 = generatedNumbers.IndexOf(num);
-		return num2 >= 0 && num2 < totalBalls;
+		int drawIndex = generatedNumbers.IndexOf(num);
+		return drawIndex >= 0 && drawIndex < totalBalls;
 	}
 
 	public IDictionary suspendGame()
 	{
 		running = false;
 		VFX_Manager.Instance.CancelInvoke();
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
+		Dictionary<string, object> state = new Dictionary<string, object>();
 		// The saved counter is at least 1, because a restored counter of 0 would make the counter
 		// - 1 lookups after resume go negative.
-		dictionary.Add("counter", (counter == 0) ? 1 : counter);
-		dictionary.Add("totalBalls", totalBalls);
-		dictionary.Add("totalBallsCalled", totalBallsCalled);
-		dictionary.Add("delay", delay);
-		dictionary.Add("generatedNumbers", generatedNumbers);
-		dictionary.Add("jackpotBalls", jackpotBalls);
-		dictionary.Add("freeJackpotBall", freeJackpotBallGiven);
-		dictionary.Add("ballsPackageAvailable", ballsPackageAvailable);
-		dictionary.Add("gameEnded", gameEnded);
-		return dictionary;
+		state.Add("counter", (counter == 0) ? 1 : counter);
+		state.Add("totalBalls", totalBalls);
+		state.Add("totalBallsCalled", totalBallsCalled);
+		state.Add("delay", delay);
+		state.Add("generatedNumbers", generatedNumbers);
+		state.Add("jackpotBalls", jackpotBalls);
+		state.Add("freeJackpotBall", freeJackpotBallGiven);
+		state.Add("ballsPackageAvailable", ballsPackageAvailable);
+		state.Add("gameEnded", gameEnded);
+		return state;
 	}
 
 	public void resumeGame(JsonDictionary suspendedObject)
@@ -320,9 +320,9 @@ public class Balls : MonoBehaviour
 		jackpotBalls.Clear();
 		gameEnded = suspendedObject.getBool("gameEnded");
 		ballsPackageAvailable = suspendedObject.getBool("ballsPackageAvailable");
-		foreach (object item3 in suspendedObject.getList("generatedNumbers"))
+		foreach (object number in suspendedObject.getList("generatedNumbers"))
 		{
-			generatedNumbers.Add((int)item3);
+			generatedNumbers.Add((int)number);
 		}
 		// Older saves without totalBalls derive it from the list length, leaving out the unbought
 		// package balls.
@@ -338,9 +338,9 @@ public class Balls : MonoBehaviour
 		}
 		else
 		{
-			foreach (object item4 in suspendedObject.getList("jackpotBalls"))
+			foreach (object isJackpot in suspendedObject.getList("jackpotBalls"))
 			{
-				jackpotBalls.Add((bool)item4);
+				jackpotBalls.Add((bool)isJackpot);
 			}
 		}
 		freeJackpotBallGiven = suspendedObject.getBool("freeJackpotBall");
@@ -350,8 +350,8 @@ public class Balls : MonoBehaviour
 		{
 			for (int j = 0; j < counter; j++)
 			{
-				int num = generatedNumbers[j];
-				calledTable.checkBox(num);
+				int number = generatedNumbers[j];
+				calledTable.checkBox(number);
 			}
 		}
 		if (ballsLeftLabel != null && getRemainingNumberCount() > 0)
@@ -414,40 +414,40 @@ public class Balls : MonoBehaviour
 
 	private void generate(List<int> guaranteed)
 	{
-		RandomSet randomSet = new RandomSet();
-		RandomSet randomSet2 = new RandomSet();
-		randomSet.addIntRange(1, GameRoom.NUMBERS);
+		RandomSet pool = new RandomSet();
+		RandomSet regularDraw = new RandomSet();
+		pool.addIntRange(1, GameRoom.NUMBERS);
 		// The draw length is picked between the room's minimum and maximum, each raised by the
 		// player's ball-count bonus.
-		int num = GameRoom.BALLS_CALL_COUNT_MIN + Game.getInstance().getBallCountBonus();
-		int num2 = GameRoom.BALLS_CALL_COUNT_MAX + Game.getInstance().getBallCountBonus();
-		totalBalls = RandomSet.singleInRange(num, num2);
+		int minBalls = GameRoom.BALLS_CALL_COUNT_MIN + Game.getInstance().getBallCountBonus();
+		int maxBalls = GameRoom.BALLS_CALL_COUNT_MAX + Game.getInstance().getBallCountBonus();
+		totalBalls = RandomSet.singleInRange(minBalls, maxBalls);
 		foreach (int item in guaranteed)
 		{
 			// Guaranteed numbers are removed from the general pool and forced into the regular
 			// draw.
-			randomSet.use(item);
-			randomSet2.add(item);
+			pool.use(item);
+			regularDraw.add(item);
 		}
-		while (randomSet2.count() < totalBalls)
+		while (regularDraw.count() < totalBalls)
 		{
-			randomSet2.add(randomSet.roll());
+			regularDraw.add(pool.roll());
 		}
 		freeJackpotBallGiven = false;
 		// A free jackpot ball is offered if the player never bought balls or on a 1-in-4 roll,
 		// assuming singleInRange includes both ends. The room must allow jackpot balls either way.
-		bool flag = PlayerPrefs.GetInt("boughtballs", 0) == 0;
-		flag |= RandomSet.singleInRange(0, 3) == 0;
-		flag &= GameRoom.JACKPOT_BALLS_AVAILABLE;
-		int num3 = 0;
-		if (flag)
+		bool giveFreeJackpot = PlayerPrefs.GetInt("boughtballs", 0) == 0;
+		giveFreeJackpot |= RandomSet.singleInRange(0, 3) == 0;
+		giveFreeJackpot &= GameRoom.JACKPOT_BALLS_AVAILABLE;
+		int freeJackpotCountdown = 0;
+		if (giveFreeJackpot)
 		{
 			// Picks which extra ball, counted from the first one (2 to 5), becomes the free
 			// jackpot.
-			num3 = RandomSet.singleInRange(2, 5);
+			freeJackpotCountdown = RandomSet.singleInRange(2, 5);
 			freeJackpotBallGiven = true;
 		}
-		int num4 = GameRoom.BALLS_PACKAGE_SIZE;
+		int packageBallsLeft = GameRoom.BALLS_PACKAGE_SIZE;
 		generatedNumbers.Clear();
 		jackpotBalls.Clear();
 		// A brand-new player in the main room always gets the first guaranteed number as the first
@@ -455,22 +455,23 @@ public class Balls : MonoBehaviour
 		if (App.Player.isReallyNew && GameRoom.room == GameRoom.Room.Standard)
 		{
 			generatedNumbers.Add(guaranteed[0]);
-			randomSet2.use(guaranteed[0]);
+			regularDraw.use(guaranteed[0]);
 			jackpotBalls.Add(item: false);
 		}
-		while (randomSet2.count() > 0)
+		while (regularDraw.count() > 0)
 		{
-			generatedNumbers.Add(randomSet2.roll());
+			generatedNumbers.Add(regularDraw.roll());
 			jackpotBalls.Add(item: false);
 		}
-		while (randomSet.count() > 0)
+		while (pool.count() > 0)
 		{
-			generatedNumbers.Add(randomSet.roll());
-			// The first BALLS_PACKAGE_SIZE extras are package balls. With a size of 5 and num3 =
-			// 3, the third extra is a jackpot and every extra from the sixth on is a jackpot. The
-			// pre-decrement of num4 means num3 stops counting after the package.
-			bool item2 = --num4 < 0 || --num3 == 0;
-			jackpotBalls.Add(item2);
+			generatedNumbers.Add(pool.roll());
+			// The first BALLS_PACKAGE_SIZE extras are package balls. With a size of 5 and
+			// freeJackpotCountdown = 3, the third extra is a jackpot and every extra from the sixth on
+			// is a jackpot. The pre-decrement of packageBallsLeft means freeJackpotCountdown stops
+			// counting after the package.
+			bool isJackpot = --packageBallsLeft < 0 || --freeJackpotCountdown == 0;
+			jackpotBalls.Add(isJackpot);
 		}
 	}
 
@@ -487,12 +488,12 @@ public class Balls : MonoBehaviour
 
 	private void nextBallReveal()
 	{
-		int num = generatedNumbers[counter - 1];
+		int number = generatedNumbers[counter - 1];
 		if (jackpotBalls[counter - 1])
 		{
-			int num2 = Game.getInstance().jackpotBallActivated(num);
-			Ball[] componentsInChildren = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
-			componentsInChildren[componentsInChildren.Length - 1].init(num, GameRoom.room == GameRoom.Room.Loteria, false, false, true, num2);
+			int spinsAdded = Game.getInstance().jackpotBallActivated(number);
+			Ball[] balls = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
+			balls[balls.Length - 1].init(number, GameRoom.room == GameRoom.Room.Loteria, false, false, true, spinsAdded);
 			if (counter - 1 < jackpotBalls.Count)
 			{
 				jackpotBalls[counter - 1] = false;
@@ -501,12 +502,12 @@ public class Balls : MonoBehaviour
 		else
 		{
 			totalBallsCalled++;
-			Game.getInstance().ballCalled(num);
+			Game.getInstance().ballCalled(number);
 		}
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnBallCalled");
 		if (GameRoom.room != GameRoom.Room.Tournament && GameRoom.room != GameRoom.Room.TowerFall && GameRoom.room != GameRoom.Room.WaterWell && GameRoom.room != GameRoom.Room.Loteria)
 		{
-			calledTable.checkBox(num);
+			calledTable.checkBox(number);
 		}
 		if (ballsLeftLabel != null)
 		{
@@ -528,7 +529,7 @@ public class Balls : MonoBehaviour
 		{
 			NotificationCenter.DefaultCenter.PostNotification(new Notification(this, "AutoBingoOnBallGenerated", new Hashtable
 			{
-				{ "ball", num },
+				{ "ball", number },
 				{
 					"remaining",
 					getRemainingNumberCount()
@@ -543,7 +544,7 @@ public class Balls : MonoBehaviour
 		{
 			NotificationCenter.DefaultCenter.PostNotification(new Notification(this, "HighStakesBallGenerated"));
 		}
-		Game.getInstance().checkForBall(num);
+		Game.getInstance().checkForBall(number);
 	}
 
 	public int getRemainingNumberCount()
@@ -608,8 +609,8 @@ public class Balls : MonoBehaviour
 			// none is found, the last ball is used.
 			if (PlayerPrefs.GetInt("boughtjackpot", 0) == 0)
 			{
-				int num = counter;
-				bool flag = false;
+				int swapPosition = counter;
+				bool found = false;
 				do
 				{
 					for (int i = 0; i < Game.getInstance().getBoardCount(); i++)
@@ -621,26 +622,26 @@ public class Balls : MonoBehaviour
 						}
 						foreach (BoardBox box in board.boxes)
 						{
-							if (generatedNumbers[num - 1] == box.getNumber())
+							if (generatedNumbers[swapPosition - 1] == box.getNumber())
 							{
-								flag = true;
+								found = true;
 								break;
 							}
 						}
-						if (flag)
+						if (found)
 						{
 							break;
 						}
 					}
-					if (!flag && num < generatedNumbers.Count)
+					if (!found && swapPosition < generatedNumbers.Count)
 					{
-						num++;
+						swapPosition++;
 					}
 				}
-				while (!flag && num < generatedNumbers.Count);
-				int value = generatedNumbers[counter - 1];
-				generatedNumbers[counter - 1] = generatedNumbers[num - 1];
-				generatedNumbers[num - 1] = value;
+				while (!found && swapPosition < generatedNumbers.Count);
+				int currentNumber = generatedNumbers[counter - 1];
+				generatedNumbers[counter - 1] = generatedNumbers[swapPosition - 1];
+				generatedNumbers[swapPosition - 1] = currentNumber;
 				PlayerPrefs.SetInt("boughtjackpot", 1);
 			}
 		}
@@ -678,17 +679,17 @@ public class Balls : MonoBehaviour
 
 	private void newBall(int number, bool isJackpot = false)
 	{
-		GameObject gameObject;
+		GameObject ballObject;
 		if (GameRoom.room == GameRoom.Room.Loteria)
 		{
-			gameObject = NGUITools.AddChild(bingoBallsObj, calledCardPrefab);
+			ballObject = NGUITools.AddChild(bingoBallsObj, calledCardPrefab);
 		}
 		else
 		{
-			gameObject = NGUITools.AddChild(bingoBallsObj, calledBallPrefab);
+			ballObject = NGUITools.AddChild(bingoBallsObj, calledBallPrefab);
 		}
-		gameObject.name = $"CalledBall{counter:00}";
-		gameObject.GetComponent<Ball>().init(number, GameRoom.room == GameRoom.Room.Loteria, isJackpot, isCurrentBallFreeJackpot());
+		ballObject.name = $"CalledBall{counter:00}";
+		ballObject.GetComponent<Ball>().init(number, GameRoom.room == GameRoom.Room.Loteria, isJackpot, isCurrentBallFreeJackpot());
 		jackpotBallShowing = isJackpot;
 		// A free jackpot stops calling and opens the end countdown until the player clicks it.
 		if (isCurrentBallFreeJackpot())
@@ -700,16 +701,16 @@ public class Balls : MonoBehaviour
 		// ball.
 		if (!pauseAniOnce)
 		{
-			Ball[] componentsInChildren = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
-			foreach (Ball obj in componentsInChildren)
+			Ball[] balls = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
+			foreach (Ball ball in balls)
 			{
-				obj.performNextAnimation();
+				ball.performNextAnimation();
 			}
 			Invoke("changeBallsDelay", ballsShrinkDelay);
 		}
 		else
 		{
-			gameObject.GetComponent<Ball>().performNextAnimation();
+			ballObject.GetComponent<Ball>().performNextAnimation();
 			pauseAniOnce = false;
 		}
 	}
@@ -719,10 +720,10 @@ public class Balls : MonoBehaviour
 		if (ballsPackageAvailable)
 		{
 			ConnectionlessPopupManager.EnableWindow<BuyMoreBallsWindow>(128, false);
-			Ball[] componentsInChildren = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
-			foreach (Ball obj in componentsInChildren)
+			Ball[] balls = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
+			foreach (Ball ball in balls)
 			{
-				obj.performNextAnimation();
+				ball.performNextAnimation();
 			}
 			Invoke("changeBallsDelay", ballsShrinkDelay);
 		}
@@ -730,8 +731,8 @@ public class Balls : MonoBehaviour
 
 	private void changeBallsDelay()
 	{
-		Ball[] componentsInChildren = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
-		foreach (Ball ball in componentsInChildren)
+		Ball[] balls = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
+		foreach (Ball ball in balls)
 		{
 			if (GameRoom.room == GameRoom.Room.Loteria)
 			{
@@ -744,10 +745,10 @@ public class Balls : MonoBehaviour
 
 	private void clear()
 	{
-		Ball[] componentsInChildren = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
-		foreach (Ball obj in componentsInChildren)
+		Ball[] balls = bingoBallsObj.gameObject.GetComponentsInChildren<Ball>();
+		foreach (Ball ball in balls)
 		{
-			UnityEngine.Object.Destroy(obj.gameObject);
+			UnityEngine.Object.Destroy(ball.gameObject);
 		}
 		if (GameRoom.room != GameRoom.Room.Tournament && GameRoom.room != GameRoom.Room.TowerFall && GameRoom.room != GameRoom.Room.WaterWell && GameRoom.room != GameRoom.Room.Loteria)
 		{
@@ -799,16 +800,16 @@ public class Balls : MonoBehaviour
 
 	public void replaceBallNum(int num)
 	{
-		bool flag = false;
+		bool alreadyDrawn = false;
 		for (int i = 0; i < generatedNumbers.Count; i++)
 		{
 			if (num == generatedNumbers[i])
 			{
-				flag = true;
+				alreadyDrawn = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!alreadyDrawn)
 		{
 			// A number not already in the draw overwrites a random position, which may be one that
 			// has already been called.
