@@ -198,35 +198,35 @@ public class LocationTileInfo : MonoBehaviour
 			}
 		}
 		_locationDetails = locDefinition;
-		string text = _locationDetails.roomId;
-		locationLabel.text = Localization.Localize(text);
+		string roomId = _locationDetails.roomId;
+		locationLabel.text = Localization.Localize(roomId);
 		creditRewardLabel.text = _locationDetails.cardCost.ToString();
 		RefreshLockedState();
 		// Room ids are compared as literal strings; the same id selects the flag sprite
 		// "flag_<id>" further down, so renaming a room needs both its sprites and these branches
 		// kept in step.
-		if (text == "petsRock")
+		if (roomId == "petsRock")
 		{
 			GameRoom.PetsRock.init();
 			Dictionary<string, int> itemsByLocation = App.Player.Properties.GetItemsByLocation(GameRoom.PetsRock.COLLECTION_NAME);
-			int num = 0;
+			int collectedCount = 0;
 			foreach (KeyValuePair<string, int> item in itemsByLocation)
 			{
 				if (item.Value > 0)
 				{
 					// Each item counts at most RoomLevel + 1 copies, so surplus copies cannot fill
 					// the bar early. At level 1 a stack of 5 adds 2.
-					num += ((item.Value <= GameRoom.PetsRock.RoomLevel + 1) ? item.Value : (GameRoom.PetsRock.RoomLevel + 1));
+					collectedCount += ((item.Value <= GameRoom.PetsRock.RoomLevel + 1) ? item.Value : (GameRoom.PetsRock.RoomLevel + 1));
 				}
 			}
 			// Twelve items per level, each needed RoomLevel + 1 times: level 0 needs 12, level 2
 			// needs 36.
-			int num2 = 12 * (GameRoom.PetsRock.RoomLevel + 1);
+			int targetCount = 12 * (GameRoom.PetsRock.RoomLevel + 1);
 			// From level 3 on, or once the count reaches the target, the collection shows as
 			// finished and all three completion flags are set, which hides the play button below.
-			if (GameRoom.PetsRock.RoomLevel < 3 && num < num2)
+			if (GameRoom.PetsRock.RoomLevel < 3 && collectedCount < targetCount)
 			{
-				collectionSpecialLabel.text = num.ToString() + "/" + num2.ToString();
+				collectionSpecialLabel.text = collectedCount.ToString() + "/" + targetCount.ToString();
 			}
 			else
 			{
@@ -239,23 +239,23 @@ public class LocationTileInfo : MonoBehaviour
 				collectionCompleted = true;
 			}
 		}
-		else if (text == "highStakes")
+		else if (roomId == "highStakes")
 		{
 			GameRoom.HighStakes.init();
-			Dictionary<string, int> itemsByLocation2 = App.Player.Properties.GetItemsByLocation(GameRoom.HighStakes.COLLECTION_NAME);
-			int num3 = 0;
-			foreach (KeyValuePair<string, int> item2 in itemsByLocation2)
+			Dictionary<string, int> itemsByLocation = App.Player.Properties.GetItemsByLocation(GameRoom.HighStakes.COLLECTION_NAME);
+			int collectedCount = 0;
+			foreach (KeyValuePair<string, int> item in itemsByLocation)
 			{
-				if (item2.Value > 0)
+				if (item.Value > 0)
 				{
 					// Same capping as petsRock, keyed on CollectionLevel rather than RoomLevel.
-					num3 += ((item2.Value <= GameRoom.HighStakes.CollectionLevel + 1) ? item2.Value : (GameRoom.HighStakes.CollectionLevel + 1));
+					collectedCount += ((item.Value <= GameRoom.HighStakes.CollectionLevel + 1) ? item.Value : (GameRoom.HighStakes.CollectionLevel + 1));
 				}
 			}
-			int num4 = 12 * (GameRoom.HighStakes.CollectionLevel + 1);
-			if (GameRoom.HighStakes.CollectionLevel < 3 && num3 < num4)
+			int targetCount = 12 * (GameRoom.HighStakes.CollectionLevel + 1);
+			if (GameRoom.HighStakes.CollectionLevel < 3 && collectedCount < targetCount)
 			{
-				collectionSpecialLabel.text = num3.ToString() + "/" + num4.ToString();
+				collectionSpecialLabel.text = collectedCount.ToString() + "/" + targetCount.ToString();
 			}
 			else
 			{
@@ -268,60 +268,60 @@ public class LocationTileInfo : MonoBehaviour
 				collectionCompleted = true;
 			}
 		}
-		else if (text == "tournament")
+		else if (roomId == "tournament")
 		{
 			collectionSpecialGroup.SetActive(false);
 		}
 		else
 		{
 			List<string> collectionItems = _locationDetails.collectionItems;
-			int num5 = 0;
+			int collectedCount = 0;
 			// True once the player's rank in this location reaches the collection's top tier; the
 			// tiered rooms then fall through to the plain one-per-item count.
-			bool flag = App.Player.Properties.GetRankByLocation(text) >= _locationDetails.collectionMaxTier;
-			foreach (string item3 in collectionItems)
+			bool atTopTier = App.Player.Properties.GetRankByLocation(roomId) >= _locationDetails.collectionMaxTier;
+			foreach (string item in collectionItems)
 			{
-				if (text == "towerFall" && !flag)
+				if (roomId == "towerFall" && !atTopTier)
 				{
 					// Each item counts up to the per-rank requirement from
 					// Economy.collectionTowerFall, so the sum tops out at item count times that
 					// requirement, the denominator shown below.
-					num5 += ((App.Player.Properties.HasCollectionItem(item3) >= Economy.collectionTowerFall[App.Player.Properties.GetRankByLocation("towerFall")]) ? Economy.collectionTowerFall[App.Player.Properties.GetRankByLocation("towerFall")] : App.Player.Properties.HasCollectionItem(item3));
+					collectedCount += ((App.Player.Properties.HasCollectionItem(item) >= Economy.collectionTowerFall[App.Player.Properties.GetRankByLocation("towerFall")]) ? Economy.collectionTowerFall[App.Player.Properties.GetRankByLocation("towerFall")] : App.Player.Properties.HasCollectionItem(item));
 				}
-				else if (text == "waterWell" && !flag)
+				else if (roomId == "waterWell" && !atTopTier)
 				{
-					num5 += ((App.Player.Properties.HasCollectionItem(item3) >= Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation("waterWell")]) ? Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation("waterWell")] : App.Player.Properties.HasCollectionItem(item3));
+					collectedCount += ((App.Player.Properties.HasCollectionItem(item) >= Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation("waterWell")]) ? Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation("waterWell")] : App.Player.Properties.HasCollectionItem(item));
 				}
-				else if (text == "loteria" && !flag)
+				else if (roomId == "loteria" && !atTopTier)
 				{
-					num5 += ((App.Player.Properties.HasCollectionItem(item3) >= Economy.collectionLoteria[App.Player.Properties.GetRankByLocation("loteria")]) ? Economy.collectionLoteria[App.Player.Properties.GetRankByLocation("loteria")] : App.Player.Properties.HasCollectionItem(item3));
+					collectedCount += ((App.Player.Properties.HasCollectionItem(item) >= Economy.collectionLoteria[App.Player.Properties.GetRankByLocation("loteria")]) ? Economy.collectionLoteria[App.Player.Properties.GetRankByLocation("loteria")] : App.Player.Properties.HasCollectionItem(item));
 				}
-				else if (App.Player.Properties.HasCollectionItem(item3) > 0)
+				else if (App.Player.Properties.HasCollectionItem(item) > 0)
 				{
-					num5++;
+					collectedCount++;
 				}
 			}
 			// The rank also has to index into Economy.collectionTierRewards; outside that range
 			// the collection is shown as complete.
-			if (!flag && App.Player.Properties.GetRankByLocation(text) < Economy.collectionTierRewards.Length)
+			if (!atTopTier && App.Player.Properties.GetRankByLocation(roomId) < Economy.collectionTierRewards.Length)
 			{
-				if (text == "towerFall")
+				if (roomId == "towerFall")
 				{
-					collectionSpecialLabel.text = num5 + "/" + BingoApp.Data.getTotalItemsByLocation("towerFall") * Economy.collectionTowerFall[App.Player.Properties.GetRankByLocation("towerFall")];
+					collectionSpecialLabel.text = collectedCount + "/" + BingoApp.Data.getTotalItemsByLocation("towerFall") * Economy.collectionTowerFall[App.Player.Properties.GetRankByLocation("towerFall")];
 				}
-				else if (text == "waterWell")
+				else if (roomId == "waterWell")
 				{
 					// Shown as a floored percentage of item count times the per-rank requirement,
 					// so it tops out at 100%.
-					collectionSpecialLabel.text = Math.Floor((double)num5 / ((double)BingoApp.Data.getTotalItemsByLocation("waterWell") * (double)Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation("waterWell")]) * 100.0).ToString() + "%";
+					collectionSpecialLabel.text = Math.Floor((double)collectedCount / ((double)BingoApp.Data.getTotalItemsByLocation("waterWell") * (double)Economy.collectionWaterWell[App.Player.Properties.GetRankByLocation("waterWell")]) * 100.0).ToString() + "%";
 				}
-				else if (text == "loteria")
+				else if (roomId == "loteria")
 				{
-					collectionSpecialLabel.text = num5 + "/" + BingoApp.Data.getTotalItemsByLocation("loteria") * Economy.collectionLoteria[App.Player.Properties.GetRankByLocation("loteria")];
+					collectionSpecialLabel.text = collectedCount + "/" + BingoApp.Data.getTotalItemsByLocation("loteria") * Economy.collectionLoteria[App.Player.Properties.GetRankByLocation("loteria")];
 				}
 				else
 				{
-					collectionLabel.text = num5 + "/" + BingoApp.Data.getTotalItemsByLocation(text);
+					collectionLabel.text = collectedCount + "/" + BingoApp.Data.getTotalItemsByLocation(roomId);
 				}
 			}
 			else
@@ -336,9 +336,9 @@ public class LocationTileInfo : MonoBehaviour
 			// both as done so the banner can still depend on the collection alone.
 			if (!_locationDetails.isSpecialRoom && !_locationDetails.isGameEvent)
 			{
-				if (!PlayerProgress.getLocationProgress(text).IsComplete)
+				if (!PlayerProgress.getLocationProgress(roomId).IsComplete)
 				{
-					postCardsLabel.text = string.Format("{0}/{1}", PlayerProgress.getLocationProgress(text).getNumCompleted().ToString(), PlayerProgress.getLocationProgress(text).locationRewards.Count.ToString());
+					postCardsLabel.text = string.Format("{0}/{1}", PlayerProgress.getLocationProgress(roomId).getNumCompleted().ToString(), PlayerProgress.getLocationProgress(roomId).locationRewards.Count.ToString());
 				}
 				else
 				{
@@ -346,21 +346,21 @@ public class LocationTileInfo : MonoBehaviour
 					postCardsTick.SetActive(true);
 					postCardsCompleted = true;
 				}
-				List<string> megaCardsByLocation = MonoSingletonSelfGenerating<LocationsManager>.Instance.GetMegaCardsByLocation(text);
-				int num6 = 0;
+				List<string> megaCardsByLocation = MonoSingletonSelfGenerating<LocationsManager>.Instance.GetMegaCardsByLocation(roomId);
+				int ownedCount = 0;
 				// Finished is judged by mega-card rank reaching megaCardsMaxTier, not by owning
 				// every card, so a full count can still show a number.
-				bool flag2 = App.Player.Properties.GetRankMCByLocation(text) >= _locationDetails.megaCardsMaxTier;
-				foreach (string item4 in megaCardsByLocation)
+				bool atTopMegaCardsTier = App.Player.Properties.GetRankMCByLocation(roomId) >= _locationDetails.megaCardsMaxTier;
+				foreach (string megaCard in megaCardsByLocation)
 				{
-					if (App.Player.Properties.HasMegaCard(item4) > 0)
+					if (App.Player.Properties.HasMegaCard(megaCard) > 0)
 					{
-						num6++;
+						ownedCount++;
 					}
 				}
-				if (!flag2)
+				if (!atTopMegaCardsTier)
 				{
-					megaCardsLabel.text = $"{num6}/{megaCardsByLocation.Count}";
+					megaCardsLabel.text = $"{ownedCount}/{megaCardsByLocation.Count}";
 				}
 				else
 				{
@@ -384,7 +384,7 @@ public class LocationTileInfo : MonoBehaviour
 			completedBanner.SetActive(true);
 			playButton.SetActive(false);
 		}
-		bool flag3 = !_locationDetails.isSpecialRoom && !_locationDetails.isGameEvent;
+		bool isClassicRoom = !_locationDetails.isSpecialRoom && !_locationDetails.isGameEvent;
 		if (_locationDetails.isGameEvent)
 		{
 			mainUIGroup.SetActive(false);
@@ -394,31 +394,31 @@ public class LocationTileInfo : MonoBehaviour
 		{
 			eventUIGroup.SetActive(false);
 			mainUIGroup.SetActive(true);
-			classicRoomGroup.SetActive(flag3);
-			specialRoomGroup.SetActive(!flag3);
+			classicRoomGroup.SetActive(isClassicRoom);
+			specialRoomGroup.SetActive(!isClassicRoom);
 		}
 		// Colour precedence: classic or special first, then event, then towerFall, waterWell and
 		// loteria, each later assignment overriding the earlier.
-		locationLabel.color = (flag3 ? locationLabelColor : locationLabelColorSpecial);
-		locationLabel.effectColor = (flag3 ? locationLabelOutlineColor : locationLabelOutlineColorSpecial);
+		locationLabel.color = (isClassicRoom ? locationLabelColor : locationLabelColorSpecial);
+		locationLabel.effectColor = (isClassicRoom ? locationLabelOutlineColor : locationLabelOutlineColorSpecial);
 		if (_locationDetails.isGameEvent && MonoSingleton<GameEventsManager>.Instance != null)
 		{
 			locationLabel.color = locationLabelColorEvent;
-			locationLabel.effectColor = ((text == "birthdayEvent") ? locationLabelOutlineColorBirthdayEvent : locationLabelOutlineColorEvent);
+			locationLabel.effectColor = ((roomId == "birthdayEvent") ? locationLabelOutlineColorBirthdayEvent : locationLabelOutlineColorEvent);
 			gameEventShown = MonoSingleton<GameEventsManager>.Instance.getEvent(_locationDetails.gameEventType);
 		}
-		if (text == "towerFall")
+		if (roomId == "towerFall")
 		{
 			locationLabel.color = locationLabelColorTowerFall;
 			locationLabel.effectColor = locationLabelOutlineColorTowerFall;
 		}
-		else if (text == "waterWell" || text == "loteria")
+		else if (roomId == "waterWell" || roomId == "loteria")
 		{
 			locationLabel.color = locationLabelColorTowerFall;
 			locationLabel.effectColor = locationLabelOutlineColorWaterWell;
 		}
-		string name = $"flag_{text}";
-		if (flag3)
+		string name = $"flag_{roomId}";
+		if (isClassicRoom)
 		{
 			UIAtlas atlas = null;
 			// Uses the first atlas that holds the flag sprite; if none does, the last atlas in the
@@ -439,7 +439,7 @@ public class LocationTileInfo : MonoBehaviour
 		}
 		flagSprite.spriteName = name;
 		// The new-room marker stays hidden while assets are still downloading.
-		if (App.Player.Properties.GetNewRoom(text) > 0 && !lockedByDownload)
+		if (App.Player.Properties.GetNewRoom(roomId) > 0 && !lockedByDownload)
 		{
 			newRoomUnlocked.SetActive(true);
 		}
@@ -488,30 +488,30 @@ public class LocationTileInfo : MonoBehaviour
 		if (_locationDetails.roomId == "petsRock")
 		{
 			Dictionary<string, int> itemsByLocation = App.Player.Properties.GetItemsByLocation(GameRoom.PetsRock.COLLECTION_NAME);
-			int num = 0;
+			int ownedCount = 0;
 			foreach (KeyValuePair<string, int> item in itemsByLocation)
 			{
 				if (item.Value > 0)
 				{
-					num++;
+					ownedCount++;
 				}
 			}
-			int num2 = 12;
-			collectionSpecialLabel.text = num.ToString() + "/" + num2.ToString();
+			int targetCount = 12;
+			collectionSpecialLabel.text = ownedCount.ToString() + "/" + targetCount.ToString();
 		}
 		else if (_locationDetails.roomId == "highStakes")
 		{
-			Dictionary<string, int> itemsByLocation2 = App.Player.Properties.GetItemsByLocation(GameRoom.HighStakes.COLLECTION_NAME);
-			int num3 = 0;
-			foreach (KeyValuePair<string, int> item2 in itemsByLocation2)
+			Dictionary<string, int> itemsByLocation = App.Player.Properties.GetItemsByLocation(GameRoom.HighStakes.COLLECTION_NAME);
+			int ownedCount = 0;
+			foreach (KeyValuePair<string, int> item in itemsByLocation)
 			{
-				if (item2.Value > 0)
+				if (item.Value > 0)
 				{
-					num3++;
+					ownedCount++;
 				}
 			}
-			int num4 = 12;
-			collectionSpecialLabel.text = num3.ToString() + "/" + num4.ToString();
+			int targetCount = 12;
+			collectionSpecialLabel.text = ownedCount.ToString() + "/" + targetCount.ToString();
 		}
 		else
 		{
@@ -590,7 +590,7 @@ public class LocationTileInfo : MonoBehaviour
 		}
 		// An empty unlockDate means no date lock; otherwise the stored string is parsed and
 		// compared with DateTimeCheat.Now.
-		lockedByDate = ((_locationDetails.unlockDate != string.Empty && DateTime.Parse(_locationDetails.unlockDate, System.Globalization.CultureInfo.InvariantCulture) > DateTimeCheat.Now) ? true : false);
+		lockedByDate = (_locationDetails.unlockDate != string.Empty && DateTime.Parse(_locationDetails.unlockDate, System.Globalization.CultureInfo.InvariantCulture) > DateTimeCheat.Now);
 		levelToUnlocked = _locationDetails.unlockLevel;
 		// Temporary unlock scenes override both date and level locks but not the download lock.
 		if (ShowSceneManager.IsTemporaryUnlockScene(_locationDetails.roomId))
