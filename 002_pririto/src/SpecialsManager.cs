@@ -84,70 +84,70 @@ public class SpecialsManager
 		}
 		else
 		{
-			Dictionary<string, object> dictionary = MiniJSON.Json.Deserialize(PlayerPrefs.GetString("current_happy_hour", "{}")) as Dictionary<string, object>;
-			if (dictionary.Keys.Count == 0)
+			Dictionary<string, object> storedHappyHour = MiniJSON.Json.Deserialize(PlayerPrefs.GetString("current_happy_hour", "{}")) as Dictionary<string, object>;
+			if (storedHappyHour.Keys.Count == 0)
 			{
 				SpecialsManager.ProgressQueue();
 				return SpecialsManager.IsActive(hhId);
 			}
 			// Stored dates are strings in JSON, so starting is turned back into a DateTime before
 			// the day comparison.
-			dictionary["starting"] = DateTime.Parse(dictionary["starting"].ToString());
-			SpecialsManager.currentHappyHour = dictionary;
+			storedHappyHour["starting"] = DateTime.Parse(storedHappyHour["starting"].ToString());
+			SpecialsManager.currentHappyHour = storedHappyHour;
 			return SpecialsManager.IsActive(hhId);
 		}
 	}
 
 	public static List<string> GetAllHappyHours()
 	{
-		List<string> list = new List<string>();
+		List<string> happyHourIds = new List<string>();
 		SpecialsManager.IsActive("none");
-		list.Add(SpecialsManager.currentHappyHour["id"].ToString());
-		List<object> list2 = MiniJSON.Json.Deserialize(PlayerPrefs.GetString("happy_hour_queue", "[]")) as List<object>;
-		using (List<object>.Enumerator enumerator = list2.GetEnumerator())
+		happyHourIds.Add(SpecialsManager.currentHappyHour["id"].ToString());
+		List<object> queue = MiniJSON.Json.Deserialize(PlayerPrefs.GetString("happy_hour_queue", "[]")) as List<object>;
+		using (List<object>.Enumerator enumerator = queue.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				Dictionary<string, object> dictionary = (Dictionary<string, object>)enumerator.Current;
-				list.Add(dictionary["id"].ToString());
+				Dictionary<string, object> happyHour = (Dictionary<string, object>)enumerator.Current;
+				happyHourIds.Add(happyHour["id"].ToString());
 			}
 		}
-		return list;
+		return happyHourIds;
 	}
 
 	private static void ProgressQueue()
 	{
 		// Cleared first so a failed pick leaves no stale current entry.
 		PlayerPrefs.DeleteKey("current_happy_hour");
-		Dictionary<string, object> dictionary = null;
-		List<object> list = MiniJSON.Json.Deserialize(PlayerPrefs.GetString("happy_hour_queue", "[]")) as List<object>;
-		if (list.Count == 0)
+		Dictionary<string, object> todaysHappyHour = null;
+		List<object> queue = MiniJSON.Json.Deserialize(PlayerPrefs.GetString("happy_hour_queue", "[]")) as List<object>;
+		if (queue.Count == 0)
 		{
 			SpecialsManager.ScheduleNewHappyHours();
 		}
 		else
 		{
-			while (dictionary == null && list.Count > 0)
+			while (todaysHappyHour == null && queue.Count > 0)
 			{
-				Dictionary<string, object> dictionary2 = list[0] as Dictionary<string, object>;
-				list.RemoveAt(0);
+				Dictionary<string, object> entry = queue[0] as Dictionary<string, object>;
+				queue.RemoveAt(0);
 				// Entries not for today or not in this player's list are discarded, so past days
 				// are skipped.
-				if (SpecialsManager.TimesMatch(DateTime.Parse(dictionary2["starting"].ToString()), DateTime.Now) && SpecialsManager.BelongsToQueue(dictionary2["id"].ToString()))
+				if (SpecialsManager.TimesMatch(DateTime.Parse(entry["starting"].ToString()), DateTime.Now) && SpecialsManager.BelongsToQueue(entry["id"].ToString()))
 				{
-					dictionary = dictionary2;
-					dictionary["starting"] = DateTime.Parse(dictionary["starting"].ToString());
+					todaysHappyHour = entry;
+					todaysHappyHour["starting"] = DateTime.Parse(todaysHappyHour["starting"].ToString());
 				}
 			}
-			if (dictionary == null)
+			if (todaysHappyHour == null)
 			{
 				SpecialsManager.ScheduleNewHappyHours();
 			}
 			else
 			{
-				SpecialsManager.currentHappyHour = dictionary;
+				SpecialsManager.currentHappyHour = todaysHappyHour;
 				PlayerPrefs.SetString("current_happy_hour", MiniJSON.Json.Serialize(SpecialsManager.currentHappyHour));
-				if (list.Count == 0)
+				if (queue.Count == 0)
 				{
 					// An emptied queue is rebuilt from tomorrow, since today's entry is already
 					// current.
@@ -155,7 +155,7 @@ public class SpecialsManager
 				}
 				else
 				{
-					SpecialsManager.ProcessExistingList(list);
+					SpecialsManager.ProcessExistingList(queue);
 				}
 				PlayerPrefs.Save();
 			}
@@ -168,8 +168,8 @@ public class SpecialsManager
 		{
 			while (enumerator.MoveNext())
 			{
-				Dictionary<string, object> dictionary = (Dictionary<string, object>)enumerator.Current;
-				if (!SpecialsManager.BelongsToQueue(dictionary["id"].ToString()))
+				Dictionary<string, object> happyHour = (Dictionary<string, object>)enumerator.Current;
+				if (!SpecialsManager.BelongsToQueue(happyHour["id"].ToString()))
 				{
 					return false;
 				}
@@ -180,17 +180,17 @@ public class SpecialsManager
 
 	private static bool BelongsToQueue(string id)
 	{
-		bool flag = AdsWrapper.IsPurchaser();
+		bool isPurchaser = AdsWrapper.IsPurchaser();
 		for (int i = 0; i < SpecialsManager.regular_specials.Length; i++)
 		{
-			if (id == SpecialsManager.regular_specials[i] && flag == false)
+			if (id == SpecialsManager.regular_specials[i] && isPurchaser == false)
 			{
 				return true;
 			}
 		}
 		for (int j = 0; j < SpecialsManager.vip_specials.Length; j++)
 		{
-			if (id == SpecialsManager.vip_specials[j] && flag)
+			if (id == SpecialsManager.vip_specials[j] && isPurchaser)
 			{
 				return true;
 			}
@@ -204,14 +204,14 @@ public class SpecialsManager
 		{
 			// New entries follow the last queued one day by day until the queue is back to the
 			// advance count.
-			int num = SpecialsManager.happyHoursInAdvance - happyHours.Count;
-			Dictionary<string, object> dictionary = happyHours[happyHours.Count - 1] as Dictionary<string, object>;
-			for (int i = 0; i < num; i++)
+			int missingCount = SpecialsManager.happyHoursInAdvance - happyHours.Count;
+			Dictionary<string, object> lastHappyHour = happyHours[happyHours.Count - 1] as Dictionary<string, object>;
+			for (int i = 0; i < missingCount; i++)
 			{
-				Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
-				dictionary2.Add("id", SpecialsManager.GetRandomHH());
-				dictionary2.Add("starting", DateTime.Parse(dictionary["starting"].ToString()).AddDays((double)(i + 1)));
-				Dictionary<string, object> hhDefinition = dictionary2;
+				Dictionary<string, object> entry = new Dictionary<string, object>();
+				entry.Add("id", SpecialsManager.GetRandomHH());
+				entry.Add("starting", DateTime.Parse(lastHappyHour["starting"].ToString()).AddDays(i + 1));
+				Dictionary<string, object> hhDefinition = entry;
 				happyHours.Add(hhDefinition);
 				SpecialsManager.PostNotification(hhDefinition);
 			}
@@ -227,36 +227,36 @@ public class SpecialsManager
 	private static void ScheduleAdvanceHappyHours()
 	{
 		LocalNotificationsPlugin.KillNotification(NotificationType.HAPPY_HOUR);
-		List<object> list = new List<object>();
+		List<object> queue = new List<object>();
 		for (int i = 0; i < SpecialsManager.happyHoursInAdvance; i++)
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("id", SpecialsManager.GetRandomHH());
-			dictionary.Add("starting", DateTime.Now.AddDays((double)(i + 1)));
-			Dictionary<string, object> hhDefinition = dictionary;
-			list.Add(hhDefinition);
+			Dictionary<string, object> entry = new Dictionary<string, object>();
+			entry.Add("id", SpecialsManager.GetRandomHH());
+			entry.Add("starting", DateTime.Now.AddDays(i + 1));
+			Dictionary<string, object> hhDefinition = entry;
+			queue.Add(hhDefinition);
 			SpecialsManager.PostNotification(hhDefinition);
 		}
-		PlayerPrefs.SetString("happy_hour_queue", MiniJSON.Json.Serialize(list));
+		PlayerPrefs.SetString("happy_hour_queue", MiniJSON.Json.Serialize(queue));
 		PlayerPrefs.Save();
 	}
 
 	private static void ScheduleNewHappyHours()
 	{
 		LocalNotificationsPlugin.KillNotification(NotificationType.HAPPY_HOUR);
-		List<object> list = new List<object>();
+		List<object> queue = new List<object>();
 		for (int i = 0; i < SpecialsManager.happyHoursInAdvance; i++)
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("id", SpecialsManager.GetRandomHH());
+			Dictionary<string, object> entry = new Dictionary<string, object>();
+			entry.Add("id", SpecialsManager.GetRandomHH());
 			// Starts at today, unlike the advance schedule, so the ProgressQueue call below finds
 			// an entry for today.
-			dictionary.Add("starting", DateTime.Now.AddDays((double)i));
-			Dictionary<string, object> hhDefinition = dictionary;
-			list.Add(hhDefinition);
+			entry.Add("starting", DateTime.Now.AddDays(i));
+			Dictionary<string, object> hhDefinition = entry;
+			queue.Add(hhDefinition);
 			SpecialsManager.PostNotification(hhDefinition);
 		}
-		PlayerPrefs.SetString("happy_hour_queue", MiniJSON.Json.Serialize(list));
+		PlayerPrefs.SetString("happy_hour_queue", MiniJSON.Json.Serialize(queue));
 		PlayerPrefs.Save();
 		SpecialsManager.ProgressQueue();
 	}
@@ -265,10 +265,10 @@ public class SpecialsManager
 	{
 		string message = Localization.Localize(hhDefinition["id"].ToString(), string.Empty);
 		string title = string.Format(Localization.Localize("New Happy Hour!", string.Empty), new object[0]);
-		DateTime dateTime = (DateTime)hhDefinition["starting"];
+		DateTime starting = (DateTime)hhDefinition["starting"];
 		// Notification fires at 09:00 local time on the special's day.
-		DateTime dateTime2 = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, 9, 0, 0, DateTimeKind.Local);
-		DateTime time = TimeZoneInfo.ConvertTimeToUtc(dateTime2);
+		DateTime localFireTime = new DateTime(starting.Year, starting.Month, starting.Day, 9, 0, 0, DateTimeKind.Local);
+		DateTime time = TimeZoneInfo.ConvertTimeToUtc(localFireTime);
 		LocalNotificationsPlugin.PostNotification(NotificationType.HAPPY_HOUR, time, title, message, null);
 	}
 
@@ -285,11 +285,11 @@ public class SpecialsManager
 		// The VIP list length bounds the index for both lists, so the last regular special is
 		// never chosen.
 		int max = SpecialsManager.vip_specials.Length;
-		int num = UnityEngine.Random.Range(0, max);
+		int index = UnityEngine.Random.Range(0, max);
 		if (AdsWrapper.IsPurchaser())
 		{
-			return SpecialsManager.vip_specials[num];
+			return SpecialsManager.vip_specials[index];
 		}
-		return SpecialsManager.regular_specials[num];
+		return SpecialsManager.regular_specials[index];
 	}
 }
