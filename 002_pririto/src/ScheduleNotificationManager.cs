@@ -77,28 +77,28 @@ public class ScheduleNotificationManager
 		// Parsed with the device's culture, as written below, then the invariant culture; the
 		// default is the epoch, so the first call always schedules.
 		string lastSchedule = PlayerPrefs.GetString("notifications_lastschedule", "01/01/1970 00:00:00");
-		DateTime d;
-		if (!DateTime.TryParse(lastSchedule, out d) && !DateTime.TryParse(lastSchedule, CultureInfo.InvariantCulture, DateTimeStyles.None, out d))
+		DateTime lastScheduleTime;
+		if (!DateTime.TryParse(lastSchedule, out lastScheduleTime) && !DateTime.TryParse(lastSchedule, CultureInfo.InvariantCulture, DateTimeStyles.None, out lastScheduleTime))
 		{
-			d = DateTime.Parse(ScheduleNotificationManager.UnixTimeString, CultureInfo.InvariantCulture);
+			lastScheduleTime = DateTime.Parse(ScheduleNotificationManager.UnixTimeString, CultureInfo.InvariantCulture);
 		}
 		// Reschedules at most once per full day since the last run.
-		if ((DateTime.UtcNow - d).Days < 1)
+		if ((DateTime.UtcNow - lastScheduleTime).Days < 1)
 		{
 			return;
 		}
 		LocalNotificationsPlugin.KillNotification(type);
-		int num = ScheduleNotificationManager.initAtDay;
+		int dayOffset = ScheduleNotificationManager.initAtDay;
 		// cycles times 10 gives 20 notifications, one per day starting initAtDay days out, i.e.
 		// days 2 to 21.
 		for (int i = 0; i < ScheduleNotificationManager.cycles * 10; i++)
 		{
-			int num2 = ScheduleNotificationManager.ChooseRandomIndex(allowedIndexes);
-			Dictionary<string, object> scheduleNotification = ScheduleNotificationManager.schedule_notifications[num2];
+			int index = ScheduleNotificationManager.ChooseRandomIndex(allowedIndexes);
+			Dictionary<string, object> scheduleNotification = ScheduleNotificationManager.schedule_notifications[index];
 			string message = ScheduleNotificationManager.GetMessageForNotification(scheduleNotification);
-			DateTime d2 = DateTime.UtcNow.AddSeconds((double)(num * 86400));
-			LocalNotificationsPlugin.PostRandomizedNotification(type, d2, message, null);
-			num++;
+			DateTime fireTime = DateTime.UtcNow.AddSeconds(dayOffset * 86400);
+			LocalNotificationsPlugin.PostRandomizedNotification(type, fireTime, message, null);
+			dayOffset++;
 		}
 		PlayerPrefs.SetString("notifications_lastschedule", DateTime.UtcNow.ToString());
 		PlayerPrefs.Save();
@@ -106,18 +106,18 @@ public class ScheduleNotificationManager
 
 	private static int[] GetAllowedIndexes()
 	{
-		List<int> list = new List<int>();
+		List<int> allowedIndexes = new List<int>();
 		for (int i = 0; i < ScheduleNotificationManager.schedule_notifications.Length; i++)
 		{
-			Dictionary<string, object> dictionary = ScheduleNotificationManager.schedule_notifications[i];
+			Dictionary<string, object> notification = ScheduleNotificationManager.schedule_notifications[i];
 			// Club-only messages are allowed only when the CLUBS feature exists and is unlocked;
 			// all others always pass.
-			if ((Convert.ToBoolean(dictionary["onlyClubMember"]) && FeatureLocker.Instance.HasFeature("CLUBS") && FeatureLocker.IsFeatureUnlocked("CLUBS", 7)) || !Convert.ToBoolean(dictionary["onlyClubMember"]))
+			if ((Convert.ToBoolean(notification["onlyClubMember"]) && FeatureLocker.Instance.HasFeature("CLUBS") && FeatureLocker.IsFeatureUnlocked("CLUBS", 7)) || !Convert.ToBoolean(notification["onlyClubMember"]))
 			{
-				list.Add(i);
+				allowedIndexes.Add(i);
 			}
 		}
-		return list.ToArray();
+		return allowedIndexes.ToArray();
 	}
 
 	private static int ChooseRandomIndex(int[] indexes)
@@ -128,36 +128,36 @@ public class ScheduleNotificationManager
 
 	private static string GetMessageForNotification(Dictionary<string, object> scheduleNotification)
 	{
-		Dictionary<string, object> dictionary = scheduleNotification;
-		string text = Localization.Localize(dictionary["messageKey"].ToString(), dictionary["default"].ToString());
-		if (!dictionary.ContainsKey("params"))
+		Dictionary<string, object> notification = scheduleNotification;
+		string messageFormat = Localization.Localize(notification["messageKey"].ToString(), notification["default"].ToString());
+		if (!notification.ContainsKey("params"))
 		{
-			return text;
+			return messageFormat;
 		}
-		object[] array = dictionary["params"] as object[];
-		string[] array2 = new string[array.Length];
-		for (int i = 0; i < array.Length; i++)
+		object[] parameters = notification["params"] as object[];
+		string[] parameterTexts = new string[parameters.Length];
+		for (int i = 0; i < parameters.Length; i++)
 		{
-			NotifParameter notifParameter = (NotifParameter)((int)array[i]);
-			string text2 = string.Empty;
+			NotifParameter notifParameter = (NotifParameter)((int)parameters[i]);
+			string parameterText = string.Empty;
 			switch (notifParameter)
 			{
 			case NotifParameter.GameName:
-				text2 = App.Config.gameName;
+				parameterText = App.Config.gameName;
 				break;
 			case NotifParameter.MachineName:
 			{
 				// Range excludes its maximum and the count is reduced by one, so the last location
 				// is never picked.
 				LocationDefinition locationDef = LocationsManager.Instance.getLocationDef(UnityEngine.Random.Range(0, LocationsManager.Instance.GetLocationsCount() - 1));
-				text2 = locationDef.roomId;
+				parameterText = locationDef.roomId;
 				break;
 			}
 			}
 			// Each parameter is run through localization, with its own text as fallback.
-			array2[i] = Localization.Localize(text2, text2);
+			parameterTexts[i] = Localization.Localize(parameterText, parameterText);
 		}
-		return string.Format(text, array2);
+		return string.Format(messageFormat, parameterTexts);
 	}
 
 	public static void ForceNotifications()
@@ -166,12 +166,12 @@ public class ScheduleNotificationManager
 		int[] allowedIndexes = ScheduleNotificationManager.GetAllowedIndexes();
 		for (int i = 0; i < allowedIndexes.Length; i++)
 		{
-			int num = allowedIndexes[i];
-			Dictionary<string, object> scheduleNotification = ScheduleNotificationManager.schedule_notifications[num];
+			int index = allowedIndexes[i];
+			Dictionary<string, object> scheduleNotification = ScheduleNotificationManager.schedule_notifications[index];
 			string message = ScheduleNotificationManager.GetMessageForNotification(scheduleNotification);
 			// Posts every allowed message two seconds apart, starting two seconds from now, to
 			// show them all at once.
-			DateTime time = DateTime.UtcNow.AddSeconds((double)(2 + i * 2));
+			DateTime time = DateTime.UtcNow.AddSeconds(2 + i * 2);
 			LocalNotificationsPlugin.PostNotification(NotificationType.DAILY_REMINDER, time, message, new Dictionary<string, object>());
 		}
 	}
