@@ -107,12 +107,12 @@ public class EventsNewGame : MonoBehaviour
 	private void PlayBingoCards(Notification notifParams)
 	{
 		// The data values are cast straight to int, so they must be boxed ints or the cast throws.
-		int num = (int)notifParams.data["numOfCards"];
-		int num2 = (int)notifParams.data["hiddenCards"];
+		int cardCount = (int)notifParams.data["numOfCards"];
+		int hiddenCardCount = (int)notifParams.data["hiddenCards"];
 		decimal bet = currEvent.getCurrentReward().bet;
 		// Hidden cards cost the same as played cards. For example 4 played plus 2 hidden at a bet
 		// of 50 costs 300 tickets.
-		totalTicketsCost = (decimal)(num + num2) * bet;
+		totalTicketsCost = (decimal)(cardCount + hiddenCardCount) * bet;
 		// An equal balance is enough. The purchase is refused only when the balance is strictly
 		// below the cost.
 		if (currEvent.hardCurrencyAmount < totalTicketsCost)
@@ -120,8 +120,8 @@ public class EventsNewGame : MonoBehaviour
 			ConnectionlessPopupManager.GetWindow<OutOfTicketsMessage>().showOutOfTicketsPopup(currEvent);
 			return;
 		}
-		BingoApp.Data.GetCurrentGame().PlayingCards = num;
-		BingoApp.Data.GetCurrentGame().HiddenCards = num2;
+		BingoApp.Data.GetCurrentGame().PlayingCards = cardCount;
+		BingoApp.Data.GetCurrentGame().HiddenCards = hiddenCardCount;
 		// The cost is recorded in totalTicketsCost before it is deducted, so returnTickets refunds
 		// exactly this purchase.
 		ApplyCost(totalTicketsCost);
@@ -129,10 +129,10 @@ public class EventsNewGame : MonoBehaviour
 		if (BingoApp.Data.GetCurrentGame().LocationIndex < MonoSingletonSelfGenerating<LocationsManager>.Instance.GetLocationsCount())
 		{
 			string locationIdByIndex = MonoSingletonSelfGenerating<LocationsManager>.Instance.GetLocationIdByIndex(BingoApp.Data.GetCurrentGame().LocationIndex);
-			App.Tracker.track(locationIdByIndex + BingoEvents.LOCATION_MANUAL_CARDS_BOUGHT, "Amount", num);
-			if (num2 > 0)
+			App.Tracker.track(locationIdByIndex + BingoEvents.LOCATION_MANUAL_CARDS_BOUGHT, "Amount", cardCount);
+			if (hiddenCardCount > 0)
 			{
-				App.Tracker.track(locationIdByIndex + BingoEvents.LOCATION_HIDDEN_CARDS_BOUGHT, "Amount", num2);
+				App.Tracker.track(locationIdByIndex + BingoEvents.LOCATION_HIDDEN_CARDS_BOUGHT, "Amount", hiddenCardCount);
 			}
 			App.Tracker.track(locationIdByIndex + BingoEvents.LOCATION_CREDITS_SPENT, "Amount", totalTicketsCost);
 		}
@@ -225,12 +225,12 @@ public class EventsNewGame : MonoBehaviour
 		if (!eventEnded && currEvent != null)
 		{
 			// The difference is taken against DateTime.Now, so timeEnd is read as local time.
-			TimeSpan timeSpan = currEvent.timeEnd - DateTime.Now;
-			if (timeSpan >= TimeSpan.Zero)
+			TimeSpan timeLeft = currEvent.timeEnd - DateTime.Now;
+			if (timeLeft >= TimeSpan.Zero)
 			{
 				// Hours come from TotalHours, so they can pass 24. For example 1 day 2:03:04 shows
 				// as 26:03:04.
-				timerLabel.text = string.Format("{0}:{1}:{2}", Math.Truncate(timeSpan.TotalHours).ToString("#00"), timeSpan.Minutes.ToString("00"), timeSpan.Seconds.ToString("00"));
+				timerLabel.text = string.Format("{0}:{1}:{2}", Math.Truncate(timeLeft.TotalHours).ToString("#00"), timeLeft.Minutes.ToString("00"), timeLeft.Seconds.ToString("00"));
 			}
 			else
 			{
@@ -281,7 +281,7 @@ public class EventsNewGame : MonoBehaviour
 		// Every medal is assumed to share the first reward's soft currency. This throws if rewards
 		// is empty.
 		softCurrencyLabel.text = currEvent.softCurrencies[currEvent.rewards[0].softCurrencyName].ToString();
-		powerupsLabel.TickTo((decimal)App.Player.Properties.powerups_count, "0", TickUpLabel.TickOptions.Instant);
+		powerupsLabel.TickTo(App.Player.Properties.powerups_count, "0", TickUpLabel.TickOptions.Instant);
 		for (int i = 0; i < eventMedals.Length; i++)
 		{
 			// rewards needs at least as many entries as there are medals, or the index throws.
@@ -380,7 +380,7 @@ public class EventsNewGame : MonoBehaviour
 			CollectEffectPowerups((int)currEvent.getCurrentReward().extraParam, eventMedals[currEvent.getCompletedRewards()].powerRewardAmtLabel);
 			// The particles move one medal width per completed reward. For example with 2
 			// completed they sit at x = 414.
-			particleSystemGroup.transform.localPosition = new Vector3(particleSystemGroupOffsetX * (float)currEvent.getCompletedRewards(), particleSystemGroup.transform.localPosition.y, particleSystemGroup.transform.localPosition.z);
+			particleSystemGroup.transform.localPosition = new Vector3(particleSystemGroupOffsetX * currEvent.getCompletedRewards(), particleSystemGroup.transform.localPosition.y, particleSystemGroup.transform.localPosition.z);
 			break;
 		case GameRoom.Room.TurkeyEvent:
 		case GameRoom.Room.BirthdayPartyEvent:
@@ -456,30 +456,30 @@ public class EventsNewGame : MonoBehaviour
 	private void QAHackAddEventCurrency()
 	{
 		GameEvent gameEvent = null;
-		Dictionary<string, decimal> dictionary = new Dictionary<string, decimal>();
+		Dictionary<string, decimal> currencyGained = new Dictionary<string, decimal>();
 		if (GameRoom.room == GameRoom.Room.MultiBingoEvent)
 		{
 			gameEvent = MonoSingleton<GameEventsManager>.Instance.getEvent(GameEvent.Type.MultiBingo);
-			dictionary.Add("Bingos", 1m);
+			currencyGained.Add("Bingos", 1m);
 		}
 		if (GameRoom.room == GameRoom.Room.BlackoutEvent)
 		{
 			gameEvent = MonoSingleton<GameEventsManager>.Instance.getEvent(GameEvent.Type.Blackout);
-			dictionary.Add("Blackouts", 1m);
+			currencyGained.Add("Blackouts", 1m);
 		}
 		if (GameRoom.room == GameRoom.Room.TurkeyEvent)
 		{
 			gameEvent = MonoSingleton<GameEventsManager>.Instance.getEvent(GameEvent.Type.Turkey);
-			dictionary.Add("Turkeys", 1m);
+			currencyGained.Add("Turkeys", 1m);
 		}
 		if (GameRoom.room == GameRoom.Room.BirthdayPartyEvent)
 		{
 			gameEvent = MonoSingleton<GameEventsManager>.Instance.getEvent(GameEvent.Type.BirthdayParty);
-			dictionary.Add("Gifts", 1m);
+			currencyGained.Add("Gifts", 1m);
 		}
 		if (gameEvent != null)
 		{
-			gameEvent.playRound(dictionary);
+			gameEvent.playRound(currencyGained);
 		}
 		MonoSingleton<GameEventsManager>.Instance.storeData();
 		setEvent();
