@@ -317,9 +317,9 @@ public class PlayerScore : MonoBehaviour
 			App.Tracker.track(Events.FTUX_COMPLETED, parameters);
 		}
 
-	    var param2 = new Dictionary<string, object>();
-		param2.Add("Amount", creditsRewarded.ToString());
-		App.Tracker.track(Events.LEVELUP_CREDITS, param2);
+	    var creditsParam = new Dictionary<string, object>();
+		creditsParam.Add("Amount", creditsRewarded.ToString());
+		App.Tracker.track(Events.LEVELUP_CREDITS, creditsParam);
 	}
 
 	public void trackLevelUpWithDeltaDNA(int creditsRewarded)
@@ -389,7 +389,7 @@ public class PlayerScore : MonoBehaviour
 	public float ExperiencePercent()
 	{
 		// Clamped at 0 because displayExp starts 0.01 below experience and can be negative.
-		return Mathf.Max((float)(this.displayExp / (decimal)Economy.xpNeeded), 0);
+		return Mathf.Max((float)(this.displayExp / Economy.xpNeeded), 0);
 	}
 
 	public void OnCollectBonus(Notification notification)
