@@ -19,18 +19,7 @@ public class FadeInOnActivate : MonoBehaviour
 		if(runOnce && ranAlready)
 			return;
 		
-		if(delay == 0f)
-		{
-			FadeIt();	
-		}else
-		{
-			// Drops any fade still pending from an earlier enable.
-			CancelInvoke();
-			Invoke("FadeIt", delay);
-		}
-		
-		// Alpha is reset after a zero-delay tween has already started; TweenAlpha drives alpha
-		// from here.
+		// Alpha is reset before the tween starts, so TweenAlpha drives alpha up from zero.
 		widget = gameObject.GetComponent<UIWidget>();
 		
 		if(widget != null)
@@ -44,6 +33,16 @@ public class FadeInOnActivate : MonoBehaviour
 			{
 				uiPanel.alpha = 0f;
 			}
+		}
+		
+		if(delay == 0f)
+		{
+			FadeIt();	
+		}else
+		{
+			// Drops any fade still pending from an earlier enable.
+			CancelInvoke();
+			Invoke("FadeIt", delay);
 		}
 	}
 	

@@ -299,7 +299,7 @@ public class LocationsController : MonoBehaviour
     {
         int credits = (int)App.Player.credits;
 
-        if (credits < (numCards + hiddenCards) * creditCost)
+        if (credits < (numCards + hiddenCards) * creditCost * Game.getInstance().getMegaCardMultiplier())
         {
             //Out of credits, display pop-up & return            
             ConnectionlessPopupManager.EnableWindow<OutOfCreditsWindow>();

@@ -281,8 +281,6 @@ public class MegaCardsWheelUI : MonoBehaviour {
 		// Snaps to the exact target to drop whatever offset the punch tween leaves.
 		grid.gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, angle));
 		isSpinning = false;
-		// Hides the win panel that DetermineWin showed, once the wheel has fully stopped.
-		NGUITools.SetActive(winGroup, false);
 		NotificationCenter.DefaultCenter.PostNotification (this, "WheelSpinEnded");
 	}
 

@@ -936,10 +936,11 @@ public class PlayerProperties
 		else
 		{
 			// Runs only once per install: reads the stored value as plain decimal, then deletes
-			// the key and sets the flag, so the next Save writes it in the current string form.
+			// the key and writes it again in the current string form along with the flag.
 			coins = decimal.Parse(PlayerPrefs.GetString("player_coins", "0"));
 			PlayerPrefs.SetInt("converted_coins", 1);
 			PlayerPrefs.DeleteKey("player_coins");
+			PlayerPrefs.SetString("player_coins", coins.ToString());
 			PlayerPrefs.Save();
 		}
 	}

@@ -46,9 +46,9 @@ public class SpecialTweenRotation : UITweener
 	/// Start the tweening operation.
 	/// </summary>
 
-	static public TweenRotation Begin (GameObject go, float duration, Quaternion rot)
+	static public SpecialTweenRotation Begin (GameObject go, float duration, Quaternion rot)
 	{
-		TweenRotation comp = UITweener.Begin<TweenRotation>(go, duration);
+		SpecialTweenRotation comp = UITweener.Begin<SpecialTweenRotation>(go, duration);
 		comp.from = comp.rotation.eulerAngles;
 		comp.to = rot.eulerAngles;
 

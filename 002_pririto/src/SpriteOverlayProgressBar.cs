@@ -45,9 +45,9 @@ public class SpriteOverlayProgressBar : MonoBehaviour {
             else{
                 parentOverlaySprite.gameObject.transform.localScale = new Vector3(parentOverlaySpriteScale, parentOverlaySpriteScale, 1.0f);
                 newOverlaySpriteDim = overlaySpriteMaxHeight;
-                // Below the threshold the background fills in proportion to the whole range, not
-                // to the threshold, and the overlay stays at full size.
-                backgroundSprite.fillAmount = percent;
+                // Below the threshold the background fills in proportion to the threshold, and the
+                // overlay stays at full size.
+                backgroundSprite.fillAmount = percent / (percentBGSpriteFull/100);
             }
             overlaySprite.gameObject.transform.localScale = new Vector3(overlaySprite.gameObject.transform.localScale.x, newOverlaySpriteDim, overlaySprite.gameObject.transform.localScale.z);
         }
@@ -67,7 +67,7 @@ public class SpriteOverlayProgressBar : MonoBehaviour {
             else{
                 parentOverlaySprite.gameObject.transform.localScale = new Vector3(parentOverlaySpriteScale, parentOverlaySpriteScale, 1.0f);
                 newOverlaySpriteDim = overlaySpriteMaxWidth;
-                backgroundSprite.fillAmount = percent;
+                backgroundSprite.fillAmount = percent / (percentBGSpriteFull/100);
             }
             overlaySprite.gameObject.transform.localScale = new Vector3(newOverlaySpriteDim, overlaySprite.gameObject.transform.localScale.y, overlaySprite.gameObject.transform.localScale.z);
         }
