@@ -196,10 +196,6 @@ public class GameRoom
 		BALLS_CALL_COUNT_MAX = 34;
 		JACKPOT_BALLS_AVAILABLE = true;
 
-        PAYOUT_COIN = 100;
-        PAYOUT_RANGE = new int[] { 10, 15, 20, 25, 30, 40, 45, 50, 55, 1000 };
-        PAYOUT_MULTS = new decimal[] { 50, 35, 25, 15, 10, 5, 2, 1, 0.5m, 0 };
-
         POWERUP_USE_LIMITS = new int[] { 25, 2, 2, 10, 1, 0, 1 };
         POWERUP_HIDDEN_USE = new bool[2];
         POWERUP_COOLDOWN = 7f;
