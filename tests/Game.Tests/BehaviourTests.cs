@@ -20,4 +20,18 @@ public class BehaviourTests
 		Engine.Step();
 		Assert.True(spinner == null);
 	}
+
+	[Fact]
+	public void AWindowWithFadeInOnActivateFadesInFromClearWhenShown()
+	{
+		GameObject window = new GameObject("window");
+		window.SetActive(false);
+		UISprite sprite = window.AddComponent<UISprite>();
+		window.AddComponent<FadeInOnActivate>();
+
+		window.SetActive(true);
+		for (int i = 0; i < 15; i++) Engine.Step();  // half of the one-second fade
+		Assert.InRange(sprite.alpha, 0.3f, 0.7f);
+		Object.DestroyImmediate(window);
+	}
 }

@@ -264,7 +264,8 @@ public class RoundTests : IDisposable
 	{
 		// The lobby with its data read (florida's card cost of 1), and a Game.
 		BingoApp.Data.GetCurrentGame().CardCost = 1;
-		Part<Game>("Game").gameObject.SetActive(true);
+		Game cardsGame = Part<Game>("Game");
+		cardsGame.gameObject.SetActive(true);
 		Lobby().OnDataReady();
 		App.Player.AddCredits(100 - App.Player.credits, false);
 
@@ -277,6 +278,16 @@ public class RoundTests : IDisposable
 		Assert.Equal(2, BingoApp.Data.GetCurrentGame().PlayingCards);
 		Assert.Equal(0, BingoApp.Data.GetCurrentGame().HiddenCards);
 		Assert.Equal(73m, App.Player.credits);
+
+		// At the x2 mega card setting two cards cost 4: 3 credits are not enough.
+		cardsGame.setMegaCardsLevel(1);
+		App.Player.AddCredits(3 - App.Player.credits, false);
+		LocationsController.Play(2);
+		Assert.Equal(3m, App.Player.credits);
+		GameObject outOfCredits = ConnectionlessPopupManager.GetWindow<OutOfCreditsWindow>().gameObject;
+		Assert.Contains("OutOfCreditsWindow", AbstractWindowsManager.Instance.DebugGetQueuedWindowsList());
+		AbstractWindowsManager.Instance.RemoveWindowFromQueue(outOfCredits);
+		NGUITools.SetActive(outOfCredits, false);
 	}
 
 	[Fact]
