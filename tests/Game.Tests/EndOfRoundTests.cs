@@ -1,4 +1,4 @@
-// Covers the end of a round after the last ball: opening the chests won with keys (prizes into the round's summary) and collecting the secret gift.
+// Covers the end of a round after the last ball: opening the chests won with keys (prizes into the round's summary), the mega cards wheels' prize, the water well's collection bar and collecting the secret gift.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -131,6 +131,88 @@ public class EndOfRoundTests : IDisposable
 			summary.earnedPowerUps = earnedBefore[3];
 			summary.earnedCollections = earnedBefore[4];
 			before.Restore();
+		}
+	}
+
+	[Fact]
+	public void AMegaCardsWheelStillShowsItsPrizeAfterItHasStopped()
+	{
+		RoundTests scene = new RoundTests(booted);
+		ChestBalances before = new ChestBalances();
+		// The wheels window, as the scene holds it: three wheels, each with its wedge prefab and colours.
+		MegaCardsWheelsController popup = scene.Part<MegaCardsWheelsController>("MegaCardsWheelsController");
+		WheelWedgeData wedge = scene.Part<WheelWedgeData>("WheelWedge");
+		wedge.gameObject.SetActive(true);
+		MegaCardsWheelUI[] wheels = Enumerable.Range(0, 3).Select(i => scene.Part<MegaCardsWheelUI>("Wheel" + i, popup.gameObject)).ToArray();
+		foreach (MegaCardsWheelUI wheel in wheels)
+		{
+			HostSetup.Serialize(wheel, "grid", scene.Child("Grid", wheel.gameObject).AddComponent<UIRadialGrid>());
+			HostSetup.Serialize(wheel, "wedge", wedge.gameObject);
+			HostSetup.Serialize(wheel, "wedgesColors", new[] { Color.white });
+			wheel.gameObject.SetActive(true);
+		}
+		HostSetup.Serialize(popup, "megaCardswheels", wheels);
+		GameObject closeButton = popup.transform.Find("closeButton").gameObject;
+		GameObject winGroup = wheels[0].transform.Find("winGroup").gameObject;
+		try
+		{
+			// A one-bingo round played in florida at the x2 mega card setting (the Game's start and updates are not run again).
+			BingoApp.Data.GetCurrentGame().LocationIndex = LocationsManager.Instance.GetIndexByLocation("florida");
+			Game game = holder.AddComponent<Game>();
+			game.enabled = false;
+			game.setMegaCardsLevel(1);
+			popup.ShowPopup(1, 1);
+			Assert.True(BootedGame.RunUntil(() => popup.gameObject.activeSelf, 5));
+
+			// The spin button's message; the close button shows once the one unlocked wheel has stopped.
+			popup.SendMessage("SpinWheels");
+			Assert.True(BootedGame.RunUntil(() => closeButton.activeSelf, 400));
+			Assert.True(winGroup.activeSelf);
+		}
+		finally
+		{
+			AbstractWindowsManager.Instance.RemoveWindowFromQueue(popup.gameObject);
+			before.Restore();
+			scene.Dispose();
+		}
+	}
+
+	[Fact]
+	public void TheWaterWellCollectionBarFillsInProportionToItsThreshold()
+	{
+		RoundTests scene = new RoundTests(booted);
+		PlayerProperties props = App.Player.Properties;
+		int? rank = props.ranks.ContainsKey("waterWell") ? props.ranks["waterWell"] : (int?)null;
+		Dictionary<string, int> items = props.items.ContainsKey("waterWell") ? props.items["waterWell"] : null;
+		int maxTier = BingoApp.Data.GetCurrentGame().CollectionMaxTier;
+		// The collection window, as the scene holds it: the tank's slot and the bar, its background full at 60%.
+		CollectionsNewNormalPopup popup = scene.Part<CollectionsNewNormalPopup>("CollectionsNewNormalPopup");
+		popup.waterWellCollectionItems.Add(scene.Part<CollectionItemNew>("Tank", popup.waterWellCollectionItemsGroup));
+		SpriteOverlayProgressBar bar = scene.Part<SpriteOverlayProgressBar>("ProgressBar", popup.waterWellCollectionItemsGroup);
+		bar.percentBGSpriteFull = 60;
+		popup.waterWellProgressBar = bar;
+		try
+		{
+			// The second tier (two of each item) with one tank, after a round in the water well (set as its lobby tile sets it).
+			LocationDefinition waterWell = LocationsManager.Instance.getLocationDef("waterWell");
+			GameRoom.SetCurrentGame(waterWell);
+			BingoApp.Data.GetCurrentGame().LocationIndex = LocationsManager.Instance.GetIndexByLocation("waterWell");
+			BingoApp.Data.GetCurrentGame().CollectionMaxTier = waterWell.collectionMaxTier;
+			props.ranks["waterWell"] = 1;
+			props.items["waterWell"] = new Dictionary<string, int> { { waterWell.collectionItems[0], 1 } };
+
+			popup.showCollectionItems("waterWell", BingoApp.Data.GetCurrentGame().LocationIndex, true, Game.queue_LoteriaCollectionsPopup);
+
+			Assert.Equal("50%", popup.waterWellPercentLabel.text);
+			Assert.Equal(50f / 60f, bar.backgroundSprite.fillAmount, 3);
+		}
+		finally
+		{
+			AbstractWindowsManager.Instance.RemoveWindowFromQueue(popup.gameObject);
+			if (rank == null) props.ranks.Remove("waterWell"); else props.ranks["waterWell"] = rank.Value;
+			if (items == null) props.items.Remove("waterWell"); else props.items["waterWell"] = items;
+			BingoApp.Data.GetCurrentGame().CollectionMaxTier = maxTier;
+			scene.Dispose();
 		}
 	}
 
